@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class BuYcarShakeButton : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    /// <summary>
+    /// Plays the "Shake" tween by name; the name must match a tween set up elsewhere.
+    /// </summary>
+    public void Shake()
+    {
+        milaTor.Widget.UITween.ShowTween("Shake",true);
+    }
+}

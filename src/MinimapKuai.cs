@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MiniMapKuai : MonoBehaviour
+{
+	public Image inMiniMapUI;
+    public Sprite mapSprite;
+    public float size = 130;
+    public Color uiColor = Color.white;
+
+	/// <summary>
+	/// Start and OnEnable both register, so the first activation adds two tiles. OnDisable removes
+	/// only the most recent one.
+	/// </summary>
+	void Start ()
+	{
+	    if (MiniMap.single != null)
+	    {
+	        MiniMap.single.AddMapKuai(this);
+	    }        
+	}
+
+    void OnEnable()
+    {
+        if (MiniMap.single != null)
+        {
+            MiniMap.single.AddMapKuai(this);
+        }
+    }
+
+	void OnDisable ()
+	{
+        if (MiniMap.single != null)
+        {
+            // Removal depends on inMiniMapUI having been created by an earlier registration.
+            Destroy(inMiniMapUI.gameObject);
+        }
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no behaviour of its own to MissionBaseNode.
+/// </summary>
+public class SendGoodMission : MissionBaseNode
+{
+    void Start()
+    {
+	}
+}
