@@ -1,0 +1,17 @@
+// The start: does the engine's part when the game launches and no more. It points the stand-in engine at the
+// build's Resources and at a save folder, creates the game's persistent objects as the first scene would,
+// runs frames, and prints the log and the player's profile.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        EngineHost.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+        EngineHost.SaveFolder = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GameSave");
+        EngineHost.Frames(10);
+        return 0;
+    }
+}

@@ -1,0 +1,329 @@
+// Stand-in for Unity's physics: colliders have axis-aligned bounds, Raycast and Linecast test against them,
+// and the physics step sends trigger and collision messages from a bounds-overlap check (a pair where one
+// side has a Rigidbody). Rigidbody keeps its values; there are no forces and no collision response.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+    }
+
+    [Serializable]
+    public struct LayerMask
+    {
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int>
+        {
+            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
+        };
+        public int value;
+        public static implicit operator int(LayerMask m) { return m.value; }
+        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+        /// <summary>Builtin layers keep Unity's numbers; the game's own layers get 8 and up, in the order first asked.</summary>
+        public static int NameToLayer(string name)
+        {
+            int l;
+            if (!layers.TryGetValue(name, out l)) { l = 8 + layers.Count(p => p.Value >= 8); if (l > 31) return -1; layers[name] = l; }
+            return l;
+        }
+        public static string LayerToName(int layer) { return layers.FirstOrDefault(p => p.Value == layer).Key ?? ""; }
+        public static int GetMask(params string[] names) { int m = 0; foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
+    }
+
+    public class PhysicMaterial : Object { public float dynamicFriction { get; set; } = 0.6f; public float staticFriction { get; set; } = 0.6f; public float bounciness { get; set; } }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
+        public PhysicMaterial sharedMaterial { get; set; }
+        public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
+        /// <summary>The world box: the local shape scaled and moved with the transform (rotation ignored).</summary>
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
+        internal static Vector3 Abs(Vector3 v) { return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z)); }
+        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
+        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        {
+            float d;
+            hit = new RaycastHit();
+            if (!bounds.IntersectRay(ray, out d) || d > maxDistance) return false;
+            hit = Physics.MakeHit(this, ray, d);
+            return true;
+        }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public Vector3 size { get; set; } = Vector3.one;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(transform.lossyScale, size))); } }
+    }
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public float radius { get; set; } = 0.5f;
+        public override Bounds bounds
+        {
+            get { Vector3 s = Abs(transform.lossyScale); float r = radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z)) * 2f; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r)); }
+        }
+    }
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; } = Vector3.zero;
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public int direction { get; set; } = 1;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 size = new Vector3(radius * 2f, radius * 2f, radius * 2f);
+                size[direction] = Mathf.Max(height, radius * 2f);
+                return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(transform.lossyScale, size)));
+            }
+        }
+    }
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh { get; set; }
+        public bool convex { get; set; }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public bool freezeRotation { get; set; }
+        public bool detectCollisions { get; set; } = true;
+        public float maxAngularVelocity { get; set; } = 7f;
+        public float sleepThreshold { get; set; } = 0.005f;
+        public RigidbodyConstraints constraints { get; set; }
+        public RigidbodyInterpolation interpolation { get; set; }
+        public CollisionDetectionMode collisionDetectionMode { get; set; }
+        public Vector3 centerOfMass { get; set; }
+        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
+        public Vector3 inertiaTensor { get; set; } = Vector3.one;
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        bool sleeping;
+        /// <summary>The change of velocity a force gives over one physics step, kept in velocity.</summary>
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            if (isKinematic) return;
+            float dt = Time.fixedDeltaTime, m = mass <= 0f ? 1f : mass;
+            velocity += mode == ForceMode.Force ? force * dt / m : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / m : force;
+        }
+        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
+        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
+        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
+        public void AddExplosionForce(float force, Vector3 position, float radius, float upwards = 0f, ForceMode mode = ForceMode.Force)
+        {
+            Vector3 d = transform.position - position;
+            if (d.magnitude <= radius) AddForce((d.normalized + Vector3.up * upwards).normalized * force * (1f - d.magnitude / Mathf.Max(radius, 0.0001f)), mode);
+        }
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += mode == ForceMode.Force ? torque * Time.fixedDeltaTime / (mass <= 0f ? 1f : mass) : torque; }
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
+        public void MovePosition(Vector3 position) { transform.position = position; }
+        public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
+        public Vector3 GetPointVelocity(Vector3 worldPoint) { return velocity; }
+        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        public void WakeUp() { sleeping = false; }
+        public bool IsSleeping() { return sleeping; }
+        public void ResetCenterOfMass() { centerOfMass = Vector3.zero; }
+        public void ResetInertiaTensor() { }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public Collider thisCollider { get; internal set; }
+        public Collider otherCollider { get; internal set; }
+        public float separation { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; set; }
+        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+        public Vector3 relativeVelocity { get; set; }
+        public Vector3 impulse { get; set; }
+        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
+        public int contactCount { get { return contacts.Length; } }
+        public ContactPoint GetContact(int index) { return contacts[index]; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public const int AllLayers = -1;
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static bool queriesHitTriggers { get; set; } = true;
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+
+        static IEnumerable<Collider> Active()
+        {
+            return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
+        }
+
+        internal static RaycastHit MakeHit(Collider c, Ray ray, float d)
+        {
+            Vector3 p = ray.GetPoint(d);
+            Bounds b = c.bounds;
+            Vector3 n = Vector3.zero, rel = p - b.center;
+            int axis = 0; float best = -1f;
+            for (int i = 0; i < 3; i++) { float e = b.extents[i] > 0f ? Mathf.Abs(rel[i]) / b.extents[i] : 0f; if (e > best) { best = e; axis = i; } }
+            n[axis] = Mathf.Sign(rel[axis]);
+            return new RaycastHit { point = p, normal = n, distance = d, collider = c };
+        }
+
+        static bool Hits(Collider c, int layerMask, QueryTriggerInteraction q)
+        {
+            if ((layerMask & (1 << c.gameObject.layer)) == 0) return false;
+            if (c.isTrigger && (q == QueryTriggerInteraction.Ignore || (q == QueryTriggerInteraction.UseGlobal && !queriesHitTriggers))) return false;
+            return true;
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            foreach (Collider c in Active())
+            {
+                float d;
+                if (Hits(c, layerMask, q) && c.bounds.IntersectRay(ray, out d) && d <= maxDistance) hits.Add(MakeHit(c, ray, d));
+            }
+            return hits.OrderBy(h => h.distance).ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask, q);
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask, q);
+            hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+            return hits.Length > 0;
+        }
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask, q);
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, q);
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask, q);
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            RaycastHit h; return Linecast(start, end, out h, layerMask, q);
+        }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask, q);
+        }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            return Active().Where(c => Hits(c, layerMask, q) && (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
+        }
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation = default(Quaternion), int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        {
+            Bounds box = new Bounds(center, halfExtents * 2f);
+            return Active().Where(c => Hits(c, layerMask, q) && c.bounds.Intersects(box)).ToArray();
+        }
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers) { return OverlapSphere(position, radius, layerMask).Length > 0; }
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); } else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+        }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
+
+        /// <summary>Trigger and collision messages from the overlap of the colliders' boxes.</summary>
+        internal static void Step()
+        {
+            Collider[] all = Active().ToArray();
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider a = all[i], b = all[j];
+                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
+                    if (ignored.Contains((a, b)) || !a.bounds.Intersects(b.bounds)) continue;
+                    now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                }
+            foreach ((Collider, Collider) p in now) Contact(p.Item1, p.Item2, touching.Contains(p) ? "Stay" : "Enter");
+            foreach ((Collider, Collider) p in touching.ToArray())
+                if (!now.Contains(p) && p.Item1 != null && p.Item2 != null) Contact(p.Item1, p.Item2, "Exit");
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Contact(Collider a, Collider b, string phase)
+        {
+            bool trigger = a.isTrigger || b.isTrigger;
+            Send(a, b, phase, trigger);
+            if (a != null && b != null) Send(b, a, phase, trigger);
+        }
+        static void Send(Collider self, Collider other, string phase, bool trigger)
+        {
+            if (self == null || other == null) return;
+            object arg = other;
+            if (!trigger)
+            {
+                Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
+                Vector3 va = ra == null ? Vector3.zero : ra.velocity, vb = rb == null ? Vector3.zero : rb.velocity;
+                Vector3 point = other.bounds.ClosestPoint(self.bounds.center);
+                arg = new Collision
+                {
+                    collider = other,
+                    relativeVelocity = vb - va,
+                    contacts = new[] { new ContactPoint { point = point, normal = (self.bounds.center - point).normalized, thisCollider = self, otherCollider = other } }
+                };
+            }
+            string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
+            List<GameObject> targets = new List<GameObject> { self.gameObject };
+            Rigidbody body = self.attachedRigidbody;
+            if (body != null && body.gameObject != self.gameObject) targets.Add(body.gameObject);
+            foreach (GameObject g in targets)
+                if (g != null && g.activeInHierarchy)
+                    foreach (MonoBehaviour m in g.GetComponents<MonoBehaviour>())
+                        if (m != null && m.enabled)
+                        {
+                            try { Messages.Call(m, message, arg, true); }
+                            catch (Exception ex) { Debug.LogException(ex); }
+                        }
+        }
+    }
+}

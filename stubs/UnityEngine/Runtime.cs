@@ -1,0 +1,263 @@
+// Stand-in for Unity's Time, Input, Debug, Application, Screen, PlayerPrefs and the inspector attributes.
+// Time moves a fixed step each frame; input is what the host sets for a frame; PlayerPrefs are kept in
+// memory and written to a file in the save folder; Debug writes a line to the console.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static float _timeScale = 1f;
+        public static float deltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedTime { get { return time; } }
+        public static float fixedUnscaledDeltaTime { get { return unscaledDeltaTime; } }
+        public static float smoothDeltaTime { get { return deltaTime; } }
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static int frameCount { get; private set; }
+        internal static float levelLoadTime;
+        public static float timeScale
+        {
+            get { return _timeScale; }
+            set { if (value < 0f) throw new ArgumentException("Time.timeScale is out of range."); _timeScale = value; }
+        }
+        internal static void Advance(float step)
+        {
+            frameCount++;
+            unscaledDeltaTime = step;
+            unscaledTime += step;
+            realtimeSinceStartup += step;
+            deltaTime = step * _timeScale;
+            time += deltaTime;
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly HashSet<string> held = new HashSet<string>(), wasHeld = new HashSet<string>(), pressOnce = new HashSet<string>();
+        static HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
+        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        internal static Vector3 mousePositionValue;
+        internal static Touch[] touchList = new Touch[0];
+
+        internal static void SetKeyName(string key, bool value) { if (value) held.Add(key); else held.Remove(key); }
+        internal static void SetKey(KeyCode key, bool value) { SetKeyName(key.ToString(), value); }
+        internal static void SetMouse(int button, bool value) { SetKeyName("Mouse" + button, value); }
+        internal static void Press(KeyCode key) { SetKey(key, true); pressOnce.Add(key.ToString()); }
+
+        /// <summary>Works out this frame's downs and ups from what the host set.</summary>
+        internal static void BeginFrame()
+        {
+            down = new HashSet<string>(held.Where(k => !wasHeld.Contains(k)));
+            up = new HashSet<string>(wasHeld.Where(k => !held.Contains(k)));
+            wasHeld.Clear(); wasHeld.UnionWith(held);
+            foreach (string k in pressOnce) held.Remove(k);
+            pressOnce.Clear();
+        }
+
+        public static bool GetKey(KeyCode key) { return wasHeld.Contains(key.ToString()); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key.ToString()); }
+        public static bool GetKey(string name) { return wasHeld.Contains(name); }
+        public static bool GetKeyDown(string name) { return down.Contains(name); }
+        public static bool GetKeyUp(string name) { return up.Contains(name); }
+        public static bool GetButton(string name) { return wasHeld.Contains(name); }
+        public static bool GetButtonDown(string name) { return down.Contains(name); }
+        public static bool GetButtonUp(string name) { return up.Contains(name); }
+        public static bool GetMouseButton(int button) { return wasHeld.Contains("Mouse" + button); }
+        public static bool GetMouseButtonDown(int button) { return down.Contains("Mouse" + button); }
+        public static bool GetMouseButtonUp(int button) { return up.Contains("Mouse" + button); }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+        public static float GetAxisRaw(string name) { return GetAxis(name); }
+        public static Vector3 mousePosition { get { return mousePositionValue; } }
+        public static bool anyKey { get { return wasHeld.Count > 0; } }
+        public static bool anyKeyDown { get { return down.Count > 0; } }
+        public static int touchCount { get { return touchList.Length; } }
+        public static Touch[] touches { get { return touchList; } }
+        public static Touch GetTouch(int index) { return touchList[index]; }
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static Vector3 acceleration { get; set; }
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        static void Write(LogType type, object message)
+        {
+            string line = (type == LogType.Log ? "" : type + ": ") + (message == null ? "Null" : message.ToString());
+            EngineHost.Log.Add(line);
+            if (type == LogType.Error || type == LogType.Exception) EngineHost.Errors.Add(line);
+            if (EngineHost.Echo) Console.WriteLine(line);
+        }
+        public static void Log(object message) { Write(LogType.Log, message); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message); }
+        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
+        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
+        public static void LogError(object message) { Write(LogType.Error, message); }
+        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
+        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
+        public static void Break() { }
+        public static bool isDebugBuild { get { return true; } }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { Chinese = 6, English = 10, Unknown = 42 }
+
+    public static class Application
+    {
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static string version { get { return "1.0"; } }
+        public static string identifier { get { return "com.game.app"; } }
+        public static string bundleIdentifier { get { return identifier; } }
+        public static string productName { get { return "Game"; } }
+        public static string persistentDataPath { get { return EngineHost.SaveFolder; } }
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        /// <summary>True once Quit was called; the host decides what to do with it.</summary>
+        public static bool quitRequested { get; private set; }
+        public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
+
+        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
+        public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
+        public static int levelCount { get { return EngineHost.BuildScenes.Count; } }
+        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
+        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
+        public static void LoadLevelAdditive(string name) { SceneManagement.SceneManager.LoadScene(name, SceneManagement.LoadSceneMode.Additive); }
+        public static void LoadLevelAdditive(int index) { SceneManagement.SceneManager.LoadScene(index, SceneManagement.LoadSceneMode.Additive); }
+        public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
+        public static AsyncOperation LoadLevelAsync(int index) { return SceneManagement.SceneManager.LoadSceneAsync(index); }
+        public static AsyncOperation LoadLevelAdditiveAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name, SceneManagement.LoadSceneMode.Additive); }
+    }
+
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+        public static float dpi { get { return 160f; } }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static int sleepTimeout { get; set; }
+    }
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { Debug.Log("Handheld.Vibrate"); }
+    }
+
+    /// <summary>Kept in memory, and written to PlayerPrefs.json in the save folder at every change.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> values;
+        static string FilePath { get { return Path.Combine(EngineHost.SaveFolder, "PlayerPrefs.json"); } }
+
+        static Dictionary<string, object> Values { get { if (values == null) Load(); return values; } }
+
+        internal static void Load()
+        {
+            values = new Dictionary<string, object>();
+            if (!File.Exists(FilePath)) return;
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(FilePath)))
+                foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+                {
+                    JsonElement v = p.Value;
+                    if (v.ValueKind == JsonValueKind.String) values[p.Name] = v.GetString();
+                    else if (v.TryGetProperty("i", out JsonElement i)) values[p.Name] = i.GetInt32();
+                    else if (v.TryGetProperty("f", out JsonElement f)) values[p.Name] = f.GetSingle();
+                }
+        }
+        public static void Save()
+        {
+            Directory.CreateDirectory(EngineHost.SaveFolder);
+            Dictionary<string, object> o = new Dictionary<string, object>();
+            foreach (KeyValuePair<string, object> p in Values)
+                o[p.Key] = p.Value is int i ? new Dictionary<string, object> { { "i", i } }
+                         : p.Value is float f ? new Dictionary<string, object> { { "f", f } } : p.Value;
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(o));
+        }
+
+        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
+        public static void SetString(string key, string value) { Values[key] = value; Save(); }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
+        public static void DeleteAll()
+        {
+            values = new Dictionary<string, object>();
+            if (File.Exists(FilePath)) File.Delete(FilePath);
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class PropertyAttribute : Attribute { }
+    public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } public ContextMenu(string itemName, bool isValidateFunction) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class ContextMenuItemAttribute : PropertyAttribute { public ContextMenuItemAttribute(string name, string function) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+        public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
+    }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } public string fileName { get; set; } public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
+}
