@@ -9,6 +9,17 @@ using System;
  * 每个窗口的变化逻辑需要从GameWindowInterface继承，在Awake时注册自己的实例
  * OpenWindow(GameWindow):打开制定窗口并记录上一次窗口，自动关闭上一次窗口，再由窗口的OpenWindow()方法控制窗口的打开动作
  */
+/// <summary>The menu windows, each loaded from Resources/Window (see InitializeWindowData).</summary>
+public enum GameWindow
+{
+    None,
+    Shop,
+    DailyBonus,
+    LevelSelect,
+    Setting,
+    Help
+}
+
 [System.Serializable]
 public class GameWindowInfo
 {
