@@ -1,0 +1,19 @@
+// Stand-in for Unity Standard Assets: CrossPlatformInputManager answers from the engine's input axes and
+// buttons, which the host sets (EngineHost.SetAxis, SetButton). The Vehicles.Car namespace is only imported
+// (CarMachineCtrl.cs:2, MotorSkidPath.cs:4), so it holds one internal type that makes it exist.
+using UnityEngine;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        public static float GetAxis(string name) { return Input.GetAxis(name); }
+        public static bool GetButton(string name) { return Input.GetButton(name); }
+        public static bool GetButtonUp(string name) { return Input.GetButtonUp(name); }
+    }
+}
+
+namespace UnityStandardAssets.Vehicles.Car
+{
+    internal static class NamespaceMarker { }
+}
