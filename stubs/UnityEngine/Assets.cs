@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         public Texture2D texture { get; set; } = new Texture2D();
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Bounds bounds { get; set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
     }
