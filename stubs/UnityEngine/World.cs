@@ -91,7 +91,7 @@ namespace UnityEngine
                 {
                     if (f.IsLiteral) continue;
                     Entry e = new Entry { field = f, value = f.GetValue(null) };
-                    if (e.value is IDictionary d) e.pairs = d.Cast<DictionaryEntry>().ToArray();
+                    if (e.value is IDictionary d) { e.pairs = new DictionaryEntry[d.Count]; d.CopyTo(e.pairs, 0); }
                     else if (e.value is IList l && !(e.value is Array)) e.items = l.Cast<object>().ToArray();
                     if (!f.IsInitOnly || e.items != null || e.pairs != null) list.Add(e);
                 }
