@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityStandardAssets.Vehicles.Car;
+using DarkTonic.MasterAudio;
 
 public class CarMachineCtrl : MonoBehaviour
 {

@@ -11,6 +11,7 @@ using FluffyUnderware.Curvy;
 using GameDataEditor;
 using HighlightingSystem;
 using eeGames.Widget;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Park game rule.

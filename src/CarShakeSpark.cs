@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// 车辆变形脚本;

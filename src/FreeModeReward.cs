@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// 自由模式下收集任务点的奖励点

@@ -3,6 +3,7 @@ using ExtensityMethodLibrary;
 using FluffyUnderware.Curvy;
 using System.Collections.Generic;
 using UnityEngine;
+using DarkTonic.MasterAudio;
 
 
 /// <summary>

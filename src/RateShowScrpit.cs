@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using DarkTonic.MasterAudio;
 
 
     public class RateShowScrpit : MonoBehaviour, IPointerUpHandler

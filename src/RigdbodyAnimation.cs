@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using DarkTonic.MasterAudio;
 
 /// <summary>
 /// 因为性能问题，模型被撞采用开关刚体组件来处理。

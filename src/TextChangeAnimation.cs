@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using DarkTonic.MasterAudio;
 [RequireComponent(typeof(Text))]
 public class TextChangeAnimation : MonoBehaviour
 {

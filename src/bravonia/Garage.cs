@@ -5,6 +5,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using DarkTonic.MasterAudio;
 namespace bravonia
 {
     using EnhancedUI;
