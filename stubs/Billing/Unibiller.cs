@@ -1,5 +1,5 @@
 // Stand-in for the Unibill in-app purchase plugin (Unibiller, PurchasableItem, PurchaseType, UnibillDemo)
-// and the namespace of its Uniject library. The store answers unpaid: it sells only the products a test's own
+// The store answers unpaid: it sells only the products a test's own
 // call marked paid (Unibiller.SetPaidForTest), so otherwise a purchase never succeeds and nothing counts as
 // bought. A purchase and a restore end in the events onPurchaseComplete and onTransactionsRestored.
 using System;
@@ -82,7 +82,3 @@ public static class Unibiller
 /// <summary>Unibill's sample script; the game only looks for one in the scene.</summary>
 public class UnibillDemo : MonoBehaviour { }
 
-namespace Uniject
-{
-    internal static class NamespaceMarker { }
-}
