@@ -192,15 +192,17 @@ public class GameWindowInterface : MonoBehaviour
         {
             InitializeWindowData();
         }
+        GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
         if (LastWindow != wind)
         {
-            CloseLastWindow();
+            // The current window is hidden, not closed through CloseWindow, and recorded before
+            // ChangeLastWindow, so closing this window can restore it.
+            if (LastWindow != GameWindow.None)
+            {
+                GetWindow(LastWindow).CloseWindow();
+            }
+            tempWindow.lastWindow = LastWindow;
         }
-         
-        GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
-        // This is recorded before ChangeLastWindow, so closing this window can restore the one
-        // open before it.
-        tempWindow.lastWindow = LastWindow;
         // Both callbacks are replaced on every call. Passing null clears the earlier ones.
         tempWindow.OpenEvent = openEvent;
         tempWindow.CloseEvent = closeEvent;
@@ -232,8 +234,8 @@ public class GameWindowInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// Makes the window open before this one current again. The link is then cleared so a second
-    /// close restores nothing.
+    /// Opens the window open before this one again, with openEvent as its open callback, and makes
+    /// it current. The link is then cleared so a second close restores nothing.
     /// </summary>
     public static GameWindowInterface CloseWindow(GameWindow wind, Action openEvent = null)
     {
@@ -242,11 +244,18 @@ public class GameWindowInterface : MonoBehaviour
             InitializeWindowData();
         }
         GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
-        ChangeLastWindow(tempWindow.lastWindow);
+        GameWindow before = tempWindow.lastWindow;
+        ChangeLastWindow(before);
         tempWindow.lastWindow = GameWindow.None;
-        tempWindow.OpenEvent = openEvent;
         RemoveList(tempWindow);
         tempWindow.CloseWindow();
+        if (before != GameWindow.None)
+        {
+            GameWindowInterface previous = GetSingle(WindowInfo[before]);
+            previous.OpenEvent = openEvent;
+            AddList(previous);
+            previous.OpenWindow();
+        }
         return tempWindow;
     }
 
