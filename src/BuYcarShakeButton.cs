@@ -13,6 +13,6 @@ public class BuYcarShakeButton : MonoBehaviour
     /// </summary>
     public void Shake()
     {
-        milaTor.Widget.UITween.ShowTween("Shake",true);
+        eeGames.Widget.UITween.ShowTween("Shake",true);
     }
 }

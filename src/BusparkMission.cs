@@ -31,7 +31,7 @@ public class BusParkMission : MonoBehaviour
         detect = true;
         info = obj.GetComponent<BusRoadInfo>();
         list[nowindex].WalkToTarget(info.list);
-        milaTor.Widget.UITween.ShowTween("OpenBusDoor", true);
+        eeGames.Widget.UITween.ShowTween("OpenBusDoor", true);
         Invoke("NextPeople", 2);
         // Scaling to zero hides this object while its Invoke calls keep running.
         transform.localScale = Vector3.zero;
@@ -60,7 +60,7 @@ public class BusParkMission : MonoBehaviour
                 return;
         }
                 Destroy(transform.parent.gameObject);
-                milaTor.Widget.UITween.HideTween("OpenBusDoor2", true);
+                eeGames.Widget.UITween.HideTween("OpenBusDoor2", true);
                 NotificationCenter.DefaultCenter.PostNotification(this, "BusPeopleGoInOver");
         
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using eeGames.Widget;
 
 public class ChangeImage : MonoBehaviour
 {

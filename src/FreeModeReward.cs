@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using DarkTonic.MasterAudio;
+using eeGames.Widget;
 
 /// <summary>
 /// 自由模式下收集任务点的奖励点

@@ -25,7 +25,7 @@ public class ModeSelect_Level : ModeSelectBaseButton
     {
         base.PlayMode();
         // Close the mode menu before opening the level panel.
-        wSingleton<milaTor.Widget.WidgetManager>.Instance.Pop(milaTor.Widget.WidgetName.ModesSelectPanel, true);
+        eeGames.Widget.WidgetManager.Instance.Pop(eeGames.Widget.WidgetName.ModesSelectPanel, true);
         ModeInfo.GetSington().IsInFreeMode = false;
         ModeInfo.GetSington().IsInLevelMode = true;
         LevelAndScenePanelControl.instance.Show();
