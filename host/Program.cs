@@ -14,6 +14,7 @@ public static class Program
         UnityEngine.SceneManagement.SceneManager.SetLoadedScene("Cover");
 
         global::Main main = global::Main.Sington();
+        SDKManager.Instance();
         EngineHost.RunFor(1f);
 
         GameDataEditor.GDEUserDataData user = main.GetUserData();

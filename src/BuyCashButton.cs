@@ -35,7 +35,9 @@ public class BuyCashButton : SDKComponent
         Debug.Log("BuyOK");
         if (removeAd)
         {
-
+            SDKManager.Instance().CloseAdMobeBannerAllTheTime();
+            SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
+            SDKManager.Instance().HideBannerAd();
         }
     }
 }

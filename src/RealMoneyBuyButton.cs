@@ -30,5 +30,11 @@ using System;
         public override void BuySucceeded()
         {
             availableAction();
+            if (isRemoveAD)
+            {
+                SDKManager.Instance().CloseAdMobeBannerAllTheTime();
+                SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
+                SDKManager.Instance().HideBannerAd();
+            }
         }
     }

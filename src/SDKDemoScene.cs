@@ -45,8 +45,8 @@ public class SDKDemoScene : MonoBehaviour {
 
 	public void ShowAd()
 	{
-		// When count is exactly 1 a plain interstitial is shown; any other value shows a video.
-		SDKManager.InterstitialAdsType type = count == 1 ? SDKManager.InterstitialAdsType.InterstitialAd : SDKManager.InterstitialAdsType.InterstitialVideo; 
+		// When count is exactly 1 a plain interstitial is shown; any other value shows the full-screen house ad.
+		SDKManager.InterstitialAdsType type = count == 1 ? SDKManager.InterstitialAdsType.InterstitialAd : SDKManager.InterstitialAdsType.FullScreenInterstitialHouseAd; 
 		SDKManager.Instance().ShowInterstitialAds (type, false);
 	}
 

@@ -87,7 +87,7 @@ public class SDKManager : MonoBehaviour
     private static void CheckPromotBannerState(GameObject specialitem)
     {
         bool isWantShowBannerFlag = false;
-        if (Instance().isAdmobBannerOpen && IronSourceAdsManagers.IsWantShowShowBanner())
+        if (Instance().isAdmobBannerOpen && Instance().isHouseadOpen && IronSourceAdsManagers.IsWantShowShowBanner())
         {
             if (IronSourceAdsManagers.IsWaitingLoadingBanner())
             {
@@ -176,7 +176,10 @@ public class SDKManager : MonoBehaviour
 		Debug.Log("Check Ad State : "  + alwayCloseAllAdsAfterPurchaseSuccess + " --> " + Time.time);
 		if (alwayCloseAllAdsAfterPurchaseSuccess && TotalPurchaseCount() > 0)
 		{
-			
+			CloseAdMobeBannerAllTheTime();
+			CloseAdMobeInterstitialAllTheTime();
+			CloseHouseAdAllTheTime();
+			HideBannerAd();
 		}
 	}
 		
@@ -186,7 +189,9 @@ public class SDKManager : MonoBehaviour
 	}
 	void InitBill()
 	{		
-		
+		InitCanRestoreFlag();
+		Unibiller.onPurchaseComplete += item => OnBuy();
+		Unibiller.onTransactionsRestored += onTransactionsRestoredEvent;
 	}
 
     public  void BillItem(SDKComponent target, string id)
@@ -340,12 +345,12 @@ public class SDKManager : MonoBehaviour
 
     public bool IsInterstitialHouseAdReady()
     {
-        return PromotSystemManagers.Instance().IsPromotInterstitialReady();
+        return isHouseadOpen && PromotSystemManagers.Instance().IsPromotInterstitialReady();
     }
 
     public bool IsFullScreenInterstitialHouseAdReady()
     {
-        return PromotSystemManagers.Instance().IsPromotFullScreenInterstitialReady();
+        return isHouseadOpen && PromotSystemManagers.Instance().IsPromotFullScreenInterstitialReady();
     }
 
     //檢查Banner廣告是否可顯示
@@ -480,7 +485,7 @@ public class SDKManager : MonoBehaviour
                 
             else if(adType == InterstitialAdsType.InterstitialHouseAd || adType == InterstitialAdsType.FullScreenInterstitialHouseAd)
             {
-                if (PromotSystemManagers.Instance().enablePromot)
+                if (isHouseadOpen && PromotSystemManagers.Instance().enablePromot)
                 {
                     if (adType == InterstitialAdsType.InterstitialHouseAd)
                     {

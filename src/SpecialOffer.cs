@@ -19,6 +19,9 @@ public class SpecialOffer : SDKComponent
         Debug.Log("BuyOK");
         if (removeAd)
         {
+            SDKManager.Instance().CloseAdMobeBannerAllTheTime();
+            SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
+            SDKManager.Instance().HideBannerAd();
         }
         Destroy(gameObject);
     }
