@@ -190,6 +190,94 @@ public class SdkTests : GameTest
         Assert.Null(GameObject.Find("ExitGame"));
     }
 
+    [Fact]
+    public void A9_remove_ads_button_resumes_time_and_opens_its_purchase_panel_until_the_ads_are_off()
+    {
+        SDKManager.Instance();
+        TimeManager.scale = 0f;
+        RemoveAdButton button = PlaceUI<RemoveAdButton>();
+        button.gameObject.AddComponent<Image>();
+        EngineHost.Frame();
+        button.OnPointerUp(null);
+        Assert.Equal(1f, TimeManager.scale);
+        Assert.Equal(1, eeGames.Widget.WidgetManager.Instance.nowStackSize);
+        Assert.NotNull(GameObject.Find("PurchaseRemoveAdPanel"));
+
+        SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
+        RemoveAdButton greyed = PlaceUI<RemoveAdButton>();
+        greyed.gameObject.AddComponent<Image>();
+        EngineHost.Frame();
+        greyed.OnPointerUp(null);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), greyed.GetComponent<Image>().color);
+        Assert.Equal(1, eeGames.Widget.WidgetManager.Instance.nowStackSize);
+    }
+
+    [Fact]
+    public void A11_unlock_dialog_buys_with_coins_after_a_reward_ad_or_with_real_money_once_paid()
+    {
+        NewUnlockItem dialog = PlaceUI<NewUnlockItem>();
+        dialog.MoneyText = PlaceUI<Text>();
+        dialog.watchbutton = PlaceUI<RewardWatchAdButton>();
+        dialog.realmoneybutton = PlaceUI<RealMoneyBuyButton>();
+        dialog.realmoneybutton.adStateAvailableText = PlaceUI<Text>();
+        int coins = 0, watched = 0, real = 0;
+        dialog.SetMoneyButton("300", () => coins++, () => watched++);
+        Assert.Equal("300", dialog.MoneyText.text);
+        dialog.BuyItem();
+        dialog.watchbutton.OnWatchAd();
+        EngineHost.Frames(2);
+        Assert.Equal(1, coins);
+        Assert.Equal(1, watched);
+
+        dialog.SetRealMoneyButton("300", "car2_real", "$0.99", () => coins++, () => real++);
+        Assert.Equal("$0.99", dialog.realmoneybutton.adStateAvailableText.text);
+        dialog.realmoneybutton.OnRealMoneyBuy();
+        Assert.Equal(0, real);
+        Unibiller.SetPaidForTest("car2_real", PurchaseType.NonConsumable);
+        dialog.realmoneybutton.OnRealMoneyBuy();
+        EngineHost.Frames(2);
+        Assert.Equal(1, real);
+        Assert.False(SDKManager.Instance().isAdmobInterstitialOpen);
+    }
+
+    [Fact]
+    public void A12_sdk_demo_scene_and_ad_test_panel_buttons_reach_the_services()
+    {
+        UnityEngine.SceneManagement.SceneManager.SetLoadedScene("Game");
+        SDKDemoScene demo = Inactive<SDKDemoScene>();
+        demo.gameScenName = "Game";
+        demo.timeScaleText = PlaceUI<Text>();
+        demo.levelIndexInputField = PlaceUI<InputField>();
+        demo.levelInputField = PlaceUI<InputField>();
+        demo.gameObject.SetActive(true);
+        EngineHost.Frame();
+        Assert.Equal(1, Lines("Full screen house interstitial shown"));
+        Assert.Contains("AnalyticsEvent: Change Scene Game  Count: 0", EngineHost.Log);
+        demo.levelIndexInputField.text = "1";
+        demo.LevelIndexChange();
+        demo.ShowAd();
+        Assert.Equal(1, Lines("IronSourceAdsManagers: Interstitial shown"));
+        demo.levelInputField.text = "3";
+        demo.TriggerComplete();
+        Assert.Contains("PromotSystemManagers: Open more games list", EngineHost.Log);
+        demo.SetTimeScaleFreeze();
+        EngineHost.Frame();
+        Assert.Equal("0", demo.timeScaleText.text);
+        demo.SetTimeScaleNormal();
+
+        AdsTestDemo panel = Inactive<AdsTestDemo>();
+        panel.console = PlaceUI<ScrollableText>();
+        panel.gameObject.SetActive(true);
+        EngineHost.Frame();
+        panel.LoadBannerAd(true);
+        panel.ShowRewardVideo();
+        EngineHost.Frames(2);
+        Assert.True(SDKManager.Instance().IsBannerAdReady());
+        Assert.False(IronSourceAdsManagers.IsWantShowShowBanner());
+        Assert.Contains(panel.console.messages, m => m.EndsWith("--> Banner load, hidden"));
+        Assert.Contains(panel.console.messages, m => m.EndsWith("--> OnRewardAdCompleted"));
+    }
+
     // ---- the rules the jobs rest on ----
 
     [Fact]
