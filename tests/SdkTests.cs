@@ -7,8 +7,6 @@ using Xunit;
 
 public class SdkTests : GameTest
 {
-    public SdkTests() { EngineHost.Log.Clear(); }
-
     /// <summary>A scene object that buys and watches through SDKManager; counts the answers it gets.</summary>
     class Buyer : SDKComponent
     {

@@ -49,6 +49,8 @@ namespace UnityEngine
         public static void Reset(bool keepSaves, params Assembly[] alsoReset)
         {
             World.Clear();
+            Log.Clear();
+            Errors.Clear();
             StaticState.Reset(typeof(EngineHost).Assembly);
             foreach (Assembly a in alsoReset) StaticState.Reset(a);
             if (keepSaves) PlayerPrefs.Load(); else PlayerPrefs.DeleteAll();
