@@ -140,7 +140,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
         }
     }
 
-    public void BeginGetOn(CurvySpline targetCurvySpline, Transform endTargetTransform, float delayTime = 0.5f) {
+    public void BeginGetOn(CurvySpline targetCurvySpline, Transform endTargetTransform = null, float delayTime = 0.5f) {
         Debug.Log("BeginGetOn" + targetCurvySpline.name);
 
         getOnTargetEndPosition = endTargetTransform;
