@@ -39,7 +39,7 @@ public class MissionMiniMap : MiniMap
     /// </summary>
     public GameObject GetMapPointPrefab(MiniMapPoint miniPoint)
     {
-        if (miniPoint.type != MiniMapPoint.MiniPointType.playerPosition && miniPoint.missionBaseNode != null)
+        if (miniPoint.type != MiniMapPoint.MiniPointType.Player && miniPoint.missionBaseNode != null)
         {
             typeId nodeType = miniPoint.missionBaseNode.type;
 
@@ -96,7 +96,7 @@ public class MissionMiniMap : MiniMap
         {
             for (int i = 0; i < points.Count; i++)
             {
-                if (points[i].type == MiniMapPoint.MiniPointType.playerPosition)
+                if (points[i].type == MiniMapPoint.MiniPointType.Player)
                 {
                     // Indexes mapPoints with the loop index over points, relying on the two lists
                     // being aligned.
@@ -179,7 +179,7 @@ public class MissionMiniMap : MiniMap
             }
             else
             {
-                ToggleMiniMapPointMapViewItem(targetpoints[i]);
+                ToggleMiniMapPointMapViewItem(targetpoints[i], true);
             }
         }
 
@@ -200,7 +200,7 @@ public class MissionMiniMap : MiniMap
             positionSave.y = points[i].transform.position.z;
             mapPoints[i].transform.localPosition = (centeroffset + positionSave) * scale;
 
-            if (points[i].type == MiniMapPoint.MiniPointType.playerPosition)
+            if (points[i].type == MiniMapPoint.MiniPointType.Player)
             {
                 mapPoints[i].transform.localEulerAngles = new Vector3(0f, 0f, -points[i].transform.eulerAngles.y);
                 // Saved for the later markers in this loop and for target markers; markers before
@@ -251,16 +251,16 @@ public class MissionMiniMap : MiniMap
             }
             else
             {
-                ToggleMiniMapPointMapViewItem(mapPoints[i]);
+                ToggleMiniMapPointMapViewItem(mapPoints[i], true);
             }
 
-            if (followPlayer && points[i].type == MiniMapPoint.MiniPointType.playerPosition)
+            if (followPlayer && points[i].type == MiniMapPoint.MiniPointType.Player)
             {
                 // Moves the map opposite to the player marker so the player stays centered.
                 map.anchoredPosition = -mapPoints[i].transform.localPosition;
             }
 
-            if (isAngleFollowPlayer && points[i].type == MiniMapPoint.MiniPointType.playerPosition)
+            if (isAngleFollowPlayer && points[i].type == MiniMapPoint.MiniPointType.Player)
             {
                 center.localEulerAngles = -mapPoints[i].transform.localEulerAngles;
             }
@@ -315,7 +315,7 @@ public class MissionMiniMap : MiniMap
         mapPoint.pointImg.sprite = miniPoint.pointSptite;
 
         //任务点需要调整图片的 pivot（中心点）
-        if (miniPoint.type != MiniMapPoint.MiniPointType.playerPosition && miniPoint.missionBaseNode != null)
+        if (miniPoint.type != MiniMapPoint.MiniPointType.Player && miniPoint.missionBaseNode != null)
         {
             // 根据当前 pivot 值计算百分比
             Vector2 spritePivotPercent = GetSpritePivotPercent(miniPoint.pointSptite);
@@ -325,7 +325,7 @@ public class MissionMiniMap : MiniMap
             mapPoint.pointImg.rectTransform.anchoredPosition = Vector2.zero;
         }
 
-        mapPoint.transform.SetParent(miniPoint.type == MiniMapPoint.MiniPointType.playerPosition ? map : MissionItemParent());
+        mapPoint.transform.SetParent(miniPoint.type == MiniMapPoint.MiniPointType.Player ? map : MissionItemParent());
         mapPoint.alwaysShow = miniPoint.alwaysShow;
         mapPoint.pointImg.rectTransform.sizeDelta = new Vector2(miniPoint.width, miniPoint.height);
 
@@ -341,7 +341,7 @@ public class MissionMiniMap : MiniMap
         // Native size runs after sizeDelta, so the sprite's own size wins over width and height.
         mapPoint.pointImg.SetNativeSize();
         mapPoint.pointImg.color = miniPoint.uiColor;
-        if (miniPoint.type == MiniMapPoint.MiniPointType.playerPosition)
+        if (miniPoint.type == MiniMapPoint.MiniPointType.Player)
         {
             mapPoint.receiveImg.enabled = false;
             player = mapPoint;
@@ -416,7 +416,7 @@ public class MissionMiniMap : MiniMap
         point.isReceived();
         for (int i = 0; i < mapPoints.Count; i++)
         {
-            if (MiniMapPoint.MiniPointType.playerPosition != mapPoints[i].miniPointType
+            if (MiniMapPoint.MiniPointType.Player != mapPoints[i].miniPointType
                 && mapPoints[i] != point)
                 mapPoints[i].noIsReceivedMission();
         }
