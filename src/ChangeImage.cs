@@ -62,11 +62,9 @@ public class ChangeImage : MonoBehaviour
             AddToGroupChangeImage();
         }
         _image = GetComponent<Image>();
-        // An Image that is added here is not stored in _image, so sprite swaps stay off until the
-        // next Awake.
         if (!_image)
         {
-            gameObject.AddComponent<Image>();
+            _image = gameObject.AddComponent<Image>();
         }
         button = GetComponent<Button>();
         if (!button)

@@ -19,11 +19,9 @@ public class LevelUIControl : MonoBehaviour {
 		if(debugLog)
 		Debug.LogError (this.gameObject.name + " -> HideUI : " + Time.realtimeSinceStartup, this.gameObject);
 
-		// The fade-out must finish before deactivating, so the object is switched off 0.1 seconds
-		// after the tween's show time.
 		uitween.Hide ();
 
-		DOVirtual.DelayedCall (uitween.showTime + 0.1f, delegate {
+		DOVirtual.DelayedCall (uitween.hideDelayTime + uitween.hideTime + 0.1f, delegate {
 
 			uitween.gameObject.SetActive(false);
 		});

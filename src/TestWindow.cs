@@ -57,6 +57,6 @@ public class TestWindow : MonoBehaviour {
     public void OpenGarage()
     {
         GameWindowInterface.CloseWindow(GameWindow.Shop);
-        GameWindowInterface.CloseWindow(GameWindow.Help);
+        GameWindowInterface.CloseWindow(GameWindow.Setting);
     }
 }

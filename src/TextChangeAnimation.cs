@@ -319,7 +319,7 @@ public class TextChangeAnimation : MonoBehaviour
         {
             soundEffect.Play();
         }
-        else
+        else if (soundEffect == null)
         {
             soundEffect = SoundSetting.PlaySoundWithReturn(soundName,1);
         }
