@@ -105,12 +105,10 @@ public class AIBrake : MonoBehaviour
         if (runtime <= time)
         {
             var t = runtime / time;
-            // Interpolates from the position saved at the last arrival to the target over the
-            // given time; runtime wraps to 0 afterwards and starts again from oldPosition.
-            this.transform.position = Vector3.Slerp(oldPosition, targetPoint.position, t);
+            this.transform.position = Vector3.Lerp(oldPosition, targetPoint.position, t);
         }
         else {
-            runtime = 0;
+            this.transform.position = targetPoint.position;
         }
     }
 
@@ -125,6 +123,7 @@ public class AIBrake : MonoBehaviour
         {
 
              pathLenth = pathLenth - 1;
+             runtime = 0;
            
                 targetPoint = pathPoints[pathLenth - 1].transform;
                 oldPosition = this.transform.position;

@@ -234,12 +234,12 @@ public class CarShakeSpark : MonoBehaviour
     {
         for (int i = 0; i < contactSparkeList.Count; i++)
         {
-            // Stops at the first spark still playing, so a busy early slot blocks the later ones.
             if (contactSparkeList[i].isPlaying)
-                return;
+                continue;
             contactSparkeList[i].transform.position = contactPoint;
             contactSparkeList[i].enableEmission = true;
             contactSparkeList[i].Play();
+            return;
 
         }
 

@@ -51,17 +51,13 @@ public class MotorHandControl : MonoBehaviour {
     }
     public void handRotateAnimation()
     {
-        Quaternion q = transform.localRotation;
-        Vector3 ea = q.eulerAngles;
+        Vector3 ea = Vector3.zero;
         ea.x -= rotateAngle;
-        // The rotation passed is the current euler angles minus rotateAngle on x, rather than only
-        // rotateAngle, so the rotation applied depends on the current pose.
         transform.DOBlendableLocalRotateBy(ea, rotateTime);
     }
     public void reverdhandRotate()
     {
-        Quaternion q = transform.localRotation;
-        Vector3 ea = q.eulerAngles;
+        Vector3 ea = Vector3.zero;
         ea.x += rotateAngle;
         transform.DOBlendableLocalRotateBy(ea, reverdRotateTime);
     }

@@ -7,8 +7,6 @@ public class RoadPoint : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Road points live only until the first frame.
-        Destroy(gameObject);
 
     }
 
