@@ -77,7 +77,13 @@ namespace UnityEngine
             foreach (Entry e in entries)
             {
                 if (!e.field.IsInitOnly) e.field.SetValue(null, e.value);
-                if (e.items != null) { IList l = (IList)e.value; l.Clear(); foreach (object o in e.items) l.Add(o); }
+                if (e.items != null)
+                {
+                    Type ct = e.value.GetType();
+                    ct.GetMethod("Clear", Type.EmptyTypes).Invoke(e.value, null);
+                    MethodInfo add = ct.GetMethod("Add");
+                    foreach (object o in e.items) add.Invoke(e.value, new[] { o });
+                }
                 if (e.pairs != null) { IDictionary d = (IDictionary)e.value; d.Clear(); foreach (DictionaryEntry p in e.pairs) d[p.Key] = p.Value; }
             }
         }
@@ -94,7 +100,8 @@ namespace UnityEngine
                     if (f.IsLiteral) continue;
                     Entry e = new Entry { field = f, value = f.GetValue(null) };
                     if (e.value is IDictionary d) { e.pairs = new DictionaryEntry[d.Count]; d.CopyTo(e.pairs, 0); }
-                    else if (e.value is IList l && !(e.value is Array)) e.items = l.Cast<object>().ToArray();
+                    else if (e.value is IEnumerable c && !(e.value is Array) && !(e.value is string) && e.value.GetType().GetMethod("Clear", Type.EmptyTypes) != null && e.value.GetType().GetMethod("Add") != null)
+                        e.items = c.Cast<object>().ToArray();
                     if (!f.IsInitOnly || e.items != null || e.pairs != null) list.Add(e);
                 }
             }
