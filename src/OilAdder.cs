@@ -18,6 +18,10 @@ public class OilAdder {
         return PlayerPrefs.GetFloat("OilPesent", 100);
     }
 
+    public void FillUp() {
+        PlayerPrefs.SetFloat("OilPesent", 100);
+    }
+
     public bool IsRealMoneyOilBuyState {
         get { return PlayerPrefs.GetInt("RealMoneyOilBuyState", 0) == 1; }
     }
