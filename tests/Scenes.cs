@@ -1,0 +1,140 @@
+// The driving scene ("ingame") as its scene file would hold it, for the tests of every issue that drives: the
+// rule with its inspector fields, the follow camera with its presets, the HUD with the panels the rule
+// switches, the time of day, the mission centre with its spawn point (or the level's own spawn point), and
+// the player's bike, which the spawn point loads from Resources "Bus/car1" on the first frame.
+using System.Collections.Generic;
+using eeGames.Widget;
+using UnityEngine;
+using UnityEngine.UI;
+
+public enum DriveMode { Career, Guide, Level, Free }
+
+public class DrivingScene
+{
+    public CarParkGameRule rule;
+    public SmoothFollow camera;
+    public CarParkUICtrl hud;
+    public MissionControlCenter missions;
+    public CarSpawnPoint spawn;
+    public RMCRealisticMotorcycleController bike { get { return rule.userCar; } }
+
+    /// <summary>The HUD tween of that name (the rule plays them by name).</summary>
+    public UITween Tween(string id) { return hud.transform.Find(id).GetComponent<UITween>(); }
+}
+
+public static class Scenes
+{
+    public static readonly string[] Cameras = { "Camera1", "Camera2", "FirstView", "AnimationCamera", "RotationCamera", "Dead", "RightSide", "LeftSide", "Cam2" };
+    static readonly string[] Tweens = { "AnimationCloseUI", "BestStar1", "BestStar2", "BestStar3", "Star1", "Star2", "Star3", "winOver", "winOverButton", "freeModeReward", "FreeModeRewardPanel", "RewardPanel", "MissionRight", "rewardBtn" };
+
+    /// <summary>
+    /// The scene in that mode, as the mode menu leaves the flags: Career is a returning player (the mission
+    /// centre's spawn point), Guide the first entry (the guide level's point), Level the level mode at
+    /// UserData.nowlevel (the level's point), Free the free mode. Without the mission centre, the level's
+    /// point starts the bike in every mode. Objects wake here and start on the next frame.
+    /// </summary>
+    public static DrivingScene Driving(DriveMode mode = DriveMode.Career, bool missionCentre = true)
+    {
+        ModeInfo.GetSington().IsInLevelMode = mode == DriveMode.Level;
+        ModeInfo.GetSington().IsInFreeMode = mode == DriveMode.Free;
+        PlayerPrefs.SetInt("FirstEnterInGame", mode == DriveMode.Guide ? 0 : 1);
+        List<GameObject> sleeping = new List<GameObject>();
+        DrivingScene s = new DrivingScene();
+
+        LanvozaDayTimeSystem day = Add<LanvozaDayTimeSystem>("DayTime", null, sleeping);
+
+        s.camera = Add<SmoothFollow>("FollowCamera", null, sleeping);
+        foreach (string name in Cameras) s.camera.followDatas.Add(new SmoothFollowData { name = name });
+        FollowCameraRotation rotation = s.camera.gameObject.AddComponent<FollowCameraRotation>();
+        rotation.normalTargetCameraParent = s.camera.transform;
+        rotation.targetCamera = Add<Camera>("Camera", s.camera.transform, null);
+
+        s.hud = Add<CarParkUICtrl>("HUD", null, sleeping);
+        Transform hud = s.hud.transform;
+        s.hud.timeText = Add<Text>("Time", hud, null);
+        s.hud.starTimeText = Add<Text>("StarTime", hud, null);
+        s.hud.infoText = Add<Text>("Info", hud, null);
+        s.hud.infoText.gameObject.SetActive(false);
+        s.hud.goodText = Add<Text>("Goods", hud, null);
+        s.hud.skipButton = Add<Button>("Skip", hud, null).gameObject;
+        s.hud.controlUI = Add<Image>("Controls", hud, null).gameObject;
+        s.hud.pausePanel = Panel("Pause", hud);
+        s.hud.failPanel = Panel("Fail", hud);
+        s.hud.winPanel = Panel("Win", hud);
+        s.hud.starMoneyText = Add<Text>("StarMoney", s.hud.winPanel.transform, null);
+        s.hud.timeMoneyText = Add<Text>("TimeMoney", s.hud.winPanel.transform, null);
+        s.hud.starInfoText = Add<Text>("StarInfo", s.hud.winPanel.transform, null);
+        s.hud.timeInfoText = Add<Text>("TimeInfo", s.hud.winPanel.transform, null);
+        s.hud.totalMoneyText = Add<Text>("TotalMoney", s.hud.winPanel.transform, null);
+        foreach (string id in Tweens) Add<UITween>(id, hud, null).tweenName = id;
+        FreeModeReward coins = Add<FreeModeReward>("FreeModeReward", hud, null);
+        coins.gameObject.AddComponent<Image>();
+        coins.rewardText = Add<Text>("Coins", coins.transform, null);
+        coins.money = 100;
+
+        if (missionCentre)
+        {
+            s.missions = Add<MissionControlCenter>("MissionControlCenter", null, sleeping);
+            s.missions.spawnPoints = new GameObject("SpawnPoints");
+            s.missions.spawnPoints.transform.SetParent(s.missions.transform, false);
+        }
+
+        CarParkGameRule rule = s.rule = Add<CarParkGameRule>("GameRule", null, sleeping);
+        rule.dayTimeSystem = day;
+        rule.followCamera = s.camera;
+        rule.uiCtrl = s.hud;
+        rule.controlRoot = s.hud.controlUI.transform;
+        rule.cameraList = new[] { "Camera1", "Camera2", "FirstView" };
+        rule.banenrToggle = Add<BannerToggler>("Banner", hud, null);
+        rule.freeModeTip = Panel("FreeModeTip", hud);
+        rule.freeModePanel = Add<FreeModeRewardPanel>("FreeModeRewardPanel", hud, null);
+        rule.freeModePanel.rewardText = Add<Text>("Coins", rule.freeModePanel.transform, null);
+        rule.freeModePanel.gameObject.SetActive(false);
+        rule.rewardPanel = Add<MissionRewardPanel>("MissionRewardPanel", hud, null);
+        rule.rewardPanel.rewardText = Add<Text>("Reward", rule.rewardPanel.transform, null);
+        rule.rewardPanel.missionInfo = Add<Text>("Info", rule.rewardPanel.transform, null);
+        rule.rewardPanel.watchad = Add<WatchAdButtonWithTwoStates>("WatchAd", rule.rewardPanel.transform, null);
+        rule.rewardPanel.continueMissionButton = Add<Button>("Continue", rule.rewardPanel.transform, null).gameObject;
+        rule.rewardPanel.gameObject.SetActive(false);
+
+        // The city's spawn point serves a returning player and free mode; otherwise the level brings its own.
+        bool cityPoint = missionCentre && (mode == DriveMode.Career || mode == DriveMode.Free);
+        Transform level = cityPoint ? s.missions.spawnPoints.transform : new GameObject("Level").transform;
+        s.spawn = Add<CarSpawnPoint>("CarSpawnPoint", level, null);
+        if (cityPoint) s.missions.carSpawnPointList.Add(s.spawn);
+
+        foreach (GameObject go in sleeping) go.SetActive(true);
+        return s;
+    }
+
+    /// <summary>
+    /// The scene, started: the bike is placed and bound, the rider has mounted and the engine runs
+    /// (the player has control unless in the guide).
+    /// </summary>
+    public static DrivingScene Started(DriveMode mode = DriveMode.Career, bool missionCentre = true)
+    {
+        DrivingScene s = Driving(mode, missionCentre);
+        EngineHost.RunFor(5f);
+        return s;
+    }
+
+    static GameObject Panel(string name, Transform parent)
+    {
+        GameObject panel = Add<Image>(name, parent, null).gameObject;
+        panel.SetActive(false);
+        return panel;
+    }
+
+    /// <summary>A new object with the component; one that goes in sleeping wakes when the scene is complete.</summary>
+    static T Add<T>(string name, Transform parent, List<GameObject> sleeping) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        if (sleeping != null)
+        {
+            go.SetActive(false);
+            sleeping.Add(go);
+        }
+        return go.AddComponent<T>();
+    }
+}
