@@ -646,7 +646,7 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
     /// 去除一个点
     /// </summary>
     /// <param name="miniPoint"></param>
-    public void RemovePoint(MiniMapPoint miniPoint)
+    public virtual void RemovePoint(MiniMapPoint miniPoint)
     {
         for (int i = 0; i < points.Count; i++)
         {

@@ -8,13 +8,9 @@ public class MiniMapKuai : MonoBehaviour
     public float size = 130;
     public Color uiColor = Color.white;
 
-	/// <summary>
-	/// Start and OnEnable both register, so the first activation adds two tiles. OnDisable removes
-	/// only the most recent one.
-	/// </summary>
 	void Start ()
 	{
-	    if (MiniMap.single != null)
+	    if (MiniMap.single != null && inMiniMapUI == null)
 	    {
 	        MiniMap.single.AddMapKuai(this);
 	    }        

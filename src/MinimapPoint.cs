@@ -69,6 +69,12 @@ public class MiniMapPoint : MonoBehaviour
     {
     }
 
+    void OnDestroy()
+    {
+        if (MapControlCenter.single != null)
+            MapControlCenter.single.removePoint(this);
+    }
+
     /// <summary>
     /// ShowPoint and HidePoint keep isforceShow in step with registration, so a point hidden before
     /// Start stays hidden.

@@ -171,15 +171,15 @@ public class MissionMiniMap : MiniMap
 
             if (!targetpoints[i].alwaysShow && disactiveOutRangePoints && !isOpen)
             {
-                vec3Save = targetpoints[i].inMiniMapUI.transform.position;
+                vec3Save = targetMapPoints[i].transform.position;
                 // Non-pinned markers hide only beyond twice the range, so they fade out past the
                 // visible edge rather than at it.
                 bool isHide = Vector3.Distance(vec3Save, center.position) > 2 * range;
-                ToggleMiniMapPointMapViewItem(targetpoints[i], !isHide);
+                ToggleMiniMapPointMapViewItem(targetMapPoints[i], !isHide);
             }
             else
             {
-                ToggleMiniMapPointMapViewItem(targetpoints[i], true);
+                ToggleMiniMapPointMapViewItem(targetMapPoints[i], true);
             }
         }
 
@@ -296,6 +296,17 @@ public class MissionMiniMap : MiniMap
         targetpoints.Remove(point);
         Destroy(targetMapPoints[index].gameObject);
         targetMapPoints.RemoveAt(index);
+    }
+
+    public override void RemovePoint(MiniMapPoint miniPoint)
+    {
+        int index = points.IndexOf(miniPoint);
+        if (index < 0)
+            return;
+
+        points.RemoveAt(index);
+        Destroy(mapPoints[index].gameObject);
+        mapPoints.RemoveAt(index);
     }
 
     /// <summary>
