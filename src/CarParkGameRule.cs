@@ -193,7 +193,7 @@ public class CarParkGameRule : MonoBehaviour {
     public void hideUI() {
         UITween.HideTween("AnimationCloseUI", true);
         DOVirtual.DelayedCall(0.6f, () => {
-            CrossPlatformInputManager.GetButtonUp("Vertical");
+            CrossPlatformInputManager.SetButtonUp("Vertical");
         });
     }
 
@@ -289,13 +289,13 @@ public class CarParkGameRule : MonoBehaviour {
     }
 
     public void ShowTip1() {
-        if (Main.Sington().GetUserData().nowlevel == 2) {
+        if (Main.Sington().GetUserData().nowlevel == 1) {
             Instantiate(Resources.Load("Tip1"));
         }
     }
 
     public void ShowTip1Two() {
-        if (Main.Sington().GetUserData().nowlevel == 2) {
+        if (Main.Sington().GetUserData().nowlevel == 1) {
             Instantiate(Resources.Load("Tip1-2"));
         }
     }
@@ -316,7 +316,7 @@ public class CarParkGameRule : MonoBehaviour {
     }
 
     public void ShowTip3() {
-        if (Main.Sington().GetUserData().nowlevel == 4) {
+        if (Main.Sington().GetUserData().nowlevel == 3) {
             Instantiate(Resources.Load("Tip3"));
         }
     }
@@ -790,7 +790,8 @@ public class CarParkGameRule : MonoBehaviour {
             nowLevelData.nowStars = stars;
         }
         // The next level is unlocked on every win, whatever the star count.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlock = true;
+        if (Main.Sington().GetLevelDataKey(Main.Sington().GetUserData().nowlevel + 1).ExistKey())
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlock = true;
 
         int extarMoneyOne = nowLevelData.extarMoney;
         // The time bonus uses whole seconds, truncated. For example, 45.8 s left with extarMoney 5
@@ -949,13 +950,13 @@ public class CarParkGameRule : MonoBehaviour {
 
     public void OnNextLevel() {
         MissionControlCenter.SaveSpawnPointIndex();
+        TimeManager.scale = 1;
         autoShowLevelSelect = true;
-        // The level index is always advanced. autoShowLevelSelect stays true only if data for the
-        // next level exists.
         if (!Main.Sington().GetLevelDataKey(Main.Sington().GetUserData().nowlevel + 1).ExistKey()) {
             autoShowLevelSelect = false;
+        } else {
+            Main.Sington().GetUserData().nowlevel += 1;
         }
-        Main.Sington().GetUserData().nowlevel += 1;
         Loading.LoadScene("Garage", "Loading");
     }
 

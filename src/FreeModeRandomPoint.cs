@@ -60,9 +60,7 @@ public class FreeModeRandomPoint : MonoBehaviour
 	//杀死obj对象并生成obj对象
 	public void removePoint(GameObject obj)
 	{
-		// The fixed 3 here counts collected points, not changePointsNumber; extra points spawn on
-		// the fourth collection before it returns to the pool.
-		if(num >= 3)
+		if(num >= changePointsNumber)
 		{
 			reverseRandomPoint();
 			num = 0;

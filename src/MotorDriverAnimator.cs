@@ -93,7 +93,7 @@ public class MotorDriverAnimator : MonoBehaviour {
         }
         set {
             // Assigning a passenger copies this rig's IK configures into theirs. Assigning null
-            // clears the previous passenger's list, which throws if no passenger was set.
+            // clears the previous passenger's list.
             if (value != null) {
                 _currentPassager = value;
                 // Resets the shared steering smoother to centre (1) so the new passenger does not
@@ -101,7 +101,7 @@ public class MotorDriverAnimator : MonoBehaviour {
                 tempPassagerCtrlDir = 1;
                 _currentPassager.passagerIkAnimator.iKConfigures.Clear();
                 _currentPassager.passagerIkAnimator.iKConfigures.AddRange(passagerAnimatorIKControl.iKConfigures);
-            } else {
+            } else if (_currentPassager != null) {
                 _currentPassager.passagerIkAnimator.iKConfigures.Clear();
                 _currentPassager = value;
             }

@@ -37,6 +37,24 @@ public class ParkArea : MonoBehaviour {
 	
 	}
 
+    /// <summary>
+    /// A bus bay fills its bar while the vehicle covers the center and every side sensor. Held
+    /// there for completeTime, it is parked: it posts ParkCompleteSendMessge and hands on to the
+    /// stop's boarding (BusParkMission.ParkOK, with this bay's BusRoadInfo), or on the final bay
+    /// ends the level.
+    /// </summary>
+    void Update () {
+        if (!busParkingArea || succeed) return;
+        bool inside = center.hitCount > 0 && System.Array.TrueForAll(Sides, side => side.hitCount > 0);
+        time = inside ? time + Time.deltaTime : 0;
+        progress = Mathf.Clamp01(time / completeTime);
+        bar.SetBar(progress);
+        if (progress < 1) return;
+        succeed = true;
+        NotificationCenter.DefaultCenter.PostNotification(this, ParkCompleteSendMessge);
+        if (finalPoint) complete(); else transform.parent.BroadcastMessage("ParkOK", gameObject);
+    }
+
     public void OnTriggerEnter(Collider collider)
     {
         // Only the vehicle's ParkCube collider triggers parking logic.
