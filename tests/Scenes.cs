@@ -66,7 +66,7 @@ public static class Scenes
         s.hud.starInfoText = Add<Text>("StarInfo", s.hud.winPanel.transform, null);
         s.hud.timeInfoText = Add<Text>("TimeInfo", s.hud.winPanel.transform, null);
         s.hud.totalMoneyText = Add<Text>("TotalMoney", s.hud.winPanel.transform, null);
-        foreach (string id in Tweens) Add<UITween>(id, hud, null).tweenName = id;
+        foreach (string id in Tweens) Add<Image>(id, hud, null).gameObject.AddComponent<UITween>().tweenName = id;
         FreeModeReward coins = Add<FreeModeReward>("FreeModeReward", hud, null);
         coins.gameObject.AddComponent<Image>();
         coins.rewardText = Add<Text>("Coins", coins.transform, null);
@@ -94,6 +94,8 @@ public static class Scenes
         rule.rewardPanel.rewardText = Add<Text>("Reward", rule.rewardPanel.transform, null);
         rule.rewardPanel.missionInfo = Add<Text>("Info", rule.rewardPanel.transform, null);
         rule.rewardPanel.watchad = Add<WatchAdButtonWithTwoStates>("WatchAd", rule.rewardPanel.transform, null);
+        rule.rewardPanel.watchad.readyState = Add<Image>("Ready", rule.rewardPanel.watchad.transform, null).gameObject;
+        rule.rewardPanel.watchad.notReadyState = Add<Image>("NotReady", rule.rewardPanel.watchad.transform, null).gameObject;
         rule.rewardPanel.continueMissionButton = Add<Button>("Continue", rule.rewardPanel.transform, null).gameObject;
         rule.rewardPanel.gameObject.SetActive(false);
 
