@@ -221,6 +221,7 @@ public class EasyPrefabNode : MonoBehaviour
             Transform child = transform.GetChild(i);
             if (child.GetComponent<EasyPrefabNode>() != null) {
                 data.instance = child.gameObject;
+                data.prefab = PrefabOf(child.gameObject);
                 data.name = child.GetComponent<EasyPrefabNode>().assetName;
                 data.position = child.localPosition;
                 data.angle = child.localEulerAngles;
@@ -238,10 +239,14 @@ public class EasyPrefabNode : MonoBehaviour
                 list.Add(data);
             }
         }
-        // prefab is never filled on the tree data, so the saved entries carry no prefab until one
-        // is set elsewhere.
         nodeList = new List<EasyPrefabNodeData>();
         TreeDataToUseData(list, 0);
+    }
+
+    // The prefab an instance was built from, as the node list that built it records.
+    private GameObject PrefabOf(GameObject instance) {
+        EasyPrefabNodeData built = nodeList.Find(n => n.instance == instance);
+        return built != null ? built.prefab : null;
     }
 
     private void SetEasyPrefabPointData() {
@@ -264,8 +269,6 @@ public class EasyPrefabNode : MonoBehaviour
     /// <param name="parentNode"></param>
     private void ReadFromTransfrom(Transform tram, EasyPrefabNodeDataTree parentNode)
     {
-        // Same rules as GetNowData, but without recording the instance; TreeDataToUseData reads
-        // instance from each entry, so nested entries need one.
         for (int i = 0; i < tram.childCount; i++)
         {
             EasyPrefabNodeDataTree data = new EasyPrefabNodeDataTree();
@@ -274,6 +277,8 @@ public class EasyPrefabNode : MonoBehaviour
 			EasyPrefabNode prefabNode = child.GetComponent<EasyPrefabNode>();
 			if(prefabNode!=null)
 			{
+				data.instance = child.gameObject;
+				data.prefab = PrefabOf(child.gameObject);
 				data.name=child.GetComponent<EasyPrefabNode>().assetName;
 				data.position=child.localPosition;
 				data.angle=child.localEulerAngles;

@@ -6,12 +6,14 @@ public class PostNotificationNode : MissionNode {
     public string notificationMessage;
 
     /// <summary>
-    /// Posts after the base start and then completes at once, so the notification fires before any
-    /// jump; the sender falls back to this node when none is set.
+    /// Posts before the base start and then completes at once (the base start already completes an
+    /// auto-complete node), so the notification fires before any jump; the sender falls back to this
+    /// node when none is set.
     /// </summary>
     public override void MissionStart() {
-        base.MissionStart();
         NotificationCenter.DefaultCenter.PostNotification(aSender!=null?aSender:this, notificationMessage);
+        base.MissionStart();
+        if (!isAutoComplete)
         MissionComplete();
     }
 
