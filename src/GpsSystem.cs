@@ -161,7 +161,7 @@ public class GpsSystem : SDKComponent
     /// </summary>
     IEnumerator freshGpsTime()
     {
-        while (isReleaseGps)
+        while (isReleaseGps && !isAlwaysGPS)
         {
             if (gpsRemainTime <= 0)
             {
@@ -339,7 +339,7 @@ public class GpsSystem : SDKComponent
             }
             FreshGpsBtnState();
             toggleGps();
-            // Started without stopping first, so a running countdown can be doubled.
+            StopCoroutine("freshGpsTime");
             StartCoroutine("freshGpsTime");
         }
         else
