@@ -1,8 +1,8 @@
 using GameDataEditor;
 
 /// <summary>
-/// The first-purchase offer: the data table's item "first_purchase", sold once, together with the
-/// first car bought (its unlock item's firstPurchaseUnlock, see Main.SellUnlockItems).
+/// The first-purchase offer: the data table's item "first_purchase", sold once, by itself or with the
+/// one car whose unlock item links it (firstPurchaseUnlock, see Main.SellUnlockItems).
 /// </summary>
 public class FirstPurchaseSingleton
 {

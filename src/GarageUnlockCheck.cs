@@ -59,8 +59,7 @@ public class GarageUnlockCheck : MonoBehaviour
     public bool CheckUpgrade(GDECarData targetCar,int coinCount)
     {
         bool res = false;
-        // Level 5 still counts as upgradable; only levels above 5 hide the badge.
-        if (targetCar.nowLevel<=5 && CoinUnlockAvailable(coinCount, targetCar.upgradeItem))
+        if (targetCar.nowLevel<5 && CoinUnlockAvailable(coinCount, targetCar.upgradeItem))
         {
             res = true;
         }

@@ -15,6 +15,7 @@ public class PartyBus : MonoBehaviour
     public GameObject[] borads;
     public GameObject[] boradHolders;
     public Transform lan;
+    private float lanHeight;
     public bool useBodyTex = true;
     public string CarName = "car1";
     public int carIndex = 1;
@@ -198,6 +199,7 @@ public class PartyBus : MonoBehaviour
         string name = base.name.Replace("(Clone)", string.Empty);
         int.TryParse(name.Substring(3, name.Length - 3), out carIndex);
         CarName = "car" + carIndex.ToString();
+        if (lan != null) lanHeight = lan.localScale.y;
 
         NotificationCenter.DefaultCenter.AddObserver(this, "FreashPartyBusSurface");
         NotificationCenter.DefaultCenter.AddObserver(this, "FreashPartyBusSurface_Temp_Wheel");
@@ -340,10 +342,9 @@ public class PartyBus : MonoBehaviour
 
             if (lan != null)
             {
-                // The lan object is scaled by count/5 each call, so the scaling adds up. For
-                // example, 5 boards keep its height and 2 boards multiply it by 0.4.
+                // For example, 5 boards keep the lan's height and 2 boards scale it by 0.4.
                 lan.localScale = new Vector3(lan.localScale.x,
-                    lan.localScale.y * ((float)_dec / 5), lan.localScale.z);
+                    lanHeight * ((float)_dec / 5), lan.localScale.z);
             }
         }
     }

@@ -284,6 +284,11 @@ namespace bravonia
             }
             NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
         }
+        void OnDestroy()//leaving the garage drops the locked paints and wheels tried on
+        {
+            for (nowCar = 0; nowCar < cars.Count; nowCar++)
+                CheckCarSurface();
+        }
         void ChangeColor(NotificationCenter.Notification note)//接受消息 切换车身颜色
         {
             CarItemsView _type = (CarItemsView)note.sender;
