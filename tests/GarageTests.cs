@@ -340,7 +340,7 @@ public class GarageTests : GameTest
         RMCRealisticMotorcycleController rmc = bike.AddComponent<RMCRealisticMotorcycleController>();
         PartyBus bus = bike.AddComponent<PartyBus>();
         bus.body = Resources.Load<Material>("Materials/car1");
-        bus.useBodyTex = false;
+        bus.wheel = Resources.Load<Material>("Materials/wheel1");
         bus.FirstViewHideRendererList = Place<RendererList>("Body", bike.transform);
         bus.FirstViewHideRendererList.renderers.Add(bus.FirstViewHideRendererList.gameObject.AddComponent<MeshRenderer>());
         bus.FirstViewShowOBJ = new GameObject("FirstViewShow");
@@ -353,7 +353,8 @@ public class GarageTests : GameTest
         passenger.rendererList.renderers.Add(passenger.gameObject.AddComponent<MeshRenderer>());
         Set(bus.target, "_currentPassager", passenger);
         EngineHost.Frame();
-        Assert.Equal(Color.red, bus.body.GetColor("_Color"));
+        Assert.Equal("car1_paint2", bus.body.mainTexture.name);
+        Assert.Equal("motor wheel01", bus.wheel.mainTexture.name);
         Assert.Equal(24f, rmc.SteerAngle);
         Assert.Equal(116f, rmc.maxSpeed);
         Assert.Equal(new[] { 10f, 100f, 1500f, 80f }, new[] { rmc.highSpeedSteerAngle, rmc.highSpeedSteerAngleAtSpeed, rmc.EngineTorque, rmc.fullStateSpeed });
