@@ -198,7 +198,7 @@ public class MissionControlCenter : MonoBehaviour
             // 优先检测已在missionList队列的看广告任务
             for (int i = 0; i < missionList.Count; i++)
             {
-                if (missionList[i].type == typeId.window)
+                if (missionList[i].type == typeId.movie)
                 {
                     sendFixMissionMessage(missionList[i]);
                     return;
@@ -337,7 +337,7 @@ public class MissionControlCenter : MonoBehaviour
                         {
                             // 以下情况不发送
                             // 1. 看广告的任务但广告不可用
-                            if (missionNode.type == typeId.window && SDKManager.Instance().IsRewardAdReady() == false)
+                            if (missionNode.type == typeId.movie && SDKManager.Instance().IsRewardAdReady() == false)
                             {
                             }// 2. 车行任务在已发送任务数达到开启数量前不发送
                             else if (missionNode.type == typeId.garage && garageMissionStartCurrentCount < garageMissionStartLmitCount)

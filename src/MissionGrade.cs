@@ -1,8 +1,8 @@
 /// <summary>
-/// A mission's grade: low for the normal delivery and passenger jobs, the others for the special
-/// drive-in jobs (watch an ad, go to the garage, buy fuel). Saved and read back by name.
+/// A mission's grade: low for the normal delivery and passenger jobs, medium for the garage and fuel
+/// jobs, high for the watch-ad job. Saved and read back by name.
 /// </summary>
 public enum MissionGrade
 {
-    low, medium, high, small,
+    low, medium, high,
 }

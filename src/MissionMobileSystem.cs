@@ -134,7 +134,6 @@ public class MissionMobileSystem : MonoBehaviour
 		}
 
 
-        // Every grade must set btn above; a grade not listed leaves it null and throws here.
         btn.InitMissionButton(this);
 
         btn.transform.SetParent(missionListParent);

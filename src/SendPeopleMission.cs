@@ -69,12 +69,11 @@ public class SendPeopleMission : MissionBaseNode
             this.isReceived = false;
             missionTarget.targetMain.gameObject.SetActive(false);
             MissionControlCenter.single.completeFreashMobile(this);
+            CarParkGameRule.instanse.missionArrow.removeTarget();
 
-           // PasserFinalIK is looked up on the boarding area. If it is absent, nothing is
-           // destroyed.
            if (getOnArea.currentPasssager != null)
            {
-              PasserFinalIK passerFinalIK = getOnArea.GetComponent<PasserFinalIK>();
+              PasserFinalIK passerFinalIK = getOnArea.currentPasssager.GetComponent<PasserFinalIK>();
                if(passerFinalIK != null)
                {
                    passerFinalIK.destroy();

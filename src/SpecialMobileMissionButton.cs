@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Button for missions whose icon depends on missionGrade. Medium uses a garage or oil icon tinted
-/// red when selected. Small uses the ad sprite.
+/// red when selected. High uses the ad sprite.
 /// </summary>
 public class SpecialMobileMissionButton : MobileMissionButton
 {
@@ -18,7 +18,7 @@ public class SpecialMobileMissionButton : MobileMissionButton
         {
             selectMissionIcon.color = Color.red;
         }
-        if (missionNode.missionGrade == MissionGrade.small)
+        if (missionNode.missionGrade == MissionGrade.high)
         {
             selectMissionIcon.sprite = selectMissionIconSp_select;
         }
@@ -39,9 +39,9 @@ public class SpecialMobileMissionButton : MobileMissionButton
         {
             selectMissionIcon.color = Color.white;
         }
-        if (missionNode.missionGrade == MissionGrade.small)
+        if (missionNode.missionGrade == MissionGrade.high)
         {
-            // Returns to watchadSp, the same sprite init sets for small missions.
+            // Returns to watchadSp, the same sprite init sets for high missions.
             selectMissionIcon.sprite = watchadSp;
         }
         selectOutLine.sprite = missionOutLine_noselect;
@@ -64,7 +64,7 @@ public class SpecialMobileMissionButton : MobileMissionButton
                 selectMissionIcon.sprite = addOilSp;
             }
         }
-        if (missionNode.missionGrade == MissionGrade.small)
+        if (missionNode.missionGrade == MissionGrade.high)
         {
             selectMissionIcon.sprite = watchadSp;
         }
