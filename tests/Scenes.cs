@@ -4,6 +4,7 @@
 // the player's bike, which the spawn point loads from Resources "Bus/car1" on the first frame.
 using System.Collections.Generic;
 using eeGames.Widget;
+using FluffyUnderware.Curvy;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,6 +21,16 @@ public class DrivingScene
 
     /// <summary>The HUD tween of that name (the rule plays them by name).</summary>
     public UITween Tween(string id) { return hud.transform.Find(id).GetComponent<UITween>(); }
+}
+
+/// <summary>The city of Scenes.City: the driving scene, the phone, the Missions root and the scene's prefabs.</summary>
+public class City
+{
+    public DrivingScene scene;
+    public MissionMobileSystem phone;
+    public MobileIcon icon;
+    public Transform missions;
+    public Transform prefabs;
 }
 
 public static class Scenes
@@ -119,6 +130,119 @@ public static class Scenes
         DrivingScene s = Driving(mode, missionCentre);
         EngineHost.RunFor(5f);
         return s;
+    }
+
+    /// <summary>
+    /// The city around the driving scene (Career unless given): the roads, crosses C0 (0,0,0) and C1 (600,0,0)
+    /// joined by a street whose lane C0->C1 runs at z -2 and lane C1->C0 at z 2; the GPS and map centres with the
+    /// in-game and phone maps; the mission arrow; the phone (icon, screen, job list, accept/delete/give-up buttons
+    /// wired to the phone) and the Missions root for the jobs; one sprite a typeId for the job icons; a job
+    /// message every 10 s. The tests place the jobs under City.missions and the scene's prefabs under
+    /// City.prefabs (inactive).
+    /// </summary>
+    public static City City(DriveMode mode = DriveMode.Career)
+    {
+        City c = new City { scene = Driving(mode) };
+        GameObject root = new GameObject("City");
+        root.SetActive(false);
+        Transform city = root.transform;
+        c.prefabs = new GameObject("Prefabs").transform;
+        c.prefabs.gameObject.SetActive(false);
+
+        TrafficNavigation roads = Add<TrafficNavigation>("Roads", city, null);
+        TrafficCross c0 = Add<TrafficCross>("C0", roads.transform, null), c1 = Add<TrafficCross>("C1", roads.transform, null);
+        c1.transform.position = new Vector3(600, 0, 0);
+        roads.crossList.AddRange(new[] { c0, c1 });
+        CurvySpline there = Lane(c0, c1, -2), back = Lane(c1, c0, 2);
+        c0.directions.Add(new TrafficCrossDirection { cross = c1, inConnectRoads = { there }, outConnectRoads = { back } });
+        c1.directions.Add(new TrafficCrossDirection { cross = c0, inConnectRoads = { back }, outConnectRoads = { there } });
+        Add<GpsControlCenter>("GpsControlCenter", city, null);
+        c.scene.rule.missionArrow = Add<MissionArrow>("MissionArrow", city, null);
+        c.scene.rule.missionArrow.target = c.scene.camera.transform;
+
+        MapPoint marker = UI<MapPoint>("MapPoint", c.prefabs);
+        marker.pointImg = UI<Image>("Point", marker.transform);
+        marker.receiveImg = UI<Image>("Receive", marker.transform);
+        MapControlCenter maps = Add<MapControlCenter>("MapControlCenter", city, null);
+        maps.missionCenter = c.scene.missions;
+        maps.miniMaps = new[] { Map(mapType.ingame, city, marker), Map(mapType.mobileMap, city, marker) };
+        foreach (typeId type in System.Enum.GetValues(typeof(typeId))) c.scene.missions.missionIconList.Add(new Sprite { name = type.ToString() });
+        c.scene.missions.perSendMessageTime = 10;
+        c.missions = Add<Missions>("Missions", city, null).transform;
+
+        MobileIcon icon = c.icon = UI<MobileIcon>("Phone", city);
+        icon.mobileIcon = UI<Image>("Icon", icon.transform);
+        icon.message = UI<Image>("Badge", icon.transform);
+        Transform info = UI<UITween>("MissionPanel", icon.transform).transform;
+        info.GetComponent<UITween>().tweenName = "MissionPanel";
+        icon.distance = UI<Text>("Distance", info);
+        icon.reward = UI<Text>("Reward", info);
+        icon.missionInfo = UI<Text>("Info", info);
+        UITween panel = UI<UITween>("MobilePanel", icon.transform);
+        panel.tweenName = "MobilePanel";
+        icon.mobilePanelRoot = panel.gameObject;
+        MissionMobileSystem phone = c.phone = UI<MissionMobileSystem>("Screen", panel.transform);
+        phone.mobileIcon = icon;
+        phone.peopleNames.AddRange(new[] { "Ann", "Bob", "Cai" });
+        phone.missionListParent = UI<VerticalLayoutGroup>("List", phone.transform).transform;
+        phone.missionInfo = UI<Text>("Info", phone.transform);
+        phone.missionDistance = UI<Text>("Distance", phone.transform);
+        phone.missionReward = UI<Text>("Reward", phone.transform);
+        phone.goBtn = UI<Button>("Go", phone.transform).transform;
+        (phone.receiveBtn = UI<Button>("Accept", phone.transform)).onClick.AddListener(phone.getMission);
+        (phone.deleteBtn = UI<Button>("Delete", phone.transform)).onClick.AddListener(phone.deleteMission);
+        (phone.giveUpButton = UI<Button>("GiveUp", phone.transform)).onClick.AddListener(phone.giveUpMission);
+        phone.missionBtnPrefab = JobButton<MobileMissionButton>(c.prefabs).gameObject;
+        SpecialMobileMissionButton special = JobButton<SpecialMobileMissionButton>(c.prefabs);
+        special.watchadSp = new Sprite { name = "WatchAd" };
+        special.goGarageSp = new Sprite { name = "Garage" };
+        special.addOilSp = new Sprite { name = "Oil" };
+        phone.specialMissionBtnPrefab = special.gameObject;
+
+        root.SetActive(true);
+        return c;
+    }
+
+    static CurvySpline Lane(TrafficCross from, TrafficCross to, float z)
+    {
+        CurvySpline lane = Add<CurvySpline>(from.name + "-" + to.name, from.transform.parent, null);
+        Add<CurvySplineSegment>("P0", lane.transform, null).transform.position = from.transform.position + new Vector3(0, 0, z);
+        Add<CurvySplineSegment>("P1", lane.transform, null).transform.position = to.transform.position + new Vector3(0, 0, z);
+        return lane;
+    }
+
+    static MissionMiniMap Map(mapType type, Transform parent, MapPoint marker)
+    {
+        MissionMiniMap map = UI<MissionMiniMap>(type.ToString(), parent);
+        map.type = type;
+        map.mapPointPrefab = marker.gameObject;
+        map.drager = UI<ScrollRect>("Drager", map.transform);
+        map.center = UI<RectTransform>("Center", map.drager.transform);
+        map.drager.content = map.map = UI<RectTransform>("Map", map.center);
+        map.mapImageRoot = UI<RectTransform>("MapImage", map.map);
+        for (int i = 0; i < 4; i++) map.limits[i] = UI<RectTransform>("Limit" + i, map.transform);
+        return map;
+    }
+
+    static T JobButton<T>(Transform prefabs) where T : MobileMissionButton
+    {
+        T b = UI<T>(typeof(T).Name, prefabs);
+        b.button = b.gameObject.AddComponent<Button>();
+        b.missionButtonBg = b.gameObject.AddComponent<Image>();
+        b.selectMissionIcon = UI<Image>("Icon", b.transform);
+        b.selectOutLine = UI<Image>("Outline", b.transform);
+        b.name = UI<Text>("Name", b.transform);
+        b.money = UI<Text>("Money", b.transform);
+        b.unReadMissionFlag = UI<Image>("Unread", b.transform).gameObject;
+        return b;
+    }
+
+    /// <summary>A UI object (with a RectTransform) holding the component.</summary>
+    static T UI<T>(string name, Transform parent) where T : Component
+    {
+        GameObject go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     static GameObject Panel(string name, Transform parent)

@@ -119,7 +119,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == this) return;
+            if (p == this || p == parentT) return;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             if (parentT != null) parentT.children.Remove(this);
             else World.RemoveRoot(gameObject);
