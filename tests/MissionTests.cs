@@ -434,6 +434,7 @@ public class MissionTests : GameTest
         ShopOnPhone();
         Accept();
         int money = Money;
+        // As the rider's hand-over (GuyBehaviorControl) or the passenger's get-off (the rule) ends the job.
         centre.currentMission.completeMission();
         Assert.Equal(0f, Time.timeScale);
         EngineHost.RunFor(1f);
@@ -484,8 +485,9 @@ public class MissionTests : GameTest
         Assert.False(c.scene.rule.rewardPanel.continueMissionButton.activeSelf);
         EngineHost.RunFor(2.1f);
         Assert.Equal(1000, int.Parse(c.scene.rule.rewardPanel.rewardText.text));
+        EngineHost.Scenes["Loading"] = () => Place<Loading>();
         c.scene.rule.hideGetRewardPanel();
-        EngineHost.Frames(2);
-        Assert.Equal("Loading", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        EngineHost.Frames(3);
+        Assert.Equal("Garage", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 }
