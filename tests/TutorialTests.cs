@@ -60,6 +60,7 @@ public class TutorialTests : GameTest
         EngineHost.RunFor(6f);
         Assert.Equal("Reward--Running...", level.GetChild(3).name);
         s.missions.currentMission = Place<SendGoodMission>();
+        s.missions.currentMission.missionGrade = MissionGrade.medium;
         s.missions.currentMission.missionReward = 300;
         s.rule.showGetRewardPanel();
         EngineHost.RunFor(3f);

@@ -51,6 +51,7 @@ namespace UnityEngine
             World.Clear();
             Log.Clear();
             Errors.Clear();
+            Scenes.Clear();
             StaticState.Reset(typeof(EngineHost).Assembly);
             foreach (Assembly a in alsoReset) StaticState.Reset(a);
             if (keepSaves) PlayerPrefs.Load(); else PlayerPrefs.DeleteAll();
