@@ -96,8 +96,8 @@ public class MotorDriverAnimator : MonoBehaviour {
             // clears the previous passenger's list, which throws if no passenger was set.
             if (value != null) {
                 _currentPassager = value;
-                // Resets the shared steering smoother to centre (1) so the new passenger does not
-                // start mid-lean.
+                // Resets the passenger's steering smoother to centre (1) so the new passenger does
+                // not start mid-lean.
                 tempPassagerCtrlDir = 1;
                 _currentPassager.passagerIkAnimator.iKConfigures.Clear();
                 _currentPassager.passagerIkAnimator.iKConfigures.AddRange(passagerAnimatorIKControl.iKConfigures);
@@ -113,6 +113,7 @@ public class MotorDriverAnimator : MonoBehaviour {
     public AnimatorIKControl passagerAnimatorIKControl;
     public Transform passagerTargetTransform;
     public float tempPassagerCtrlDir = 1;
+    public float tempDriverCtrlDir = 1;
     public float driverTurnnActionScale = 1;
 
     public float rotationCameraDuration = 2f;
@@ -563,8 +564,11 @@ public class MotorDriverAnimator : MonoBehaviour {
 
         // The value is stepped toward the target and then clamped to [1 - maxOffset, 1 +
         // maxOffset]. With maxOffset 0.5 and steer input -1 (target 0), it settles at 0.5, never
-        // 0. The driver and the passenger share tempPassagerCtrlDir, so both calls in one frame
-        // step the same value.
+        // 0.
+        if (currentAnimator == driver) {
+            tempDriverCtrlDir = Mathf.Clamp(Mathf.MoveTowards(tempDriverCtrlDir, target, maxDelta), 1 - maxOffset, 1 + maxOffset);
+            return tempDriverCtrlDir;
+        }
         tempPassagerCtrlDir = Mathf.Clamp(Mathf.MoveTowards(tempPassagerCtrlDir, target, maxDelta), 1 - maxOffset, 1 + maxOffset);
         return tempPassagerCtrlDir;
     }

@@ -1,0 +1,197 @@
+// The rider and the passenger (JOBS.md part R): MotorDriverAnimator and its walk-on, MotorPassagerAnimator,
+// PassagerSoundEffectTrigger, PasserFinalIK and MotorSkidPath, on the player's bike of the driving scene.
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+
+public class RiderTests : GameTest
+{
+    static GameObject Point(string name, Vector3 position, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        go.transform.position = position;
+        return go;
+    }
+
+    /// <summary>A passenger as the loader's prefab holds one: Animator, IK rig, walker and greeter (its own walker).</summary>
+    static MotorPassagerAnimator Passager(Vector3 position)
+    {
+        GameObject go = Point("Passager", position);
+        Animator animator = go.AddComponent<Animator>();
+        MotorPassagerAnimator passager = go.AddComponent<MotorPassagerAnimator>();
+        passager.passagerIkAnimator = go.AddComponent<AnimatorIKControl>();
+        PassagerSoundEffectTrigger greeter = go.AddComponent<PassagerSoundEffectTrigger>();
+        greeter.targetAnimator = animator;
+        greeter.motorPassager = passager;
+        greeter.allowSayHello = true;
+        return passager;
+    }
+
+    /// <summary>The started scene with a passenger seated on the bike (the end of a get-on).</summary>
+    static MotorPassagerAnimator Seated(DrivingScene s)
+    {
+        MotorPassagerAnimator passager = Passager(Vector3.zero);
+        EngineHost.Frame();
+        s.rule.userCarDriverAnimator.currentPassager = passager;
+        passager.isGetOn = true;
+        return passager;
+    }
+
+    [Fact]
+    public void R1_the_rider_walks_the_spawn_points_path_mounts_starts_the_engine_and_hands_over()
+    {
+        DrivingScene s = Scenes.Driving(DriveMode.Level);
+        GameObject[] path = { Point("P0", new Vector3(-2, 0, 0)), Point("P1", new Vector3(-2, 0, 2)) };
+        s.spawn.paths.AddRange(path);
+        EngineHost.Frames(2);
+        MotorDriverAnimator rider = s.rule.userCarDriverAnimator;
+        Transform rig = rider.driver.transform;
+        int reached = 0;
+        for (int i = 0; i < 400 && rig.parent == null; i++)
+        {
+            EngineHost.Frame();
+            if (reached < 2 && rig.position == path[reached].transform.position) reached++;
+            Assert.False(s.bike.canControl);
+        }
+        Assert.Equal(2, reached);
+        Assert.Equal(s.bike.transform, rig.parent);
+        Assert.Equal(rider.driverGetOnEndTargetTransform.position, rig.position);
+        Assert.Equal("MotorbikeEnterFromLeft", rider.driver.CurrentState());
+        EngineHost.RunFor(5f);
+        Assert.False(rider.driver.GetBool("Idle"));
+        Assert.True(s.bike.engineSoundPlaying && !s.bike.engineStartClip);
+        Assert.True(s.bike.canControl);
+        Assert.True(s.hud.controlUI.activeSelf);
+        Assert.Equal("Camera2", s.camera.nowFollowData.name);
+        Assert.EndsWith("--Done", s.spawn.name);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R2_riding_fast_the_rider_leans_into_the_steer_and_tucks_in_and_the_passenger_follows()
+    {
+        DrivingScene s = Scenes.Started();
+        MotorPassagerAnimator passager = Seated(s);
+        Animator rider = s.rule.userCarDriverAnimator.driver, behind = passager.passagerIkAnimator.animator;
+        s.bike.UpdateInputs(-1, 1, false);
+        s.bike.Speed = 90;
+        s.bike.GetRigid.velocity = new Vector3(0, 0, 25);
+        EngineHost.RunFor(2f);
+        Assert.True(rider.GetBool("Driving") && !rider.GetBool("Reversing"));
+        Assert.Equal(90, rider.GetFloat("Speed"));
+        Assert.Equal(0, rider.GetFloat("CtrlDir"));
+        Assert.Equal(0, rider.GetLayerWeight(1));
+        Assert.Equal(90, behind.GetFloat("Speed"));
+        Assert.Equal(0.5f, behind.GetFloat("CtrlDir"));
+        Assert.Equal(0, behind.GetLayerWeight(1));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R2_reversing_pedals_the_feet_round_their_loops_with_the_smaller_lean()
+    {
+        DrivingScene s = Scenes.Started();
+        MotorDriverAnimator rider = s.rule.userCarDriverAnimator;
+        MotorPassagerAnimator passager = Seated(s);
+        rider.minHorizontalLean = 5;
+        rider.footSplineTfMoveSpeed = 1;
+        s.bike.Speed = 2;
+        s.bike.GetRigid.velocity = new Vector3(0, 0, -2);
+        EngineHost.RunFor(0.5f);
+        Assert.True(rider.driver.GetBool("Reversing"));
+        Assert.Equal(-2, rider.driver.GetFloat("Speed"));
+        Assert.Equal(-2, passager.passagerIkAnimator.animator.GetFloat("Speed"));
+        Assert.Equal(5, s.bike.chassisHorizontalLeanLerpMax);
+        Assert.Equal(1, rider.driver.GetLayerWeight(1));
+        float left = rider.leftFootCurrentTfPosition;
+        EngineHost.Frame();
+        Assert.Equal(Mathf.Repeat(left - 0.02f, 1), rider.leftFootCurrentTfPosition, 4);
+        Assert.Equal(Mathf.Repeat(left - 0.54f, 1), rider.rightFootCurrentTfPosition, 4);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    /// <summary>A step of the level's mission data that posts a notification (how "OutSide" and
+    /// "initMotorPosition" reach their observers).</summary>
+    static void Post(DrivingScene s, string message)
+    {
+        PostNotificationNode node = Place<PostNotificationNode>("Post", s.spawn.transform.parent);
+        node.notificationMessage = message;
+        node.MissionStart();
+    }
+
+    [Fact]
+    public void R3_on_OutSide_the_ragdoll_takes_the_riders_place_and_the_speed_runs_down()
+    {
+        DrivingScene s = Scenes.Started(DriveMode.Level);
+        MotorDriverAnimator rider = s.rule.userCarDriverAnimator;
+        GameObject doll = rider.dollDriver = Point("Doll", Vector3.zero, s.bike.transform);
+        doll.SetActive(false);
+        s.bike.Speed = 30;
+        EngineHost.Frame();
+        Post(s, "OutSide");
+        EngineHost.RunFor(0.5f);
+        Assert.True(doll.activeSelf);
+        Assert.Null(doll.transform.parent);
+        Assert.False(rider.animatorIKControl.gameObject.activeSelf);
+        Assert.Equal(25f, rider.currentSpeed, 3); // half-speed crash: 0.25 s of decay at 20/s
+        Assert.Equal("Dead", s.camera.nowFollowData.name);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    static int Played(string sound)
+    {
+        return EngineHost.Log.FindAll(line => line == "MasterAudio: play sound \"" + sound + "\"").Count;
+    }
+
+    [Fact]
+    public void R5_a_waiting_passenger_turns_and_waves_at_the_rider_and_cheers_once_seated_at_speed()
+    {
+        DrivingScene s = Scenes.Started();
+        MotorPassagerAnimator passager = Passager(new Vector3(8, 0, 0));
+        PassagerSoundEffectTrigger greeter = passager.GetComponent<PassagerSoundEffectTrigger>();
+        EngineHost.Frames(2);
+        Assert.Equal(45f, Quaternion.Angle(Quaternion.identity, passager.transform.rotation), 3);
+        Assert.Equal(0, Played("FEMALE_Hey"));
+        s.bike.transform.position = new Vector3(4, 0, 0);
+        EngineHost.Frames(5);
+        Assert.Equal("Say Hello", greeter.targetAnimator.CurrentState());
+        Assert.Equal(1, Played("FEMALE_Hey"));
+        s.rule.userCarDriverAnimator.currentPassager = passager;
+        s.bike.Speed = 41;
+        EngineHost.Frames(5);
+        s.bike.Speed = 39;
+        EngineHost.Frames(5);
+        Assert.Equal(1, Played("FEMALE_Yahoo"));
+        s.bike.Speed = 37;
+        EngineHost.Frame();
+        s.bike.Speed = 41;
+        EngineHost.Frame();
+        Assert.Equal(2, Played("FEMALE_Yahoo"));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R7_on_initMotorPosition_the_bike_skids_into_the_boarding_spot_and_then_lets_go()
+    {
+        DrivingScene s = Scenes.Started(DriveMode.Level);
+        s.bike.maxSpeed = 72;
+        ParkingGetOnArea area = s.rule.currentGetOnArea = Place<ParkingGetOnArea>("GetOnArea");
+        MotorSkidPath skid = Place<MotorSkidPath>("SkidPath", area.transform);
+        for (int i = 0; i < 3; i++) skid.paths.Add(Place<point>("Point" + i, skid.transform).gameObject);
+        Transform spot = skid.paths[2].transform;
+        spot.position = new Vector3(5, 0, 5);
+        spot.rotation = Quaternion.Euler(0, 90, 0);
+        EngineHost.Frame();
+        Post(s, "initMotorPosition");
+        Assert.True(s.bike.skidAnyWay);
+        EngineHost.RunFor(0.2f);
+        Assert.Equal(spot.position, s.bike.transform.position);
+        Assert.True(spot.forward == s.bike.transform.forward && spot.forward * 10 == s.bike.GetRigid.velocity);
+        Assert.True(s.bike.motorInput == -1 && s.bike.handbrakeInput);
+        EngineHost.RunFor(2f);
+        Assert.False(s.bike.skidAnyWay);
+        Assert.False(s.bike.handbrakeInput);
+        Assert.Empty(EngineHost.Errors);
+    }
+}
