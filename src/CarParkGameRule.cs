@@ -630,7 +630,7 @@ public class CarParkGameRule : MonoBehaviour {
             userCarDriverAnimator.currentPassager.BeginGetOff(userCarDriverAnimator.passagerGetOffPath[1], currentGetOffArea.passagerTargetTransform, 0.5f);
             SetCameraByName("LeftSide");
         }
-        userCarDriverAnimator.currentPassager.getOnParkingArea = currentGetOffArea.gameObject;
+        userCarDriverAnimator.currentPassager.getOffParkingArea = currentGetOffArea.gameObject;
 
         userCar.Speed = 0;
         userCar.GetRigid.velocity = Vector3.zero;
