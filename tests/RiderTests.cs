@@ -1,6 +1,7 @@
 // The rider and the passenger (JOBS.md part R): MotorDriverAnimator and its walk-on, MotorPassagerAnimator,
 // PassagerSoundEffectTrigger, PasserFinalIK and MotorSkidPath, on the player's bike of the driving scene.
-using DarkTonic.MasterAudio;
+using FluffyUnderware.Curvy;
+using RootMotion.FinalIK;
 using UnityEngine;
 using Xunit;
 
@@ -28,14 +29,62 @@ public class RiderTests : GameTest
         return passager;
     }
 
-    /// <summary>The started scene with a passenger seated on the bike (the end of a get-on).</summary>
+    /// <summary>A passenger seated on the bike of the started scene, as a get-on leaves one.</summary>
     static MotorPassagerAnimator Seated(DrivingScene s)
     {
         MotorPassagerAnimator passager = Passager(Vector3.zero);
         EngineHost.Frame();
         s.rule.userCarDriverAnimator.currentPassager = passager;
         passager.isGetOn = true;
+        s.rule.SetPassagerSeatState();
         return passager;
+    }
+
+    /// <summary>A bay of the current passenger job, with the job's marker on the map.</summary>
+    static T Bay<T>(DrivingScene s) where T : Component
+    {
+        MissionBaseNode job = s.missions.currentMission = Place<MissionBaseNode>("Job");
+        job.missionGrade = MissionGrade.high;
+        T bay = Place<T>("Bay", job.transform);
+        bay.gameObject.AddComponent<MiniMapPoint>().missionBaseNode = job;
+        return bay;
+    }
+
+    /// <summary>The pick-up bay with the passenger waiting on it (as loaderPeople leaves it), taken by the
+    /// rule as ParkArea's trigger does.</summary>
+    static ParkingGetOnArea PickUp(DrivingScene s)
+    {
+        ParkingGetOnArea bay = Bay<ParkingGetOnArea>(s);
+        bay.passagerTargetTransform = Point("Stand", new Vector3(-1.5f, 0, 0), bay.transform).transform;
+        bay.currentPasssager = Passager(bay.passagerTargetTransform.position);
+        s.rule.currentMisiion = bay.transform.parent.gameObject;
+        s.rule.currentGetOnArea = bay;
+        EngineHost.Frame();
+        return bay;
+    }
+
+    /// <summary>The drop-off bay, its stand facing west, taken by the rule as ParkArea's trigger does.</summary>
+    static ParkingGetOffArea DropOff(DrivingScene s)
+    {
+        ParkingGetOffArea bay = s.rule.currentGetOffArea = Bay<ParkingGetOffArea>(s);
+        bay.passagerTargetTransform = Point("Stand", new Vector3(-1.5f, 0, 1), bay.transform).transform;
+        bay.passagerTargetTransform.rotation = Quaternion.Euler(0, -90, 0);
+        EngineHost.Frame();
+        return bay;
+    }
+
+    /// <summary>A step of the level's mission data that posts a notification: how "OutSide" and
+    /// "initMotorPosition" reach their observers, as no script posts them.</summary>
+    static void Post(DrivingScene s, string message)
+    {
+        PostNotificationNode node = Place<PostNotificationNode>("Post", s.spawn.transform.parent);
+        node.notificationMessage = message;
+        node.MissionStart();
+    }
+
+    static int Played(string sound)
+    {
+        return EngineHost.Log.FindAll(line => line == "MasterAudio: play sound \"" + sound + "\"").Count;
     }
 
     [Fact]
@@ -111,15 +160,6 @@ public class RiderTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    /// <summary>A step of the level's mission data that posts a notification (how "OutSide" and
-    /// "initMotorPosition" reach their observers).</summary>
-    static void Post(DrivingScene s, string message)
-    {
-        PostNotificationNode node = Place<PostNotificationNode>("Post", s.spawn.transform.parent);
-        node.notificationMessage = message;
-        node.MissionStart();
-    }
-
     [Fact]
     public void R3_on_OutSide_the_ragdoll_takes_the_riders_place_and_the_speed_runs_down()
     {
@@ -139,9 +179,91 @@ public class RiderTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
-    static int Played(string sound)
+    [Fact]
+    public void R4_parked_in_the_bay_the_passenger_walks_the_path_to_the_bike_and_is_seated()
     {
-        return EngineHost.Log.FindAll(line => line == "MasterAudio: play sound \"" + sound + "\"").Count;
+        DrivingScene s = Scenes.Started();
+        ParkingGetOnArea bay = PickUp(s);
+        MotorPassagerAnimator passager = bay.currentPasssager;
+        bay.ParkngIn();
+        Assert.False(s.bike.engineRunning);
+        EngineHost.RunFor(3f);
+        Assert.Equal(1, Played("PassagerGetOn"));
+        Assert.Equal(s.bike.transform.Find("GetOnLeft").GetComponent<CurvySpline>(), passager.getOnPath);
+        Assert.Equal("PassagerWalk", passager.passagerIkAnimator.animator.CurrentState());
+        Assert.True(s.hud.skipButton.activeSelf);
+        Assert.InRange(passager.transform.position.x, -1.45f, -1f);
+        EngineHost.RunFor(4f);
+        Assert.True(passager.isGetOn);
+        Assert.Null(bay.GetComponent<MiniMapPoint>());
+        Assert.Equal(s.rule.userCarDriverAnimator.passagerTargetTransform, passager.transform.parent);
+        Assert.Equal(Vector3.zero, passager.transform.localPosition);
+        Assert.Equal("MotorBikeStand", passager.passagerIkAnimator.animator.CurrentState());
+        Assert.False(s.hud.skipButton.activeSelf);
+        Assert.True(s.bike.canControl && s.bike.engineRunning);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R4_the_skip_button_seats_the_walking_passenger_at_once()
+    {
+        DrivingScene s = Scenes.Started();
+        ParkingGetOnArea bay = PickUp(s);
+        MotorPassagerAnimator passager = bay.currentPasssager;
+        bay.ParkngIn();
+        EngineHost.RunFor(3f);
+        s.rule.SkipThePasagerWalkAnimator();
+        Assert.True(s.bike.canControl);
+        Assert.False(s.hud.skipButton.activeSelf);
+        EngineHost.RunFor(0.6f);
+        Assert.True(passager.isGetOn);
+        Assert.Null(bay.GetComponent<MiniMapPoint>());
+        Assert.Equal(s.rule.userCarDriverAnimator.passagerTargetTransform, passager.transform.parent);
+        Assert.Equal("MotorBikeStand", passager.passagerIkAnimator.animator.CurrentState());
+        Assert.False(s.rule.inSkipState);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R4_parked_at_the_drop_off_the_passenger_walks_off_to_the_stand_and_the_marker_goes()
+    {
+        DrivingScene s = Scenes.Started();
+        MotorPassagerAnimator passager = Seated(s);
+        ParkingGetOffArea bay = DropOff(s);
+        bay.ParkngIn();
+        Assert.False(s.bike.engineRunning);
+        EngineHost.RunFor(3f);
+        Assert.Null(passager.transform.parent);
+        Assert.Equal("PassagerWalk", passager.passagerIkAnimator.animator.CurrentState());
+        Assert.Equal("RightSide", s.camera.nowFollowData.name);
+        Assert.True(s.hud.skipButton.activeSelf);
+        EngineHost.RunFor(4f);
+        Assert.True(passager.isGetOff);
+        Assert.Equal(0.5f, Vector3.Distance(passager.transform.position, bay.passagerTargetTransform.position), 1);
+        Assert.Equal(270f, passager.transform.eulerAngles.y, 2);
+        Assert.Equal("PassagerIdleStand", passager.passagerIkAnimator.animator.CurrentState());
+        Assert.Equal(1, Played("PassagerGetOff"));
+        Assert.Null(bay.GetComponent<MiniMapPoint>());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void R4_the_skip_button_puts_the_walking_passenger_on_the_stand_and_hands_the_bike_back()
+    {
+        DrivingScene s = Scenes.Started();
+        MotorPassagerAnimator passager = Seated(s);
+        ParkingGetOffArea bay = DropOff(s);
+        bay.ParkngIn();
+        EngineHost.RunFor(3f);
+        s.rule.SkipThePasagerWalkAnimator();
+        Assert.True(s.bike.canControl && s.bike.engineRunning);
+        EngineHost.RunFor(0.55f); // the job is completed at 0.6 s (MissionTests Q12)
+        Assert.Null(bay.GetComponent<MiniMapPoint>());
+        Assert.Equal(bay.passagerTargetTransform.position, passager.transform.position);
+        Assert.Equal(270f, passager.transform.eulerAngles.y, 2);
+        Assert.Null(s.rule.userCarDriverAnimator.currentPassager);
+        Assert.Equal(1, Played("PassagerGetOff"));
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
@@ -171,6 +293,32 @@ public class RiderTests : GameTest
         Assert.Empty(EngineHost.Errors);
     }
 
+    [Theory]
+    [InlineData(typeId.food, "TwoHands")]
+    [InlineData(typeId.newspaper, "OneHand")]
+    public void R6_the_recipient_takes_the_handed_parcel_in_both_hands_and_leaves_after_ten_seconds(typeId kind, string anchor)
+    {
+        PasserFinalIK recipient = Place<PasserFinalIK>("Recipient");
+        recipient.interactionSystem = recipient.gameObject.AddComponent<InteractionSystem>();
+        recipient.itemTwoPos = Point("TwoHands", new Vector3(0, 1, 0.3f), recipient.transform).transform;
+        recipient.itemOnePos = Point("OneHand", new Vector3(0.3f, 1, 0.2f), recipient.transform).transform;
+        Item parcel = Place<Item>("Parcel");
+        parcel.id = kind;
+        InteractionObject grip = parcel.gameObject.AddComponent<InteractionObject>();
+        parcel.transform.position = new Vector3(3, 0, 3);
+        EngineHost.Frame();
+        recipient.getTings(grip, parcel);
+        Assert.Equal(anchor, parcel.transform.parent.name);
+        Assert.Equal(Vector3.zero, parcel.transform.localPosition);
+        Assert.Equal(grip, recipient.interactionSystem.GetInteractionObject(FullBodyBipedEffector.LeftHand));
+        Assert.Equal(grip, recipient.interactionSystem.GetInteractionObject(FullBodyBipedEffector.RightHand));
+        EngineHost.RunFor(9.9f);
+        Assert.True(recipient != null);
+        EngineHost.RunFor(0.2f);
+        Assert.True(recipient == null && parcel == null);
+        Assert.Empty(EngineHost.Errors);
+    }
+
     [Fact]
     public void R7_on_initMotorPosition_the_bike_skids_into_the_boarding_spot_and_then_lets_go()
     {
@@ -192,124 +340,6 @@ public class RiderTests : GameTest
         EngineHost.RunFor(2f);
         Assert.False(s.bike.skidAnyWay);
         Assert.False(s.bike.handbrakeInput);
-        Assert.Empty(EngineHost.Errors);
-    }
-
-    /// <summary>A passenger job's pick-up bay left of the bike, its marker on the map and the passenger
-    /// waiting on it (as loaderPeople leaves it), taken by the rule as ParkArea's trigger does.</summary>
-    static ParkingGetOnArea Bay(DrivingScene s)
-    {
-        MissionBaseNode mission = Place<MissionBaseNode>("Mission");
-        mission.missionGrade = MissionGrade.high;
-        ParkingGetOnArea bay = Place<ParkingGetOnArea>("GetOnArea", mission.transform);
-        bay.gameObject.AddComponent<MiniMapPoint>().missionBaseNode = mission;
-        bay.passagerTargetTransform = Point("Target", new Vector3(-1.5f, 0, 0), bay.transform).transform;
-        bay.currentPasssager = Passager(bay.passagerTargetTransform.position);
-        s.rule.currentMisiion = mission.gameObject;
-        s.rule.currentGetOnArea = bay;
-        return bay;
-    }
-
-    [Fact]
-    public void R4_parked_in_the_bay_the_passenger_walks_the_path_to_the_bike_and_is_seated()
-    {
-        DrivingScene s = Scenes.Started();
-        ParkingGetOnArea bay = Bay(s);
-        MotorPassagerAnimator passager = bay.currentPasssager;
-        EngineHost.Frame();
-        bay.ParkngIn();
-        Assert.False(s.bike.engineRunning);
-        EngineHost.RunFor(3f);
-        Assert.Equal(1, Played("PassagerGetOn"));
-        Assert.Equal(s.bike.transform.Find("GetOnLeft").GetComponent<FluffyUnderware.Curvy.CurvySpline>(), passager.getOnPath);
-        Assert.Equal("PassagerWalk", passager.passagerIkAnimator.animator.CurrentState());
-        Assert.True(s.hud.skipButton.activeSelf);
-        Assert.InRange(passager.transform.position.x, -1.45f, -1f);
-        EngineHost.RunFor(4f);
-        Assert.True(passager.isGetOn);
-        Assert.Null(bay.GetComponent<MiniMapPoint>());
-        Assert.Equal(s.rule.userCarDriverAnimator.passagerTargetTransform, passager.transform.parent);
-        Assert.Equal(Vector3.zero, passager.transform.localPosition);
-        Assert.Equal("MotorBikeStand", passager.passagerIkAnimator.animator.CurrentState());
-        Assert.False(s.hud.skipButton.activeSelf);
-        Assert.True(s.bike.canControl && s.bike.engineRunning);
-        Assert.Empty(EngineHost.Errors);
-    }
-
-    [Fact]
-    public void R4_the_skip_button_seats_the_walking_passenger_at_once()
-    {
-        DrivingScene s = Scenes.Started();
-        ParkingGetOnArea bay = Bay(s);
-        MotorPassagerAnimator passager = bay.currentPasssager;
-        EngineHost.Frame();
-        bay.ParkngIn();
-        EngineHost.RunFor(3f);
-        s.rule.SkipThePasagerWalkAnimator();
-        Assert.True(s.bike.canControl);
-        Assert.False(s.hud.skipButton.activeSelf);
-        EngineHost.RunFor(0.6f);
-        Assert.True(passager.isGetOn);
-        Assert.Null(bay.GetComponent<MiniMapPoint>());
-        Assert.Equal(s.rule.userCarDriverAnimator.passagerTargetTransform, passager.transform.parent);
-        Assert.Equal("MotorBikeStand", passager.passagerIkAnimator.animator.CurrentState());
-        Assert.False(s.rule.inSkipState);
-        Assert.Empty(EngineHost.Errors);
-    }
-
-    [Theory]
-    [InlineData(typeId.food, "TwoHands")]
-    [InlineData(typeId.newspaper, "OneHand")]
-    public void R6_the_recipient_takes_the_handed_parcel_in_both_hands_and_leaves_after_ten_seconds(typeId kind, string anchor)
-    {
-        PasserFinalIK recipient = Place<PasserFinalIK>("Recipient");
-        recipient.interactionSystem = recipient.gameObject.AddComponent<RootMotion.FinalIK.InteractionSystem>();
-        recipient.itemTwoPos = Point("TwoHands", new Vector3(0, 1, 0.3f), recipient.transform).transform;
-        recipient.itemOnePos = Point("OneHand", new Vector3(0.3f, 1, 0.2f), recipient.transform).transform;
-        Item parcel = Place<Item>("Parcel");
-        parcel.id = kind;
-        RootMotion.FinalIK.InteractionObject grip = parcel.gameObject.AddComponent<RootMotion.FinalIK.InteractionObject>();
-        parcel.transform.position = new Vector3(3, 0, 3);
-        EngineHost.Frame();
-        recipient.getTings(grip, parcel);
-        Assert.Equal(anchor, parcel.transform.parent.name);
-        Assert.Equal(Vector3.zero, parcel.transform.localPosition);
-        Assert.Equal(grip, recipient.interactionSystem.GetInteractionObject(RootMotion.FinalIK.FullBodyBipedEffector.LeftHand));
-        Assert.Equal(grip, recipient.interactionSystem.GetInteractionObject(RootMotion.FinalIK.FullBodyBipedEffector.RightHand));
-        EngineHost.RunFor(9.9f);
-        Assert.True(recipient != null);
-        EngineHost.RunFor(0.2f);
-        Assert.True(recipient == null && parcel == null);
-        Assert.Empty(EngineHost.Errors);
-    }
-
-    [Fact]
-    public void R4_parked_at_the_drop_off_the_passenger_walks_off_to_the_target_and_the_job_completes()
-    {
-        DrivingScene s = Scenes.Started();
-        MotorPassagerAnimator passager = Seated(s);
-        s.rule.SetPassagerSeatState();
-        MissionBaseNode mission = Place<MissionBaseNode>("Mission");
-        mission.missionGrade = MissionGrade.high;
-        ParkingGetOffArea bay = s.rule.currentGetOffArea = Place<ParkingGetOffArea>("GetOffArea", mission.transform);
-        bay.gameObject.AddComponent<MiniMapPoint>().missionBaseNode = mission;
-        bay.passagerTargetTransform = Point("Target", new Vector3(-1.5f, 0, 1), bay.transform).transform;
-        bay.passagerTargetTransform.rotation = Quaternion.Euler(0, -90, 0);
-        EngineHost.Frame();
-        bay.ParkngIn();
-        Assert.False(s.bike.engineRunning);
-        EngineHost.RunFor(3f);
-        Assert.Null(passager.transform.parent);
-        Assert.Equal("PassagerWalk", passager.passagerIkAnimator.animator.CurrentState());
-        Assert.Equal("RightSide", s.camera.nowFollowData.name);
-        Assert.True(s.hud.skipButton.activeSelf);
-        EngineHost.RunFor(4f);
-        Assert.True(passager.isGetOff);
-        Assert.Equal(0.5f, Vector3.Distance(passager.transform.position, bay.passagerTargetTransform.position), 1);
-        Assert.Equal(270f, passager.transform.eulerAngles.y, 2);
-        Assert.Equal("PassagerIdleStand", passager.passagerIkAnimator.animator.CurrentState());
-        Assert.Equal(1, Played("PassagerGetOff"));
-        Assert.Null(bay.GetComponent<MiniMapPoint>());
         Assert.Empty(EngineHost.Errors);
     }
 }
