@@ -43,13 +43,12 @@ namespace UnityEngine
         public static void SetButton(string button, bool held) { Input.SetKeyName(button, held); }
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches; }
 
-        /// <summary>Empties the world: every object, pending call, loaded asset, the scenes placed, the input, the clocks, the static state of the
-        /// stand-ins and of the given assemblies. PlayerPrefs are read back from the save folder when keepSaves is set,
-        /// and wiped otherwise.</summary>
+        /// <summary>Empties the world: every object, pending call, loaded asset, scene builder and log line, the
+        /// input, the clocks, the static state of the stand-ins and of the given assemblies. PlayerPrefs are read
+        /// back from the save folder when keepSaves is set, and wiped otherwise.</summary>
         public static void Reset(bool keepSaves, params Assembly[] alsoReset)
         {
             World.Clear();
-            Scenes.Clear();
             Log.Clear();
             Errors.Clear();
             Scenes.Clear();
