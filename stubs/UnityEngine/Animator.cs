@@ -8,10 +8,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
-    public enum AvatarIKHint { LeftKnee, RightKnee, LeftElbow, RightElbow }
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
-    public enum HumanBodyBones { Hips, LeftUpperLeg, RightUpperLeg, LeftLowerLeg, RightLowerLeg, LeftFoot, RightFoot, Spine, Chest, Neck, Head, LeftShoulder, RightShoulder, LeftUpperArm, RightUpperArm, LeftLowerArm, RightLowerArm, LeftHand, RightHand }
 
     public struct AnimatorStateInfo
     {
@@ -19,18 +15,11 @@ namespace UnityEngine
         internal float time;
         internal float len;
         public bool IsName(string name) { return state == name || (state != null && state.EndsWith("." + name)); }
-        public bool IsTag(string tag) { return false; }
         public float normalizedTime { get { return time; } }
         public float length { get { return len; } }
-        public int shortNameHash { get { return Animator.StringToHash(state ?? ""); } }
-        public int fullPathHash { get { return Animator.StringToHash(state ?? ""); } }
-        public int nameHash { get { return fullPathHash; } }
         public bool loop { get { return false; } }
         public float speed { get { return 1f; } }
     }
-
-    public class RuntimeAnimatorController : Object { }
-    public class Avatar : Object { }
 
     public class Animator : Behaviour
     {
@@ -43,17 +32,7 @@ namespace UnityEngine
         readonly Dictionary<AvatarIKGoal, float> ikWeights = new Dictionary<AvatarIKGoal, float>();
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public Avatar avatar { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
-        public AnimatorUpdateMode updateMode { get; set; }
-        public bool isHuman { get { return true; } }
-        public int layerCount { get { return Math.Max(1, layerWeights.Count); } }
-        public Vector3 bodyPosition { get; set; }
-        public Quaternion bodyRotation { get; set; } = Quaternion.identity;
 
-        public static int StringToHash(string name) { unchecked { int h = 23; foreach (char c in name) h = h * 31 + c; return h; } }
         static string Key(int hash) { return "#" + hash; }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
@@ -74,11 +53,9 @@ namespace UnityEngine
         public void SetTrigger(int id) { parameters[Key(id)] = true; }
         public void ResetTrigger(string name) { parameters[name] = false; }
         public void ResetTrigger(int id) { parameters[Key(id)] = false; }
-        public bool IsParameterSet(string name) { return parameters.ContainsKey(name); }
 
         public void SetLayerWeight(int layer, float weight) { layerWeights[layer] = weight; }
         public float GetLayerWeight(int layer) { float w; return layerWeights.TryGetValue(layer, out w) ? w : (layer == 0 ? 1f : 0f); }
-        public int GetLayerIndex(string name) { return 0; }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -92,7 +69,6 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer = -1) { Play(stateName, layer, 0f); }
         /// <summary>Not Unity API: the state last played on a layer.</summary>
         public string CurrentState(int layer = 0) { string s; return layerStates.TryGetValue(layer, out s) ? s : null; }
 
@@ -104,21 +80,12 @@ namespace UnityEngine
             return new AnimatorStateInfo { state = s, time = (Time.time - start) * speed, len = 1f };
         }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
-        public bool IsInTransition(int layer) { return false; }
         public void Update(float deltaTime) { }
-        public void Rebind() { parameters.Clear(); layerStates.Clear(); }
 
-        public Transform GetBoneTransform(HumanBodyBones bone) { return transform.Find(bone.ToString()) ?? transform; }
         public void SetIKPosition(AvatarIKGoal goal, Vector3 position) { ikPositions[goal] = position; }
-        public Vector3 GetIKPosition(AvatarIKGoal goal) { Vector3 v; return ikPositions.TryGetValue(goal, out v) ? v : Vector3.zero; }
         public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) { ikRotations[goal] = rotation; }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { Quaternion q; return ikRotations.TryGetValue(goal, out q) ? q : Quaternion.identity; }
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { ikWeights[goal] = value; }
-        public float GetIKPositionWeight(AvatarIKGoal goal) { float w; return ikWeights.TryGetValue(goal, out w) ? w : 0f; }
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) { }
-        public void SetIKHintPosition(AvatarIKHint hint, Vector3 position) { }
-        public void SetIKHintPositionWeight(AvatarIKHint hint, float value) { }
-        public void SetLookAtPosition(Vector3 position) { }
         public void SetLookAtWeight(float weight) { }
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f) { }
     }
@@ -142,7 +109,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying { get; private set; }
         public string playing { get; private set; }
@@ -156,8 +122,6 @@ namespace UnityEngine
         public void CrossFade(string name, float fadeLength) { Play(name); }
         public void Stop() { isPlaying = false; }
         public void Stop(string name) { if (playing == name) isPlaying = false; }
-        public bool IsPlaying(string name) { return isPlaying && playing == name; }
-        public void Rewind() { }
         public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
     }
 }

@@ -38,10 +38,8 @@ namespace UnityEngine
         /// <summary>The key is down for the next frame and up after it.</summary>
         public static void PressKey(KeyCode key) { Input.Press(key); }
         public static void SetMouseButton(int button, bool held) { Input.SetMouse(button, held); }
-        public static void SetMousePosition(Vector3 position) { Input.mousePositionValue = position; }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
         public static void SetButton(string button, bool held) { Input.SetKeyName(button, held); }
-        public static void SetTouches(params Touch[] touches) { Input.touchList = touches; }
 
         /// <summary>Empties the world: every object, pending call, loaded asset, scene builder and log line, the
         /// input, the clocks, the static state of the stand-ins and of the given assemblies. PlayerPrefs are read
@@ -337,7 +335,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
@@ -350,29 +347,10 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }
 
