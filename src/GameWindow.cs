@@ -16,8 +16,7 @@ public enum GameWindow
     Shop,
     DailyBonus,
     LevelSelect,
-    Setting,
-    Help
+    Setting
 }
 
 [System.Serializable]
