@@ -9,21 +9,8 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-    /// <summary>A prefab asset as the project holds it (a blank loaded asset, nothing ships it) with the components.</summary>
-    static GameObject Prefab(string path, params Type[] components)
-    {
-        GameObject p = Resources.Load<GameObject>(path);
-        foreach (Type t in components) p.AddComponent(t);
-        return p;
-    }
-
-    /// <summary>The guide's panel prefab: a stretched UI panel with the pointing hand in it.</summary>
-    static GameObject GuidePanel()
-    {
-        GameObject panel = Prefab("GuidePanel", typeof(RectTransform), typeof(Image));
-        Prefab("GuidePanel/Hand", typeof(UiAnimation)).transform.SetParent(panel.transform);
-        return panel;
-    }
+    /// <summary>The guide's panel prefab that the scene names: a UI panel with the pointing hand in it.</summary>
+    static GameObject GuidePanel() { return Resources.Load<GameObject>("ScenePrefabs/GuidePanel"); }
 
     /// <summary>A step of the script, placed after the others under the level, logging its events.</summary>
     static T Step<T>(string name, Transform level) where T : MissionNode
@@ -126,11 +113,9 @@ public class TutorialTests : GameTest
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         try
         {
-            GameObject waitPrefab = Prefab("Layout/Wait", typeof(EasyPrefabNode), typeof(GuideDelayNode), typeof(EasyPrefaPoint));
-            waitPrefab.GetComponent<EasyPrefaPoint>().parent = true;
-            Transform mark = Prefab("Layout/Wait/Mark", typeof(EasyPrefaPoint)).transform;
-            mark.SetParent(waitPrefab.transform);
-            GameObject postPrefab = Prefab("Layout/Post", typeof(EasyPrefabNode), typeof(PostNotificationNode));
+            GameObject waitPrefab = Resources.Load<GameObject>("ScenePrefabs/Layout/Wait");
+            Transform mark = waitPrefab.transform.Find("Mark");
+            GameObject postPrefab = Resources.Load<GameObject>("ScenePrefabs/Layout/Post");
             EasyPrefabNode layout = Place<EasyPrefabNode>("Layout");
             layout.AutoCreat = true;
             layout.nodeList = new List<EasyPrefabNodeData> {
