@@ -329,9 +329,14 @@ public class DrivingSessionTests : GameTest
     public void D14_the_early_levels_show_their_tip_once_the_engine_runs(int level, string tip)
     {
         Main.Sington().GetUserData().nowlevel = level;
-        Scenes.Started(DriveMode.Level);
-        EngineHost.RunFor(1.5f);
+        Scenes.Driving(DriveMode.Level);
+        EngineHost.RunFor(6f);
         Assert.NotNull(GameObject.Find(tip));
+        Assert.Equal(0f, Time.timeScale);
+        Scenes.TapTip(0.5f);
+        EngineHost.Frame();
+        Assert.Null(GameObject.Find(tip));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

@@ -132,6 +132,7 @@ public class GpsTests : GameTest
         GameObject on = new GameObject("GpsOn"), off = new GameObject("GpsOff");
         state.gpsOnFlags.Add(on);
         state.gpsOffFlags.Add(off);
+        Main.Sington().GetUserData().nowlevel = 2; // no tip pauses the countdown
         DrivingScene scene = Scenes.Driving();
         scene.spawn.transform.position = V(5, 60);
         EngineHost.RunFor(5f);

@@ -138,7 +138,7 @@ public class MissionTests : GameTest
         cinema = Special<WatchAdMission, WatchADBehavior>("Cinema", typeId.movie, MissionGrade.high, 500, "watchAD", "watchADUI");
         garage = Special<GoGarageMission, GoGarageBehavior>("Garage", typeId.garage, MissionGrade.medium, 550, "goGarage", "goGarageUI");
         station = Special<BuyOilMission, BuyOilBehavior>("Station", typeId.oil, MissionGrade.medium, 580, "buyOil", "buyOilUI");
-        if (started) EngineHost.RunFor(5f);
+        if (started) Scenes.RunUntilRiding();
     }
 
     /// <summary>The bike at (x, 0, z), then a frame for the triggers.</summary>
@@ -415,7 +415,7 @@ public class MissionTests : GameTest
         DriveTo(200, -8);
         Assert.Same(taxi, centre.currentMission);
         Assert.Same(home.transform, c.scene.rule.missionArrow.lookTarget);
-        EngineHost.RunFor(15f);
+        Scenes.TapTip(15f);
         Assert.True(passager.isGetOn && Bike.canControl);
         DriveTo(430, -8);
         EngineHost.RunFor(15f);
@@ -475,7 +475,7 @@ public class MissionTests : GameTest
     {
         Scene(false);
         centre.garageMissionStartLmitCount = 0;
-        EngineHost.RunFor(5f);
+        Scenes.RunUntilRiding();
         DriveTo(550);
         EngineHost.RunFor(10f);
         Accept();

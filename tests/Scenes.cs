@@ -123,13 +123,30 @@ public static class Scenes
 
     /// <summary>
     /// The scene, started: the bike is placed and bound, the rider has mounted and the engine runs
-    /// (the player has control unless in the guide).
+    /// (the player has control unless in the guide), and the tip is tapped away.
     /// </summary>
     public static DrivingScene Started(DriveMode mode = DriveMode.Career, bool missionCentre = true)
     {
         DrivingScene s = Driving(mode, missionCentre);
-        EngineHost.RunFor(5f);
+        RunUntilRiding();
         return s;
+    }
+
+    /// <summary>The scene runs 5 s (the rider mounts and starts the engine); the tip that levels 1 and 3 then show is tapped away.</summary>
+    public static void RunUntilRiding()
+    {
+        EngineHost.RunFor(5f);
+        int level = Main.Sington().GetUserData().nowlevel;
+        if (level == 1 || level == 3) TapTip(1.5f);
+    }
+
+    /// <summary>The player taps the screen after the given time, as a tip waits for (it pauses the game).</summary>
+    public static void TapTip(float after)
+    {
+        EngineHost.RunFor(after);
+        EngineHost.SetMouseButton(0, true);
+        EngineHost.Frame();
+        EngineHost.SetMouseButton(0, false);
     }
 
     /// <summary>
