@@ -18,10 +18,10 @@ public class DeadZone : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
 
-        // Only "ParkCube" triggers a reset through OutSide.
+        // Only "ParkCube" triggers a reset; "OutSide" reaches the rule and the rider.
         if(other.gameObject.name == "ParkCube")
         {
-            CarParkGameRule.instanse.OutSide();
+            NotificationCenter.DefaultCenter.PostNotification(this, "OutSide");
         }
 
 

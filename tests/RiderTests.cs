@@ -161,21 +161,24 @@ public class RiderTests : GameTest
     }
 
     [Fact]
-    public void R3_on_OutSide_the_ragdoll_takes_the_riders_place_and_the_speed_runs_down()
+    public void R3_a_dead_zone_crash_puts_the_bike_prefabs_ragdoll_in_the_riders_place_and_the_speed_runs_down()
     {
         DrivingScene s = Scenes.Started(DriveMode.Level);
         MotorDriverAnimator rider = s.rule.userCarDriverAnimator;
-        GameObject doll = rider.dollDriver = Point("Doll", Vector3.zero, s.bike.transform);
-        doll.SetActive(false);
+        GameObject doll = rider.dollDriver;
+        Assert.False(doll.activeSelf);
         s.bike.Speed = 30;
         EngineHost.Frame();
-        Post(s, "OutSide");
+        DeadZone zone = Place<DeadZone>();
+        zone.transform.position = s.bike.transform.position;
+        zone.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         EngineHost.RunFor(0.5f);
         Assert.True(doll.activeSelf);
         Assert.Null(doll.transform.parent);
         Assert.False(rider.animatorIKControl.gameObject.activeSelf);
-        Assert.Equal(25f, rider.currentSpeed, 3); // half-speed crash: 0.25 s of decay at 20/s
+        Assert.Equal(24.8f, rider.currentSpeed, 3); // half-speed crash from the zone's frame on: 0.26 s of decay at 20/s
         Assert.Equal("Dead", s.camera.nowFollowData.name);
+        Assert.True(s.rule.isFail);
         Assert.Empty(EngineHost.Errors);
     }
 
