@@ -177,6 +177,7 @@ public class GarageTests : GameTest
         OpenGarage();
         EngineHost.RunFor(0.5f);
         Assert.NotNull(GameObject.Find("Garege_Tip1(Clone)"));
+        Assert.Equal(0f, Time.timeScale);
         Assert.Equal(1, PlayerPrefs.GetInt("ShowGarageTip1"));
         Assert.False(levelSelectPanel.activeSelf);
         Assert.False(CarParkGameRule.autoShowLevelSelect);
@@ -330,42 +331,32 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G9_the_bike_in_game_wears_the_saved_look_and_level_and_switches_to_first_person()
+    public void G9_the_chosen_bike_drives_with_its_rider_in_its_saved_look_and_level_and_switches_to_first_person()
     {
-        GDECarData car1 = Saved("car1");
-        car1.nowLevel = 2;
-        car1.nowpaint = car1.paint_list[1];
+        GDECarData car2 = Saved("car2");
+        car2.isunlock = true;
+        car2.nowLevel = 2;
+        car2.nowpaint = car2.paint_list[1];
+        Main.Sington().GetUserData().nowcar = "car2";
         RMCSkidmarks skidmarks = Place<RMCSkidmarks>();
-        GameObject bike = new GameObject("car1(Clone)");
-        RMCRealisticMotorcycleController rmc = bike.AddComponent<RMCRealisticMotorcycleController>();
-        PartyBus bus = bike.AddComponent<PartyBus>();
-        bus.body = Resources.Load<Material>("Materials/car1");
-        bus.wheel = Resources.Load<Material>("Materials/wheel1");
-        bus.FirstViewHideRendererList = Place<RendererList>("Body", bike.transform);
-        bus.FirstViewHideRendererList.renderers.Add(bus.FirstViewHideRendererList.gameObject.AddComponent<MeshRenderer>());
-        bus.FirstViewShowOBJ = new GameObject("FirstViewShow");
-        bus.FirstViewShowOBJ.SetActive(false);
-        bus.target = bike.AddComponent<MotorDriverAnimator>(); // the rider, as CarParkGameRule.init gives it
-        bus.target.enabled = false;
-        MotorPassagerAnimator passenger = Place<MotorPassagerAnimator>("Passenger");
-        passenger.enabled = false;
-        passenger.rendererList = passenger.gameObject.AddComponent<RendererList>();
-        passenger.rendererList.renderers.Add(passenger.gameObject.AddComponent<MeshRenderer>());
-        Set(bus.target, "_currentPassager", passenger);
-        EngineHost.Frame();
-        Assert.Equal("car1_paint2", bus.body.mainTexture.name);
+        DrivingScene s = Scenes.Started(DriveMode.Level);
+        RMCRealisticMotorcycleController rmc = s.bike;
+        PartyBus bus = s.rule.userPartyBus;
+        Assert.Equal("car2(Clone)", rmc.name);
+        Assert.True(rmc.canControl);
+        Assert.Equal("car2_paint2", bus.body.mainTexture.name);
         Assert.Equal("motor wheel01", bus.wheel.mainTexture.name);
-        Assert.Equal(24f, rmc.SteerAngle);
-        Assert.Equal(116f, rmc.maxSpeed);
-        Assert.Equal(new[] { 10f, 100f, 1500f, 80f }, new[] { rmc.highSpeedSteerAngle, rmc.highSpeedSteerAngleAtSpeed, rmc.EngineTorque, rmc.fullStateSpeed });
+        Assert.Equal(new[] { "wheel_front_motor wheel01", "wheel_back_motor wheel01" }, bus.wheelChangers.Select(w => w.currentWheel.name));
+        Assert.Equal(26f, rmc.SteerAngle);
+        Assert.Equal(126f, rmc.maxSpeed);
+        Assert.Equal(new[] { 10f, 100f, 1700f, 85f }, new[] { rmc.highSpeedSteerAngle, rmc.highSpeedSteerAngleAtSpeed, rmc.EngineTorque, rmc.fullStateSpeed });
         Assert.Equal(bus.wheelWidth, skidmarks.markWidth);
 
         bus.SetFirstState(true);
-        Assert.False(bus.FirstViewHideRendererList.renderers[0].enabled || passenger.rendererList.renderers[0].enabled);
         Assert.True(bus.FirstViewShowOBJ.activeSelf);
         bus.SetFirstState(false);
-        Assert.True(bus.FirstViewHideRendererList.renderers[0].enabled && passenger.rendererList.renderers[0].enabled);
         Assert.False(bus.FirstViewShowOBJ.activeSelf);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

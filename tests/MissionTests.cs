@@ -86,7 +86,7 @@ public class MissionTests : GameTest
     }
 
     /// <summary>
-    /// The city with its jobs: a pizza shop (parcel) at x 100, a taxi bay at 200, the destination "Home" at 400
+    /// The city with its jobs: a kiosk (newspaper parcel) at x 100, a taxi bay at 200, the destination "Home" at 400
     /// (hand-over at 400, drop-off bay at 430), a cinema (watch-ad) at 500, the garage at 550, the fuel station
     /// at 580. With started, the scene has run 5 s: the rider is on and the engine runs.
     /// </summary>
@@ -99,14 +99,14 @@ public class MissionTests : GameTest
         loader.passagers.Add(person.GetComponent<MotorPassagerAnimator>());
         loader.fixPassager = loader.passagers[0];
 
-        shop = Job<SendGoodMission>("Pizza", typeId.food, MissionGrade.low, 100);
+        shop = Job<SendGoodMission>("Kiosk", typeId.newspaper, MissionGrade.low, 100);
         shop.trigger = Box<MissionStartTrigger>("Start", shop.transform, 4);
         shop.trigger.missionNode = shop;
         shop.missionGetThing = Place<MissionGetThing>("GetThing", shop.transform);
         shop.missionGetThing.itemLoader = Place<ItemsLoader>("Counter", Child("Shop", shop.transform, 0, -3));
         shop.missionGetThing.animationPeoplePosition = shop.missionGetThing.itemLoader.transform;
         Item parcel = Place<Item>("Parcel", c.prefabs);
-        parcel.id = typeId.food;
+        parcel.id = typeId.newspaper;
         parcel.gameObject.AddComponent<FinalIK.InteractionObject>();
         shop.missionGetThing.itemLoader.items.Add(parcel);
 
@@ -188,7 +188,7 @@ public class MissionTests : GameTest
         Assert.False(shop.trigger.gameObject.activeSelf);
         Assert.False(shop.missionGetThing.gameObject.activeSelf);
         Assert.False(taxi.parkArea.activeSelf);
-        Assert.Equal("food", shop.missionIcon.name);
+        Assert.Equal("newspaper", shop.missionIcon.name);
         Assert.Equal("movie", cinema.missionIcon.name);
         Assert.Equal(new[] { home }, centre.missionTargetList);
         Assert.False(home.targetMain.activeSelf);
@@ -299,7 +299,7 @@ public class MissionTests : GameTest
         Assert.False(c.icon.message.gameObject.activeSelf);
         Assert.Equal("3000米", c.icon.distance.text);
         Assert.Equal("3500", c.icon.reward.text);
-        Assert.Equal("外卖递送", c.icon.missionInfo.text);
+        Assert.Equal("报纸配送", c.icon.missionInfo.text);
         EngineHost.RunFor(1.1f);
         Assert.False(c.icon.mobilePanelRoot.activeSelf);
     }
@@ -312,14 +312,14 @@ public class MissionTests : GameTest
         DriveTo(500);
         EngineHost.RunFor(10f);
         Open();
-        MobileMissionButton pizza = Button(shop), film = Button(cinema);
+        MobileMissionButton kiosk = Button(shop), film = Button(cinema);
         Assert.Equal(0, film.transform.GetSiblingIndex());
         Assert.Contains(shop.mobileName, new[] { "Ann", "Bob", "Cai" });
         Assert.True(string.IsNullOrEmpty(cinema.mobileName));
-        pizza.button.onClick.Invoke();
-        Assert.Same(pizza, c.phone.selectMissionBtn);
-        Assert.False(pizza.unReadMissionFlag.activeSelf);
-        Assert.Equal("你收到了一份来自 Pizza 的新订单", c.phone.missionInfo.text);
+        kiosk.button.onClick.Invoke();
+        Assert.Same(kiosk, c.phone.selectMissionBtn);
+        Assert.False(kiosk.unReadMissionFlag.activeSelf);
+        Assert.Equal("你收到了一份来自 Kiosk 的新订单", c.phone.missionInfo.text);
         Assert.Equal("距离: 3000米", c.phone.missionDistance.text);
         Assert.Equal("报酬: 3500", c.phone.missionReward.text);
         Assert.Equal("WatchAd", film.selectMissionIcon.sprite.name);
@@ -388,7 +388,7 @@ public class MissionTests : GameTest
         Assert.False(shop.trigger.gameObject.activeSelf);
         Assert.True(home.targetMain.activeSelf && home.giveThing.light.activeSelf);
         EngineHost.RunFor(10f);
-        Assert.Equal("food(Clone)", c.scene.rule.userPartyBus.bagloader.bag.name);
+        Assert.Equal("newspaper(Clone)", c.scene.rule.userPartyBus.bagloader.bag.name);
         Assert.True(Bike.engineRunning);
         Assert.Same(home.transform, c.scene.rule.missionArrow.lookTarget);
 
