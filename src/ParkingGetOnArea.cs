@@ -69,7 +69,7 @@ public class ParkingGetOnArea : MonoBehaviour {
 
     public void ParkngIn()
     {
-        // The area disables itself below, so parking in it triggers only once.
+        // The area disables itself below, so parking in it triggers only once until the job is offered again.
         if ( !this.enabled)
         {
             return;

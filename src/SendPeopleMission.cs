@@ -18,6 +18,7 @@ public class SendPeopleMission : MissionBaseNode
     {
         parkArea.gameObject.SetActive(true);
         getOnArea.gameObject.SetActive(true);
+        getOnArea.enabled = true;
         // Both areas are switched on before passengers are loaded.
         getOnArea.loaderPeople();
     }

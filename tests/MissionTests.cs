@@ -428,6 +428,28 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void Q12_the_bay_serves_a_second_ride_once_the_job_is_offered_again()
+    {
+        Scene();
+        for (int ride = 0; ride < 2; ride++)
+        {
+            DriveTo(200);
+            DriveTo(50);
+            EngineHost.RunFor(1.1f);
+            int money = Money;
+            DriveTo(200, -8);
+            EngineHost.RunFor(15f);
+            Assert.True(taxi.getOnArea.currentPasssager.isGetOn);
+            DriveTo(430, -8);
+            EngineHost.RunFor(15f);
+            Assert.Null(centre.currentMission);
+            Assert.Equal(money + 1833, Money);
+            c.scene.rule.hideGetRewardPanel();
+        }
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void Q13_a_finished_job_is_paid_after_the_count_up_of_the_reward_panel()
     {
         Scene();
