@@ -135,6 +135,7 @@ public class MissionBaseNode : EasyPrefabExData
         if (missionGrade == MissionGrade.low)
         {
             missionTarget.targetMain.SetActive (true);
+            missionTarget.missionStart = this;
             missionTarget.initMissionTarget ();
         }
 

@@ -39,6 +39,7 @@ public class SendPeopleMission : MissionBaseNode
         missionTarget.targetMain.gameObject.SetActive(true);
         // Once started, the boarding area is switched off and the target becomes the goal.
         getOnArea.gameObject.SetActive(false);
+        missionTarget.missionStart = this;
         missionTarget.initMissionTarget();
     }
 

@@ -403,6 +403,23 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void Q11_a_parcel_job_is_handed_over_where_a_passenger_job_was_since_offered_the_same_destination()
+    {
+        Scene();
+        ShopOnPhone();
+        DriveTo(200);
+        EngineHost.RunFor(10f);
+        Assert.Same(home, taxi.missionTarget);
+        int money = Money;
+        DriveTo(100, -8);
+        EngineHost.RunFor(10f);
+        DriveTo(400, -8);
+        EngineHost.RunFor(10f);
+        Assert.Null(centre.currentMission);
+        Assert.Equal(money + 3500, Money);
+    }
+
+    [Fact]
     public void Q12_a_passenger_boards_at_the_bay_rides_to_the_drop_off_and_gets_off_then_the_job_is_paid()
     {
         Scene();
