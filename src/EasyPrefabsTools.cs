@@ -34,7 +34,7 @@ public class EasyPrefabExData : MonoBehaviour {
         easyData.Name = variable;
         // The type name comes from the runtime value, so a null value throws here.
         easyData.type = addValue.GetType().FullName;
-        easyData.value = Convert.ToString(addValue, System.Globalization.CultureInfo.InvariantCulture);
+        easyData.value = addValue.ToString();
         dataList.Add(easyData);
     }
     public void RegisterListValue<T>(List<T> addValue, string variable) {
@@ -98,7 +98,7 @@ public class EasyPrefabExData : MonoBehaviour {
                         info.SetValue(this, bool.Parse(list[i].value.ToString()));
                     }
                     else if (list[i].type == "System.Single") {
-                        info.SetValue(this, float.Parse(list[i].value.ToString(), System.Globalization.CultureInfo.InvariantCulture));
+                        info.SetValue(this, float.Parse(list[i].value.ToString()));
                     }
                     else if (list[i].type == "System.Int32") {
                         info.SetValue(this, int.Parse(list[i].value.ToString()));

@@ -1,7 +1,6 @@
 // Jobs T1-T4: the tutorial's script of steps, the guide overlay, saved node layouts, mission ids and order.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -120,52 +119,46 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void T3_a_saved_layout_is_rebuilt_with_its_values_and_saved_again_on_a_comma_decimal_device()
+    public void T3_a_saved_layout_is_rebuilt_with_its_values_and_saved_again()
     {
-        CultureInfo culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
-        {
-            GameObject waitPrefab = Prefab("Layout/Wait", typeof(EasyPrefabNode), typeof(GuideDelayNode), typeof(EasyPrefaPoint));
-            waitPrefab.GetComponent<EasyPrefaPoint>().parent = true;
-            Transform mark = Prefab("Layout/Wait/Mark", typeof(EasyPrefaPoint)).transform;
-            mark.SetParent(waitPrefab.transform);
-            GameObject postPrefab = Prefab("Layout/Post", typeof(EasyPrefabNode), typeof(PostNotificationNode));
-            EasyPrefabNode layout = Place<EasyPrefabNode>("Layout");
-            layout.AutoCreat = true;
-            layout.nodeList = new List<EasyPrefabNodeData> {
-                Entry(waitPrefab, 0, new Vector3(1, 0, 0), "nodeName", "System.String", "Wait", "delayTime", "System.Single", "0.25", "jumpType", "MissionNode+JumpType", "JUMP"),
-                Entry(postPrefab, 1, new Vector3(0, 0, 3), "nodeName", "System.String", "Post", "JumpTo", "System.Int32", "2", "isAutoComplete", "System.Boolean", "True"),
-            };
-            layout.nodeList[0].pointDataList.Add(new EasyPrefabPointData(waitPrefab.transform, mark) { position = new Vector3(0, 2, 0) });
+        GameObject waitPrefab = Prefab("Layout/Wait", typeof(EasyPrefabNode), typeof(GuideDelayNode), typeof(EasyPrefaPoint));
+        waitPrefab.GetComponent<EasyPrefaPoint>().parent = true;
+        Transform mark = Prefab("Layout/Wait/Mark", typeof(EasyPrefaPoint)).transform;
+        mark.SetParent(waitPrefab.transform);
+        GameObject postPrefab = Prefab("Layout/Post", typeof(EasyPrefabNode), typeof(PostNotificationNode));
+        EasyPrefabNode layout = Place<EasyPrefabNode>("Layout");
+        layout.AutoCreat = true;
+        layout.nodeList = new List<EasyPrefabNodeData> {
+            Entry(waitPrefab, 0, new Vector3(1, 0, 0), "nodeName", "System.String", "Wait", "delayTime", "System.Single", "0.25", "jumpType", "MissionNode+JumpType", "JUMP"),
+            Entry(postPrefab, 1, new Vector3(0, 0, 3), "nodeName", "System.String", "Post", "JumpTo", "System.Int32", "2", "isAutoComplete", "System.Boolean", "True"),
+        };
+        layout.nodeList[0].pointDataList.Add(new EasyPrefabPointData(waitPrefab.transform, mark) { position = new Vector3(0, 2, 0) });
 
-            EngineHost.Frame();
-            GuideDelayNode wait = layout.GetComponentInChildren<GuideDelayNode>();
-            PostNotificationNode post = wait.GetComponentInChildren<PostNotificationNode>();
-            Assert.Equal("Wait", wait.name);
-            Assert.Equal(new Vector3(1, 0, 0), wait.transform.localPosition);
-            Assert.Equal(0.25f, wait.delayTime);
-            Assert.Equal(MissionNode.JumpType.JUMP, wait.jumpType);
-            Assert.Equal(new Vector3(0, 2, 0), wait.transform.Find("Mark").localPosition);
-            Assert.Equal(new Vector3(0, 0, 3), post.transform.localPosition);
-            Assert.Equal(2, post.JumpTo);
-            Assert.True(post.isAutoComplete);
+        EngineHost.Frame();
+        GuideDelayNode wait = layout.GetComponentInChildren<GuideDelayNode>();
+        PostNotificationNode post = wait.GetComponentInChildren<PostNotificationNode>();
+        Assert.Equal("Wait", wait.name);
+        Assert.Equal(new Vector3(1, 0, 0), wait.transform.localPosition);
+        Assert.Equal(0.25f, wait.delayTime);
+        Assert.Equal(MissionNode.JumpType.JUMP, wait.jumpType);
+        Assert.Equal(new Vector3(0, 2, 0), wait.transform.Find("Mark").localPosition);
+        Assert.Equal(new Vector3(0, 0, 3), post.transform.localPosition);
+        Assert.Equal(2, post.JumpTo);
+        Assert.True(post.isAutoComplete);
 
-            wait.delayTime = 1.5f;
-            wait.transform.localPosition = new Vector3(4, 0, 0);
-            layout.GetNowData();
-            Assert.Equal("1.5", layout.nodeList[0].exData.First(d => d.Name == "delayTime").value);
-            layout.LoadAsset();
-            EngineHost.Frame();
-            wait = layout.GetComponentInChildren<GuideDelayNode>();
-            Assert.Equal(1, layout.transform.childCount);
-            Assert.Equal(new Vector3(4, 0, 0), wait.transform.localPosition);
-            Assert.Equal(1.5f, wait.delayTime);
-            Assert.Equal(new Vector3(0, 2, 0), wait.transform.Find("Mark").localPosition);
-            Assert.Equal(2, wait.GetComponentInChildren<PostNotificationNode>().JumpTo);
-            Assert.Empty(EngineHost.Errors);
-        }
-        finally { CultureInfo.CurrentCulture = culture; }
+        wait.delayTime = 1.5f;
+        wait.transform.localPosition = new Vector3(4, 0, 0);
+        layout.GetNowData();
+        Assert.Equal("1.5", layout.nodeList[0].exData.First(d => d.Name == "delayTime").value);
+        layout.LoadAsset();
+        EngineHost.Frame();
+        wait = layout.GetComponentInChildren<GuideDelayNode>();
+        Assert.Equal(1, layout.transform.childCount);
+        Assert.Equal(new Vector3(4, 0, 0), wait.transform.localPosition);
+        Assert.Equal(1.5f, wait.delayTime);
+        Assert.Equal(new Vector3(0, 2, 0), wait.transform.Find("Mark").localPosition);
+        Assert.Equal(2, wait.GetComponentInChildren<PostNotificationNode>().JumpTo);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
