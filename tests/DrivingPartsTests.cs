@@ -1,4 +1,4 @@
-// Vehicle parts, cameras and AI movers (JOBS.md part V), and the rules they rest on.
+// Vehicle parts, cameras and AI movers, and the rules they rest on.
 using System.Linq;
 using GameDataEditor;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The garage (JOBS.md part G): the garage scene as it holds its objects, the show models from Resources/ShowBus.
+// The garage: the garage scene as it holds its objects, the show models from Resources/ShowBus.
 using System;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Maps (JOBS.md part P): the in-game map and the phone map with their markers, open/close, zoom, area tiles,
+// Maps: the in-game map and the phone map with their markers, open/close, zoom, area tiles,
 // mission marker states, delivery targets and the 3-D mission arrow; then the rules they rest on.
 using System;
 using System.Collections.Generic;

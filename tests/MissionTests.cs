@@ -1,4 +1,4 @@
-// Missions and the phone (JOBS.md part Q): the city's jobs of tests/Scenes.cs City, offered by driving past,
+// Missions and the phone: the city's jobs of tests/Scenes.cs City, offered by driving past,
 // sent to the phone, browsed, accepted, deleted, given up, done and paid; then the rules they rest on.
 using System.Linq;
 using FinalIK = RootMotion.FinalIK;

@@ -1,4 +1,4 @@
-// The rider and the passenger (JOBS.md part R): MotorDriverAnimator and its walk-on, MotorPassagerAnimator,
+// The rider and the passenger: MotorDriverAnimator and its walk-on, MotorPassagerAnimator,
 // PassagerSoundEffectTrigger, PasserFinalIK and MotorSkidPath, on the player's bike of the driving scene.
 using FluffyUnderware.Curvy;
 using RootMotion.FinalIK;

@@ -1,4 +1,4 @@
-// Ads, billing and the SDK front (JOBS.md part A).
+// Ads, billing and the SDK front.
 using System.Linq;
 using PromotSystem;
 using UnityEngine;
