@@ -1,4 +1,4 @@
-// Missions and the phone (JOBS.md part Q): the city's jobs of tests/Scenes.cs City, offered by driving past,
+// Missions and the phone: the city's jobs of tests/Scenes.cs City, offered by driving past,
 // sent to the phone, browsed, accepted, deleted, given up, done and paid; then the rules they rest on.
 using System.Linq;
 using FinalIK = RootMotion.FinalIK;
@@ -403,6 +403,23 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void Q11_a_parcel_job_is_handed_over_where_a_passenger_job_was_since_offered_the_same_destination()
+    {
+        Scene();
+        ShopOnPhone();
+        DriveTo(200);
+        EngineHost.RunFor(10f);
+        Assert.Same(home, taxi.missionTarget);
+        int money = Money;
+        DriveTo(100, -8);
+        EngineHost.RunFor(10f);
+        DriveTo(400, -8);
+        EngineHost.RunFor(10f);
+        Assert.Null(centre.currentMission);
+        Assert.Equal(money + 3500, Money);
+    }
+
+    [Fact]
     public void Q12_a_passenger_boards_at_the_bay_rides_to_the_drop_off_and_gets_off_then_the_job_is_paid()
     {
         Scene();
@@ -424,6 +441,28 @@ public class MissionTests : GameTest
         Assert.Equal(money + 1833, Money);
         Assert.True(passager == null);
         Assert.Null(c.scene.rule.missionArrow.lookTarget);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void Q12_the_bay_serves_a_second_ride_once_the_job_is_offered_again()
+    {
+        Scene();
+        for (int ride = 0; ride < 2; ride++)
+        {
+            DriveTo(200);
+            DriveTo(50);
+            EngineHost.RunFor(1.1f);
+            int money = Money;
+            DriveTo(200, -8);
+            Scenes.TapTip(15f);
+            Assert.True(taxi.getOnArea.currentPasssager.isGetOn);
+            DriveTo(430, -8);
+            EngineHost.RunFor(15f);
+            Assert.Null(centre.currentMission);
+            Assert.Equal(money + 1833, Money);
+            c.scene.rule.hideGetRewardPanel();
+        }
         Assert.Empty(EngineHost.Errors);
     }
 
