@@ -1,4 +1,4 @@
-// The driving session (JOBS.md part D): CarParkGameRule's start, its buttons, and the notifications and
+// The driving session: CarParkGameRule's start, its buttons, and the notifications and
 // triggers that reach it, on the scene of tests/Scenes.cs; then the rules and seams they rest on.
 using System;
 using DarkTonic.MasterAudio;

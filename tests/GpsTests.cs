@@ -1,4 +1,4 @@
-// GPS time and route navigation (JOBS.md part N), and the rules they rest on.
+// GPS time and route navigation, and the rules they rest on.
 using System.Linq;
 using eeGames.Widget;
 using FluffyUnderware.Curvy;

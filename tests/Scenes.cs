@@ -1,4 +1,4 @@
-// The driving scene ("ingame") as its scene file would hold it, for the tests of every issue that drives: the
+// The driving scene ("ingame") as its scene file would hold it, for the tests of every part that drives: the
 // rule with its inspector fields, the follow camera with its presets, the HUD with the panels the rule
 // switches, the time of day, the mission centre with its spawn point (or the level's own spawn point), and
 // the player's bike, which the spawn point loads from Resources "Bus/car1" on the first frame.

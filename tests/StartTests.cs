@@ -1,4 +1,4 @@
-// The start, the profile and the menus (JOBS.md part S).
+// The start, the profile and the menus.
 using System.Linq;
 using GameDataEditor;
 using UnityEngine;
