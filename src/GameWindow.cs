@@ -191,17 +191,15 @@ public class GameWindowInterface : MonoBehaviour
         {
             InitializeWindowData();
         }
-        GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
         if (LastWindow != wind)
         {
-            // The current window is hidden, not closed through CloseWindow, and recorded before
-            // ChangeLastWindow, so closing this window can restore it.
-            if (LastWindow != GameWindow.None)
-            {
-                GetWindow(LastWindow).CloseWindow();
-            }
-            tempWindow.lastWindow = LastWindow;
+            CloseLastWindow();
         }
+         
+        GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
+        // This is recorded before ChangeLastWindow, so closing this window can restore the one
+        // open before it.
+        tempWindow.lastWindow = LastWindow;
         // Both callbacks are replaced on every call. Passing null clears the earlier ones.
         tempWindow.OpenEvent = openEvent;
         tempWindow.CloseEvent = closeEvent;
@@ -233,8 +231,8 @@ public class GameWindowInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the window open before this one again, with openEvent as its open callback, and makes
-    /// it current. The link is then cleared so a second close restores nothing.
+    /// Makes the window open before this one current again, when this one is the current window. The
+    /// link is then cleared so a second close restores nothing.
     /// </summary>
     public static GameWindowInterface CloseWindow(GameWindow wind, Action openEvent = null)
     {
@@ -243,18 +241,12 @@ public class GameWindowInterface : MonoBehaviour
             InitializeWindowData();
         }
         GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
-        GameWindow before = tempWindow.lastWindow;
-        ChangeLastWindow(before);
+        if (LastWindow == wind)
+            ChangeLastWindow(tempWindow.lastWindow);
         tempWindow.lastWindow = GameWindow.None;
+        tempWindow.OpenEvent = openEvent;
         RemoveList(tempWindow);
         tempWindow.CloseWindow();
-        if (before != GameWindow.None)
-        {
-            GameWindowInterface previous = GetSingle(WindowInfo[before]);
-            previous.OpenEvent = openEvent;
-            AddList(previous);
-            previous.OpenWindow();
-        }
         return tempWindow;
     }
 

@@ -215,6 +215,12 @@ public class SharedServicesTests : GameTest
         w.OpenGarage();
         Assert.False(GameWindowInterface.GetWindow(GameWindow.Setting).isActivate);
         Assert.Equal(GameWindow.None, GameWindowInterface.nowWindow);
+
+        w.OpenDaily();
+        w.OpenGarage();
+        w.OpenHelp();
+        Assert.False(GameWindowInterface.GetWindow(GameWindow.DailyBonus).isActivate);
+        Assert.False(w.Mask.activeSelf);
     }
 
     [Fact]

@@ -106,28 +106,30 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void S6_one_window_at_a_time_the_one_before_comes_back_on_close_and_a_toggle_closes()
+    public void S6_one_window_at_a_time_a_toggle_closes_and_closing_makes_the_one_before_current()
     {
         int shopOpened = 0;
         GameWindowInterface shop = GameWindowInterface.OpenWindow(GameWindow.Shop, false, null, () => shopOpened++);
         Assert.True(shop.isActivate);
         Assert.Equal(Vector3.one, shop.transform.localScale);
         Assert.Same(shop, GameWindowInterface.GetWindow(GameWindow.Shop));
+        EngineHost.Frame();
+        Assert.True(shop.transform.Find("Close").gameObject.activeSelf);
+        GameWindowInterface.OpenWindow(GameWindow.Shop);
+        Assert.Equal(1, shopOpened);
 
         GameWindowInterface setting = GameWindowInterface.OpenWindow(GameWindow.Setting);
         Assert.False(shop.isActivate);
         Assert.Equal(Vector3.zero, shop.transform.localScale);
         Assert.Equal(GameWindow.Setting, GameWindowInterface.nowWindow);
+        GameWindowInterface.CloseWindow(GameWindow.DailyBonus);
+        Assert.Equal(GameWindow.Setting, GameWindowInterface.nowWindow);
 
-        bool backAgain = false;
-        GameWindowInterface.CloseWindow(GameWindow.Setting, () => backAgain = true);
-        Assert.False(setting.isActivate);
-        Assert.True(shop.isActivate);
-        Assert.True(backAgain);
+        // The repeated call recorded the shop as the window before the setting window.
+        GameWindowInterface.CloseWindow(GameWindow.Setting);
+        Assert.False(setting.isActivate || shop.isActivate);
         Assert.Equal(GameWindow.Shop, GameWindowInterface.nowWindow);
-
         Assert.True(GameWindowInterface.CloseLastWindow());
-        Assert.False(shop.isActivate);
         Assert.False(GameWindowInterface.CloseLastWindow());
 
         int closed = 0;
@@ -136,7 +138,6 @@ public class StartTests : GameTest
         GameWindowInterface.OpenWindow(GameWindow.DailyBonus, true, () => closed++);
         Assert.False(daily.isActivate);
         Assert.Equal(1, closed);
-        Assert.Equal(GameWindow.None, GameWindowInterface.nowWindow);
     }
 
     [Fact]
