@@ -27,6 +27,7 @@ public class ModeInfo
     public bool IsFreeModeUnlock
     {
         get { return PlayerPrefs.GetInt("IsFreeModeUnlock", 0) == 1; }
+        set { PlayerPrefs.SetInt("IsFreeModeUnlock", value ? 1 : 0); }
     }
 
     public bool HaveEnteredFreeMode

@@ -263,9 +263,33 @@ public class DrivingSessionTests : GameTest
     }
 
     [Fact]
-    public void D12_free_mode_checkpoints_pay_coins_and_refill_after_n_and_a_crash_ends_on_the_exit_panel()
+    public void D12_the_free_mode_button_enters_free_mode_where_checkpoints_pay_coins_and_a_crash_ends_on_the_exit_panel()
     {
-        DrivingScene s = Scenes.Started(DriveMode.Free);
+        DrivingScene s = null;
+        bool free = false;
+        EngineHost.Scenes["Loading"] = () => Place<Loading>();
+        EngineHost.Scenes["ingame"] = () =>
+        {
+            free = ModeInfo.GetSington().IsInFreeMode && !ModeInfo.GetSington().IsInLevelMode;
+            s = Scenes.Driving(DriveMode.Free);
+        };
+        ModeInfo.GetSington().IsInLevelMode = true;
+        eeGames.Widget.WidgetManager.Instance.Push(eeGames.Widget.WidgetName.ModesSelectPanel, true, true);
+        Button button = GameObject.Find("ModesSelectPanel/Free").GetComponent<Button>();
+        button.OnPointerClick(null);
+        EngineHost.Frames(3);
+        Assert.Null(s);
+        ModeInfo.GetSington().IsFreeModeUnlock = true;
+        button.OnPointerClick(null);
+        EngineHost.Frame();
+        Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+        EngineHost.Frames(2);
+        Assert.True(free);
+        // The rider mounts; the first level's tip then pauses the game until it is tapped.
+        EngineHost.RunFor(6.5f);
+        EngineHost.SetMouseButton(0, true);
+        EngineHost.Frame();
+        EngineHost.SetMouseButton(0, false);
         FreeModeRandomPoint checkpoints = Place<FreeModeRandomPoint>("Checkpoints");
         checkpoints.totalPoints = 3;
         checkpoints.changePointsNumber = 2;

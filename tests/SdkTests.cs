@@ -16,6 +16,15 @@ public class SdkTests : GameTest
         public override void FreashData() { refreshed++; }
     }
 
+    /// <summary>A scene object that asks the player through the message window; notes the answers it is sent.</summary>
+    class Asker : MonoBehaviour
+    {
+        public string got = "";
+        void Yes() { got += "yes "; }
+        void Watched() { got += "watched "; }
+        void No() { got += "no "; }
+    }
+
     static int Lines(string text) { return EngineHost.Log.Count(l => l.Contains(text)); }
 
     static T Inactive<T>(string name = null) where T : Component
@@ -114,6 +123,24 @@ public class SdkTests : GameTest
         SDKManager.Instance().WatchRewardAd(buyer);
         EngineHost.Frames(3);
         Assert.Equal(1, buyer.rewarded);
+    }
+
+    [Fact]
+    public void A5_the_watch_ad_question_shows_the_ad_on_ok_then_answers_and_cancel_answers_at_once()
+    {
+        SDKManager.Instance();
+        Asker asker = Place<Asker>();
+        InfoWindowsCtrl.AddWatchADInfo(asker.gameObject, "Watch a film to get 1000?", "", "Yes", "Watched", "No");
+        InfoWindowsCtrl window = Object.FindObjectOfType<InfoWindowsCtrl>();
+        window.transform.Find("OK").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal("yes ", asker.got);
+        EngineHost.Frames(3);
+        Assert.Equal("yes watched ", asker.got);
+        Assert.True(window == null);
+
+        InfoWindowsCtrl.AddWatchADInfo(asker.gameObject, "Watch a film to get 1000?", "", "Yes", "Watched", "No");
+        Object.FindObjectOfType<InfoWindowsCtrl>().transform.Find("Cancel").GetComponent<Button>().OnPointerClick(null);
+        Assert.Equal("yes watched no ", asker.got);
     }
 
     [Fact]

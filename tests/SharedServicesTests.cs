@@ -108,13 +108,11 @@ public class SharedServicesTests : GameTest
     [Fact]
     public void U5_SoundAndMusicOffAreKeptAcrossARestart()
     {
-        SoundSetting s = Place<SoundSetting>();
-        s.sound = PlaceUI<Toggle>();
-        s.music = PlaceUI<Toggle>();
+        SoundSetting s = GameWindowInterface.OpenWindow(GameWindow.Setting).GetComponent<SoundSetting>();
         EngineHost.Frame();
         SoundSetting.PlayMusic("Menu", 0);
-        s.sound.isOn = false;
-        s.music.isOn = false;
+        s.sound.OnPointerClick(null);
+        s.music.OnPointerClick(null);
         Assert.Equal(PlaylistController.PlaylistStates.Paused, MasterAudio.OnlyPlaylistController.PlaylistState);
 
         Restart();
@@ -376,11 +374,11 @@ public class SharedServicesTests : GameTest
         levels.panel = new GameObject("LevelPanel");
         levels.panel.SetActive(false);
         WidgetManager.Instance.Push(WidgetName.ModesSelectPanel, true, true);
-        ModeSelect_Level levelMode = Place<ModeSelect_Level>();
-        levelMode.OnClick();
+        Button levelMode = GameObject.Find("ModesSelectPanel/Level").GetComponent<Button>();
+        levelMode.OnPointerClick(null);
         Assert.False(levels.panel.activeSelf);
         ModeInfo.GetSington().IsLevelModeUnlock = true;
-        levelMode.OnClick();
+        levelMode.OnPointerClick(null);
         Assert.True(levels.panel.activeSelf);
         Assert.Equal(0, WidgetManager.Instance.nowStackSize);
 
@@ -391,7 +389,8 @@ public class SharedServicesTests : GameTest
         Assert.False(setter.nomalModeUI[0].activeSelf);
         Assert.True(setter.levelModeUI[0].activeSelf);
 
-        Place<ModeSelect_Career>().OnClick();
+        WidgetManager.Instance.Push(WidgetName.ModesSelectPanel, true, true);
+        GameObject.Find("ModesSelectPanel/Career").GetComponent<Button>().OnPointerClick(null);
         EngineHost.Frames(3);
         Assert.Equal("ingame", SceneManager.GetActiveScene().name);
         Assert.False(ModeInfo.GetSington().IsInLevelMode);
@@ -406,19 +405,7 @@ public class SharedServicesTests : GameTest
         GameDataEditor.GDELevelDataData level1;
         GDEDataExtensions.TryGetCustom("level1", out level1);
         level1.nowStars = 2;
-        GameObject prefab = new GameObject("icon");
-        LevelIcon icon = prefab.AddComponent<LevelIcon>();
-        icon.levelText = PlaceUI<Text>("number", prefab.transform);
-        icon.lockObject = Place<Transform>("lock", prefab.transform).gameObject;
-        icon.stars = Enumerable.Range(0, 3).Select(i => Place<Transform>("star" + i, prefab.transform).gameObject).ToArray();
-
-        LevelSelect select = Place<LevelSelect>();
-        select.maker = Place<LevelListMaker>();
-        select.maker.iconPrefab = prefab;
-        select.maker.content = new GameObject("content").transform;
-        select.maker.pageSize = 4;
-        select.pageSelect = Place<SelectType1>();
-        select.pageSelect.maxPage = 2;
+        LevelSelect select = GameWindowInterface.OpenWindow(GameWindow.LevelSelect).GetComponent<LevelSelect>();
         EngineHost.Frame();
         Assert.Equal(1, select.pageSelect.nowPage);
         LevelIcon[] icons = select.maker.content.GetComponentsInChildren<LevelIcon>();

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI), UnityEvent/UnityAction (UnityEngine.Events) and the pointer
 // handler interfaces (UnityEngine.EventSystems). UI components keep their state; a Button's onClick and a
-// Toggle's onValueChanged call their listeners; nothing is drawn or laid out.
+// Toggle's onValueChanged call their listeners (onClick first those a prefab keeps); nothing is drawn or laid out.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -20,12 +20,30 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
+        /// <summary>A listener kept in the prefab: the target object, the type of its component and the method.</summary>
+        [Serializable]
+        class PersistentCall
+        {
+            public GameObject m_Target;
+            public string m_TargetAssemblyTypeName;
+            public string m_MethodName;
+        }
+
         readonly List<UnityAction> listeners = new List<UnityAction>();
+        List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-        public override int GetPersistentEventCount() { return 0; }
+        public void Invoke()
+        {
+            foreach (PersistentCall c in m_PersistentCalls)
+            {
+                Component target = c.m_Target.GetComponent(c.m_TargetAssemblyTypeName);
+                target.GetType().GetMethod(c.m_MethodName, Type.EmptyTypes).Invoke(target, null);
+            }
+            foreach (UnityAction a in listeners.ToArray()) a();
+        }
+        public override int GetPersistentEventCount() { return m_PersistentCalls.Count; }
     }
 
     [Serializable]
