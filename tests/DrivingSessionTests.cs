@@ -285,11 +285,7 @@ public class DrivingSessionTests : GameTest
         Assert.Equal("Loading", SceneManager.GetActiveScene().name);
         EngineHost.Frames(2);
         Assert.True(free);
-        // The rider mounts; the first level's tip then pauses the game until it is tapped.
-        EngineHost.RunFor(6.5f);
-        EngineHost.SetMouseButton(0, true);
-        EngineHost.Frame();
-        EngineHost.SetMouseButton(0, false);
+        Scenes.RunUntilRiding();
         FreeModeRandomPoint checkpoints = Place<FreeModeRandomPoint>("Checkpoints");
         checkpoints.totalPoints = 3;
         checkpoints.changePointsNumber = 2;

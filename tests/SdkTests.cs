@@ -147,14 +147,15 @@ public class SdkTests : GameTest
     public void A6_a_coin_pack_is_not_granted_while_unpaid_and_granted_once_when_paid()
     {
         Main main = Main.Sington();
-        BuyCashButton pack = CoinPack("coins_1000", 1000);
-        pack.ClickBuy();
+        eeGames.Widget.WidgetManager.Instance.Push(eeGames.Widget.WidgetName.ShopPanle, true, false, false);
+        Button pack = GameObject.Find("ShopPanle/Coins1000").GetComponent<Button>();
+        pack.OnPointerClick(null);
         EngineHost.Frames(2);
         Assert.Equal(500, main.nowCoins);
         Assert.Contains(EngineHost.Log, l => l.Contains("coins_1000 not paid"));
 
         Unibiller.SetPaidForTest("coins_1000");
-        pack.ClickBuy();
+        pack.OnPointerClick(null);
         EngineHost.Frames(2);
         Assert.Equal(1500, main.nowCoins);
     }
@@ -226,9 +227,11 @@ public class SdkTests : GameTest
         button.OnPointerUp(null);
         Assert.Equal(1f, TimeManager.scale);
         Assert.Equal(1, eeGames.Widget.WidgetManager.Instance.nowStackSize);
-        Assert.NotNull(GameObject.Find("PurchaseRemoveAdPanel"));
+        Unibiller.SetPaidForTest("noads");
+        GameObject.Find("PurchaseRemoveAdPanel/RemoveAd").GetComponent<Button>().OnPointerClick(null);
+        EngineHost.Frames(2);
+        Assert.False(SDKManager.Instance().isAdmobInterstitialOpen);
 
-        SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
         RemoveAdButton greyed = PlaceUI<RemoveAdButton>();
         greyed.gameObject.AddComponent<Image>();
         EngineHost.Frame();
