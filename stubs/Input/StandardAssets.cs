@@ -9,7 +9,6 @@ namespace UnityStandardAssets.CrossPlatformInput
     {
         public static float GetAxis(string name) { return Input.GetAxis(name); }
         public static bool GetButton(string name) { return Input.GetButton(name); }
-        public static bool GetButtonUp(string name) { return Input.GetButtonUp(name); }
         // Releases a button held by the on-screen controls, as their button-up does.
         public static void SetButtonUp(string name) { Input.SetKeyName(name, false); }
     }

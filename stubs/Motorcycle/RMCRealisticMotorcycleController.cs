@@ -43,10 +43,9 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
     public void forceStopMotor() { engineRunning = false; }
 
     // The engine sound plays from PlayEngineSound (the start-up clip when startClip, else the loop) until
-    // stopEngineSound; the skid sound plays at the volume last given (0 is silent).
+    // stopEngineSound.
     public bool engineSoundPlaying { get; private set; }
     public bool engineStartClip { get; private set; }
-    public float skidVolume { get; private set; }
 
     public void PlayEngineSound(bool startClip)
     {
@@ -56,5 +55,5 @@ public class RMCRealisticMotorcycleController : MonoBehaviour
 
     public void stopEngineSound() { engineSoundPlaying = false; }
 
-    public void playSkidAudio(float volume) { skidVolume = volume; }
+    public void playSkidAudio(float volume) { }
 }
