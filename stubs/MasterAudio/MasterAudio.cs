@@ -20,8 +20,8 @@ namespace DarkTonic.MasterAudio
             return root;
         }
 
-        /// <summary>Plays the group's one variation at once, at volumePercentage of the mixer volume. The game passes no delay,
-        /// no variation name and false for the two switches, so they change nothing here.</summary>
+        /// <summary>Plays the group's one variation at once, at volumePercentage of the mixer volume. The game passes no pitch,
+        /// no delay, no variation name and false for the two switches, so they change nothing here.</summary>
         public static PlaySoundResult PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f,
             string variationName = null, bool option1 = false, bool option2 = false)
         {
@@ -35,7 +35,6 @@ namespace DarkTonic.MasterAudio
             }
             AudioSource source = group.GetComponent<AudioSource>();
             source.volume = volumePercentage * (PersistentAudioSettings.MixerVolume ?? 1f);
-            source.pitch = pitch ?? 1f;
             source.Play();
             Debug.Log("MasterAudio: play sound \"" + sType + "\"");
             return new PlaySoundResult { ActingVariation = group.GetComponent<SoundGroupVariation>() };

@@ -1,5 +1,5 @@
 // Stand-in for Realistic Car Controller's audio helper: NewAudioSource makes a child object of go, named
-// audioName at go's position, holding a 3-D AudioSource set as asked (CarMachineCtrl.cs:60-62).
+// audioName at go's position, holding an AudioSource at the asked volume (CarMachineCtrl.cs:60-62).
 using UnityEngine;
 
 public static class RCCCreateAudioSource
@@ -9,12 +9,7 @@ public static class RCCCreateAudioSource
         GameObject audioObject = new GameObject(audioName);
         audioObject.transform.SetParent(go.transform, false);
         AudioSource source = audioObject.AddComponent<AudioSource>();
-        source.minDistance = minDistance;
-        source.maxDistance = maxDistance;
         source.volume = volume;
-        source.clip = audioClip;
-        source.loop = loop;
-        source.spatialBlend = 1f;
         if (playNow) source.Play();
         if (destroyAfterFinished) Object.Destroy(audioObject, audioClip != null ? audioClip.length : 0f);
         return source;

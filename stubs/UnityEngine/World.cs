@@ -26,8 +26,6 @@ namespace UnityEngine
         public static readonly List<string> Errors = new List<string>();
         /// <summary>What a scene holds: called when a scene of that name is loaded.</summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
-        /// <summary>Scene names in build order, for the index forms of the scene calls.</summary>
-        public static readonly List<string> BuildScenes = new List<string>();
 
         public static void Frame() { World.Frame(); }
         public static void Frames(int count) { for (int i = 0; i < count; i++) World.Frame(); }
@@ -116,9 +114,8 @@ namespace UnityEngine
         static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<KeyValuePair<Object, float>> timedDestroys = new List<KeyValuePair<Object, float>>();
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        internal static bool inEndOfFrame;
 
-        class InvokeEntry { public MonoBehaviour target; public string method; public float due; public float repeat; }
+        class InvokeEntry { public MonoBehaviour target; public string method; public float due; }
 
         internal static void Clear()
         {
@@ -258,20 +255,16 @@ namespace UnityEngine
         {
             if (!(b is MonoBehaviour m)) return;
             Coroutines.Stop(m, r => true);
-            CancelInvoke(m, null);
+            CancelInvoke(m);
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { target = target, method = method, due = Time.time + time });
         }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
+        internal static void CancelInvoke(MonoBehaviour target)
         {
-            invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == (object)target);
         }
         static void RunInvokes()
         {
@@ -280,7 +273,7 @@ namespace UnityEngine
                 if (!invokes.Contains(e)) continue;
                 if (e.target.destroyed) { invokes.Remove(e); continue; }
                 if (e.due > Time.time) continue;
-                if (e.repeat >= 0f) e.due = e.repeat > 0f ? e.due + e.repeat : Time.time + Time.deltaTime; else invokes.Remove(e);
+                invokes.Remove(e);
                 try
                 {
                     if (!Messages.Call(e.target, e.method, null, false))
@@ -305,11 +298,8 @@ namespace UnityEngine
             }
             foreach (Behaviour b in behaviours.ToArray()) if (Ready(b)) Send(b, "Update");
             RunInvokes();
-            Coroutines.Step(false);
+            Coroutines.Step();
             foreach (Behaviour b in behaviours.ToArray()) if (Ready(b)) Send(b, "LateUpdate");
-            inEndOfFrame = true;
-            Coroutines.Step(true);
-            inEndOfFrame = false;
             EndOfFrame();
         }
 
@@ -333,39 +323,20 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0.9f; } }
-        public int priority { get; set; }
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator rootRoutine;
         internal string methodName;
         internal bool done;
         internal object waitingOn;
         internal int readyFrame;
-        internal bool endOfFrame;
         internal float readyTime;
-        internal bool Holds(IEnumerator e) { return rootRoutine == e; }
     }
 
     internal static class Coroutines
@@ -380,7 +351,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (owner.gameObject == null ? "" : owner.name) + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, rootRoutine = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             running.Add(c);
             Advance(c);
@@ -409,33 +380,31 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 c.waitingOn = y;
-                c.endOfFrame = y is WaitForEndOfFrame;
-                c.readyFrame = Time.frameCount + (c.endOfFrame && !World.inEndOfFrame ? 0 : 1);
+                c.readyFrame = Time.frameCount + 1;
                 c.readyTime = y is WaitForSeconds w ? Time.time + w.seconds : 0f;
                 return;
             }
         }
         static void Finish(Coroutine c) { c.done = true; running.Remove(c); }
 
-        static bool IsReady(Coroutine c, bool endOfFrame)
+        static bool IsReady(Coroutine c)
         {
-            if (c.endOfFrame != endOfFrame || Time.frameCount < c.readyFrame) return false;
+            if (Time.frameCount < c.readyFrame) return false;
             object w = c.waitingOn;
             if (w is WaitForSeconds) return Time.time >= c.readyTime;
             if (w is Coroutine other) return other.done;
-            if (w is CustomYieldInstruction custom) return !custom.keepWaiting;
             return true;
         }
 
-        internal static void Step(bool endOfFrame)
+        internal static void Step()
         {
             foreach (Coroutine c in running.ToArray())
             {
                 if (c.done) continue;
                 if (c.owner.destroyed) { Finish(c); continue; }
-                if (IsReady(c, endOfFrame)) Advance(c);
+                if (IsReady(c)) Advance(c);
             }
         }
     }
