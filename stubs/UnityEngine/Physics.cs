@@ -7,14 +7,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-        FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8
     }
 
     [Serializable]
@@ -26,7 +22,6 @@ namespace UnityEngine
         };
         public int value;
         public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
         /// <summary>Builtin layers keep Unity's numbers; the game's own layers get 8 and up, in the order first asked.</summary>
         public static int NameToLayer(string name)
         {
@@ -36,27 +31,14 @@ namespace UnityEngine
         }
     }
 
-    public class PhysicMaterial : Object { public float dynamicFriction { get; set; } = 0.6f; public float staticFriction { get; set; } = 0.6f; public float bounciness { get; set; } }
-
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get; set; }
         public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
         /// <summary>The world box: the local shape scaled and moved with the transform (rotation ignored).</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z)); }
-        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
-        {
-            float d;
-            hit = new RaycastHit();
-            if (!bounds.IntersectRay(ray, out d) || d > maxDistance) return false;
-            hit = Physics.MakeHit(this, ray, d);
-            return true;
-        }
     }
     public class BoxCollider : Collider
     {
@@ -83,37 +65,27 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
         public RigidbodyConstraints constraints { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
         public Vector3 centerOfMass { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        bool sleeping;
         /// <summary>The change of velocity a force gives over one physics step, kept in velocity.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddForce(Vector3 force)
         {
             if (isKinematic) return;
-            float dt = Time.fixedDeltaTime, m = mass <= 0f ? 1f : mass;
-            velocity += mode == ForceMode.Force ? force * dt / m : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / m : force;
+            velocity += force * Time.fixedDeltaTime / (mass <= 0f ? 1f : mass);
         }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-        public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { sleeping = false; }
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        public void WakeUp() { }
     }
 
     public struct ContactPoint
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
     }
 
     public class Collision
     {
         public Collider collider { get; set; }
         public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
         public Vector3 relativeVelocity { get; set; }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
     }
@@ -121,82 +93,40 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public static bool queriesHitTriggers { get; set; } = true;
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
         static IEnumerable<Collider> Active()
         {
             return Object.FindObjectsOfType<Collider>().Where(c => c.enabled);
         }
 
-        internal static RaycastHit MakeHit(Collider c, Ray ray, float d)
-        {
-            Vector3 p = ray.GetPoint(d);
-            Bounds b = c.bounds;
-            Vector3 n = Vector3.zero, rel = p - b.center;
-            int axis = 0; float best = -1f;
-            for (int i = 0; i < 3; i++) { float e = b.extents[i] > 0f ? Mathf.Abs(rel[i]) / b.extents[i] : 0f; if (e > best) { best = e; axis = i; } }
-            n[axis] = Mathf.Sign(rel[axis]);
-            return new RaycastHit { point = p, normal = n, distance = d, collider = c };
-        }
+        static bool Hits(Collider c, int layerMask) { return (layerMask & (1 << c.gameObject.layer)) != 0; }
 
-        static bool Hits(Collider c, int layerMask, QueryTriggerInteraction q)
-        {
-            if ((layerMask & (1 << c.gameObject.layer)) == 0) return false;
-            if (c.isTrigger && (q == QueryTriggerInteraction.Ignore || (q == QueryTriggerInteraction.UseGlobal && !queriesHitTriggers))) return false;
-            return true;
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider c in Active())
             {
                 float d;
-                if (Hits(c, layerMask, q) && c.bounds.IntersectRay(ray, out d) && d <= maxDistance) hits.Add(MakeHit(c, ray, d));
+                if (Hits(c, layerMask) && c.bounds.IntersectRay(ray, out d) && d <= maxDistance) hits.Add(new RaycastHit { point = ray.GetPoint(d), distance = d });
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
-            return RaycastAll(new Ray(origin, direction), maxDistance, layerMask, q);
-        }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask, q);
+            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
             return hits.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
         {
-            RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask, q);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, q);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask, q);
-        }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            RaycastHit h; return Linecast(start, end, out h, layerMask, q);
-        }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask, q);
+            return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask);
         }
 
         /// <summary>Trigger and collision messages from the overlap of the colliders' boxes.</summary>
@@ -210,7 +140,7 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
                     if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (ignored.Contains((a, b)) || !a.bounds.Intersects(b.bounds)) continue;
+                    if (!a.bounds.Intersects(b.bounds)) continue;
                     now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
             foreach ((Collider, Collider) p in now) Contact(p.Item1, p.Item2, touching.Contains(p) ? "Stay" : "Enter");
@@ -239,7 +169,7 @@ namespace UnityEngine
                 {
                     collider = other,
                     relativeVelocity = vb - va,
-                    contacts = new[] { new ContactPoint { point = point, normal = (self.bounds.center - point).normalized, thisCollider = self, otherCollider = other } }
+                    contacts = new[] { new ContactPoint { point = point, normal = (self.bounds.center - point).normalized } }
                 };
             }
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
