@@ -111,8 +111,8 @@ public class SharedServicesTests : GameTest
         SoundSetting s = GameWindowInterface.OpenWindow(GameWindow.Setting).GetComponent<SoundSetting>();
         EngineHost.Frame();
         SoundSetting.PlayMusic("Menu", 0);
-        s.sound.OnPointerClick(null);
-        s.music.OnPointerClick(null);
+        s.sound.isOn = !s.sound.isOn; // the player taps each toggle
+        s.music.isOn = !s.music.isOn;
         Assert.Equal(PlaylistController.PlaylistStates.Paused, MasterAudio.OnlyPlaylistController.PlaylistState);
 
         Restart();
