@@ -168,18 +168,16 @@ public class SharedServicesTests : GameTest
     public void U8_ShopShowsItsCloseButtonOutsideTheGarage()
     {
         UITween coinAdder = ScaleTween("CoinAdder");
-        Shop shop = Place<Shop>();
-        shop.closeButton = new GameObject("close");
-        shop.closeButton.SetActive(false);
+        WidgetManager.Instance.Push(WidgetName.ShopPanle, true, false, false);
         EngineHost.Frame();
-        Assert.True(shop.closeButton.activeSelf);
+        Assert.True(GameObject.Find("ShopPanle").GetComponent<Shop>().closeButton.activeSelf);
         Assert.True(coinAdder.isHide);
 
+        WidgetManager.Instance.Pop(WidgetName.ShopPanle, false);
         SceneManager.SetLoadedScene("Garage");
-        Shop garageShop = Place<Shop>();
-        garageShop.closeButton = new GameObject("close2");
+        WidgetManager.Instance.Push(WidgetName.ShopPanle, true, false, false);
         EngineHost.Frame();
-        Assert.False(garageShop.closeButton.activeSelf);
+        Assert.False(GameObject.Find("ShopPanle").GetComponent<Shop>().closeButton.activeSelf);
     }
 
     [Fact]
