@@ -25,14 +25,6 @@ public class SharedServicesTests : GameTest
 
     static Sprite NewSprite() { return Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.zero); }
 
-    static void Click()
-    {
-        EngineHost.SetMouseButton(0, true);
-        EngineHost.Frame();
-        EngineHost.SetMouseButton(0, false);
-        EngineHost.Frame();
-    }
-
     class Listener : MonoBehaviour
     {
         public List<string> got = new List<string>();
@@ -142,10 +134,10 @@ public class SharedServicesTests : GameTest
         tip.complteActipn = () => done = true;
         EngineHost.Frame();
         Assert.Equal(0f, Time.timeScale);
-        Click();
+        Scenes.TapTip(0f);
         Assert.False(done);
         EngineHost.RunFor(1f);
-        Click();
+        Scenes.TapTip(0f);
         Assert.True(done);
         Assert.True(tip == null);
         Assert.Equal(1f, Time.timeScale);
