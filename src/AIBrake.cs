@@ -46,8 +46,8 @@ public class AIBrake : MonoBehaviour
     void Update()
     {
         getTargetPoint();
-        // With one point left the bike turns and creeps forward; with more it slides from point to
-        // point.
+        // With one point left the bike turns to it and moves onto it; with more it slides from point
+        // to point.
         if (pathLenth == 1)
         {
 
@@ -75,8 +75,7 @@ public class AIBrake : MonoBehaviour
     public void rotation(float time)
     {
 
-        // rotatetime is never reset, so the turn plays only once; after the time runs out nothing
-        // moves.
+        // rotatetime is never reset: the last point is turned to and reached once.
         rotatetime += Time.deltaTime;
 
 
@@ -85,9 +84,12 @@ public class AIBrake : MonoBehaviour
             var t = rotatetime / time;
 
             this.transform.rotation = Quaternion.Slerp(oldAngle, targetAngle, t);
-            // Moves one unit along the current heading each frame during the turn.
-            this.transform.position = this.transform.position + this.transform.forward;
+            this.transform.position = Vector3.Lerp(oldPosition, targetPoint.position, t);
 
+        }
+        else {
+            this.transform.rotation = targetAngle;
+            this.transform.position = targetPoint.position;
         }
 
     }
@@ -117,9 +119,8 @@ public class AIBrake : MonoBehaviour
     /// </summary>
     public void getTargetPoint()
     {
-        // Arrival means within smallDistance; pathLenth then drops by one, and at 1 the next
-        // lookup indexes -1 and throws.
-        if (isGetPoint(this.transform.position, pathPoints[pathLenth - 1].transform.position))
+        // Arrival means within smallDistance; pathLenth then drops by one, down to the last point.
+        if (pathLenth > 1 && isGetPoint(this.transform.position, pathPoints[pathLenth - 1].transform.position))
         {
 
              pathLenth = pathLenth - 1;

@@ -144,7 +144,9 @@ public class DrivingPartsTests : GameTest
         EngineHost.RunFor(1f);
         Assert.Equal(1, brake.pathLenth);
         Assert.Equal(0.707f, brake.transform.forward.x, 2);
-        Assert.True(brake.transform.position.z > 20f);
+        Assert.Equal(new Vector3(110, 0, 30), brake.transform.position);
+        EngineHost.RunFor(1f);
+        Assert.Equal(1, brake.pathLenth);
         Assert.Empty(EngineHost.Errors);
 
         AIBrakeTest turner = Place<AIBrakeTest>("Turner");
@@ -173,6 +175,14 @@ public class DrivingPartsTests : GameTest
         EngineHost.SetAxis("Vertical", 0f);
         EngineHost.RunFor(0.3f);
         Assert.True(Quaternion.Angle(Quaternion.identity, left.transform.localRotation) < 0.1f);
+
+        right.transform.localEulerAngles = new Vector3(10f, 0, 0);
+        EngineHost.SetAxis("Vertical", 1f);
+        EngineHost.RunFor(0.6f);
+        Assert.Equal(355f, right.transform.localEulerAngles.x, 1);
+        EngineHost.SetAxis("Vertical", 0f);
+        EngineHost.RunFor(0.3f);
+        Assert.Equal(10f, right.transform.localEulerAngles.x, 1);
     }
 
     [Fact]
