@@ -16,14 +16,14 @@ public class RideTriger : MonoBehaviour
     void Update()
     {
 
-        // V gets into the car and C gets out, each after a one-second fade. The fade then calls
-        // DoRide or DoUnRide by name.
-        if (Input.GetKeyDown(KeyCode.V))
+        // With someone in the trigger, V gets into the car and C gets out, each after a one-second
+        // fade. The fade then calls DoRide or DoUnRide by name.
+        if (Input.GetKeyDown(KeyCode.V) && havePeople && !car.GetComponent<VehicleController>().isCanUse)
         {
             FadeEffect.DoFade(1, this.gameObject, "DoRide");
             MasterAudio.PlaySound("Ride");
         }
-        if (Input.GetKeyDown(KeyCode.C))
+        if (Input.GetKeyDown(KeyCode.C) && havePeople && car.GetComponent<VehicleController>() && car.GetComponent<VehicleController>().isCanUse)
         {
             FadeEffect.DoFade(1, this.gameObject, "DoUnRide");
             MasterAudio.PlaySound("Ride");

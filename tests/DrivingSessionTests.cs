@@ -362,11 +362,23 @@ public class DrivingSessionTests : GameTest
     [Fact]
     public void D15_the_V_and_C_keys_get_into_and_out_of_a_vehicle_behind_a_fade()
     {
-        RideTriger ride = Place<RideTriger>();
+        RideTriger ride = Zone<RideTriger>(Vector3.zero, 4f);
         ride.car = Place<VehicleController>("Car").gameObject;
         EngineHost.PressKey(KeyCode.V);
         EngineHost.RunFor(1.2f);
+        Assert.False(ride.car.GetComponent<VehicleController>().isCanUse);
+        Rigidbody rider = Place<BoxCollider>("Rider").gameObject.AddComponent<Rigidbody>();
+        EngineHost.Frame();
+        EngineHost.PressKey(KeyCode.V);
+        EngineHost.RunFor(1.2f);
         Assert.True(ride.car.GetComponent<VehicleController>().isCanUse);
+        rider.transform.position = Vector3.right * 10;
+        EngineHost.Frame();
+        EngineHost.PressKey(KeyCode.C);
+        EngineHost.RunFor(1.2f);
+        Assert.True(ride.car.GetComponent<VehicleController>().isCanUse);
+        rider.transform.position = Vector3.zero;
+        EngineHost.Frame();
         EngineHost.PressKey(KeyCode.C);
         EngineHost.RunFor(1.2f);
         Assert.False(ride.car.GetComponent<VehicleController>().isCanUse);
