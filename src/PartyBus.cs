@@ -154,13 +154,14 @@ public class PartyBus : MonoBehaviour
         DestroyImmediate(transform.FindChild("AirColliders").gameObject);
 
         t = transform.FindChild("Chassis");
-        // Moving a child out of Chassis shifts later children down one index, so the next child is
-        // skipped.
+        // Moving a child out of Chassis shifts later children down one index, so the same index is
+        // read again.
         for (int i = 0; i < t.childCount; i++)
         {
             if (ContainKeyWord(t.GetChild(i).name))
             {
                 t.GetChild(i).parent = t.parent;
+                i--;
             }
         }
         DestroyImmediate(t.gameObject);

@@ -396,6 +396,19 @@ public class GarageTests : GameTest
     }
 
     [Fact]
+    public void A_bike_turned_into_a_show_model_keeps_every_chassis_part_named_by_a_keyword()
+    {
+        PartyBus bus = Place<PartyBus>("car1");
+        foreach (string part in new[] { "ParkCube", "COM", "CameraTarget", "MotorWheelDust", "AirColliders", "Chassis" })
+            new GameObject(part).transform.SetParent(bus.transform);
+        foreach (string part in new[] { "MotoBody", "WheelTransforms", "Seat" })
+            new GameObject(part).transform.SetParent(bus.transform.Find("Chassis"));
+        bus.copyAttribute = Place<ShowCarCameraInfo>("Show").transform;
+        bus.OneKeyChangeToShowBus();
+        Assert.Equal(new[] { "MotoBody", "WheelTransforms" }, bus.transform.Cast<Transform>().Select(t => t.name));
+    }
+
+    [Fact]
     public void A_locked_paint_tried_on_is_dropped_when_the_garage_is_left_without_play()
     {
         OpenGarage();
