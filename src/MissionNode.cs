@@ -133,12 +133,15 @@ public class MissionNode : EasyPrefabExData {
     }
 
     /// <summary>
-    /// Indices are sibling positions under the same parent; an index past the end does nothing, and
-    /// BACK from the first sibling does nothing.
+    /// Indices are sibling positions under the same parent; an index past the end does nothing,
+    /// BACK from the first sibling does nothing, and a node without a parent has no sibling to start.
     /// </summary>
     public void MissionJump() {
         if (logEvents)
             Debug.Log(this.GetType().Name + ":" + gameObject.name + " -> MissionJump:" + jumpType +(jumpType==JumpType.JUMP?JumpTo.ToString():string.Empty)+ ":" + Time.time, this.gameObject);
+        if (transform.parent == null) {
+            return;
+        }
         if (jumpType == JumpType.NEXT) {
             if(transform.parent.childCount> transform.GetSiblingIndex()+1) {
                 Transform nextTrams = transform.parent.GetChild(transform.GetSiblingIndex() + 1);

@@ -64,6 +64,12 @@ public class TutorialTests : GameTest
         string[] started = EngineHost.Log.Where(l => l.Contains("-> MissionStart")).Select(l => l.Split(':')[1].Split(' ')[0]).ToArray();
         Assert.Equal(new[] { "Wait", "Reward", "Continue", "PhoneGuide", "Win", "End" }, started);
         Assert.Empty(EngineHost.Errors);
+
+        // A step with no parent ends with no sibling to start.
+        PostNotificationNode solo = Step<PostNotificationNode>("Solo", null);
+        solo.notificationMessage = "Solo";
+        solo.MissionStart();
+        Assert.Equal("Solo--Done", solo.name);
     }
 
     [Fact]
