@@ -41,6 +41,8 @@ public class MobileIcon : MonoBehaviour {
             return;
         }
         message.gameObject.SetActive(true);
+        // A punch still running is completed first, so the new one starts from the rest pose.
+        mobileIcon.transform.DOKill(true);
         mobileIcon.transform.DOPunchRotation(new Vector3(0, 0, -30), 2, 10, 1);
         Handheld.Vibrate();
     }

@@ -297,6 +297,12 @@ public class MissionTests : GameTest
         c.icon.closeMobile();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(c.icon.message.gameObject.activeSelf);
+        // Two messages close together: the icon ends upright.
+        c.icon.shake();
+        EngineHost.RunFor(0.25f);
+        c.icon.shake();
+        EngineHost.RunFor(2.1f);
+        Assert.Equal(0f, c.icon.mobileIcon.transform.localEulerAngles.z, 3);
         Assert.Equal("3000米", c.icon.distance.text);
         Assert.Equal("3500", c.icon.reward.text);
         Assert.Equal("报纸配送", c.icon.missionInfo.text);
