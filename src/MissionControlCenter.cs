@@ -191,9 +191,9 @@ public class MissionControlCenter : MonoBehaviour
             return;
         }
 
-        // Only sent when the phone has room; an ad mission already in missionList is reused before
-        // adding a random one.
-        if (mobileMissionList.Count < maxMissionNum)
+        // Only sent when the phone has room and holds no ad mission yet; an ad mission already in
+        // missionList is reused before adding a random one.
+        if (mobileMissionList.Count < maxMissionNum && !mobileMissionList.Exists(m => m.type == typeId.movie))
         {
             // 优先检测已在missionList队列的看广告任务
             for (int i = 0; i < missionList.Count; i++)

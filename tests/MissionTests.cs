@@ -276,6 +276,9 @@ public class MissionTests : GameTest
         Assert.Equal(4, PlayerPrefs.GetInt("totalMissionCount"));
         Assert.Equal(new MissionBaseNode[] { cinema }, c.phone.mobileMissions);
         Assert.Contains(cinema, centre.missionList);
+        // The 8th job done while that ad job is still on the phone does not send it twice.
+        centre.sendFixWatchADMissionMessage();
+        Assert.Equal(new MissionBaseNode[] { cinema }, c.phone.mobileMissions);
         Assert.False(station.buyOilUI.activeSelf);
         // From the 4th job on, the reward panel asks the SDK for an interstitial.
         Assert.Contains(EngineHost.Log, l => l.StartsWith("ShowInterstitialAds"));
