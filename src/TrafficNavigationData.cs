@@ -300,11 +300,11 @@ public class TrafficNavigationPath
 
 	/// <summary>
 	/// The cross path is stored before the empty check, so an empty or null path still replaces the
-	/// current one.
+	/// current one; null is stored as an empty path.
 	/// </summary>
 	public void CaculatePath(TrafficWorldPath targetCrossPath, bool caculateRoad = false)
     {
-		this.crossPath = targetCrossPath;
+		this.crossPath = targetCrossPath ?? new TrafficWorldPath();
 
 		if (targetCrossPath == null || targetCrossPath.path.Count == 0)
         {

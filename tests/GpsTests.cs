@@ -247,6 +247,9 @@ public class GpsTests : GameTest
         Assert.Null(mission.path);
         Assert.Empty(navigation.targetNavigationList);
         Assert.Equal(0, route.childCount + phone.NavigationItemParent().childCount);
+        // No run of crosses leaves the route empty, not broken.
+        path.CaculatePath(null);
+        Assert.False(path.CheckPointCrossError());
     }
 
     [Fact]
