@@ -149,9 +149,10 @@ public class MissionBaseNode : EasyPrefabExData
 
         trigger.isTrigger = false;
 
-        // The target is switched off before the reference is cleared; after this, missionTarget is
-        // null until a new target is assigned.
-        missionTarget.targetMain.SetActive (false);
+        // The target, if any, is switched off before the reference is cleared; after this,
+        // missionTarget is null until a new target is assigned.
+        if (missionTarget != null)
+            missionTarget.targetMain.SetActive (false);
 
         missionTarget = null;
 
