@@ -117,8 +117,10 @@ public class GuideSystem : MonoBehaviour
         guideBtns[usedGuideId].guideBtn.GetComponent<Button>().onClick.RemoveListener(reverseSiblingIndex);
         guideBtns[usedGuideId].InvokeFinishEvent();
         Destroy(guidePanel);
-        // Called without a null check, so showGuide must have been given a callback at least once.
-        completeAction();
+        if (completeAction != null)
+        {
+            completeAction();
+        }
     }
 
     /// <summary>
