@@ -652,8 +652,7 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
         {
             if (points[i] == miniPoint)
             {
-                // Only the Image component is destroyed here, so its GameObject stays in the map.
-                Destroy(points[i].inMiniMapUI);
+                Destroy(points[i].inMiniMapUI.gameObject);
                 // The index is not decreased after removing, so the element that moves into slot i
                 // is not checked. AddPoint rejects duplicates, so at most one match exists.
                 points.RemoveAt(i);
