@@ -122,9 +122,10 @@ public class EasyPrefabNode : MonoBehaviour
         for (int i = 0; i < nodeList.Count; i++) {
 
             // A skipped null prefab does not update _transforms, so its children attach to the
-            // previous node at that depth.
+            // previous node at that depth; it keeps no instance, so no point data is applied to it.
             if (nodeList[i].prefab == null) {
                 Debug.LogError("Prafab :" + nodeList[i].name + " is null");
+                nodeList[i].instance = null;
                 continue;
             }
 
@@ -251,7 +252,7 @@ public class EasyPrefabNode : MonoBehaviour
 
     private void SetEasyPrefabPointData() {
         for (int i=0;i< nodeList.Count;i++) {
-            if (nodeList[i].pointDataList.Count > 0) {
+            if (nodeList[i].pointDataList.Count > 0 && nodeList[i].instance != null) {
                // instance is set only during loading, so this runs after the nodes are built.
                EasyPrefaPoint effectPoint = nodeList[i].instance.GetComponent<EasyPrefaPoint>();
                 if (effectPoint != null) {
