@@ -276,6 +276,9 @@ public class MissionTests : GameTest
         Assert.Equal(4, PlayerPrefs.GetInt("totalMissionCount"));
         Assert.Equal(new MissionBaseNode[] { cinema }, c.phone.mobileMissions);
         Assert.Contains(cinema, centre.missionList);
+        // The 8th job done while that ad job is still on the phone does not send it twice.
+        centre.sendFixWatchADMissionMessage();
+        Assert.Equal(new MissionBaseNode[] { cinema }, c.phone.mobileMissions);
         Assert.False(station.buyOilUI.activeSelf);
         // From the 4th job on, the reward panel asks the SDK for an interstitial.
         Assert.Contains(EngineHost.Log, l => l.StartsWith("ShowInterstitialAds"));
@@ -297,6 +300,12 @@ public class MissionTests : GameTest
         c.icon.closeMobile();
         Assert.Equal(1f, Time.timeScale);
         Assert.False(c.icon.message.gameObject.activeSelf);
+        // Two messages close together: the icon ends upright.
+        c.icon.shake();
+        EngineHost.RunFor(0.25f);
+        c.icon.shake();
+        EngineHost.RunFor(2.1f);
+        Assert.Equal(0f, c.icon.mobileIcon.transform.localEulerAngles.z, 3);
         Assert.Equal("3000米", c.icon.distance.text);
         Assert.Equal("3500", c.icon.reward.text);
         Assert.Equal("报纸配送", c.icon.missionInfo.text);
