@@ -161,6 +161,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
         isGettingOff = false;
         isGetOn = false;
         isGetOff = false;
+        skipGettingOn = false;
         pathPercent = 0;
         pathLength = 0;
         moveDelayTimeLeft = delayTime;
@@ -218,6 +219,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
         isGettingOff = true;
         isGetOn = false;
         isGetOff = false;
+        skipGettingOff = false;
         pathPercent = 0;
         pathLength = 0;
         moveDelayTimeLeft = delayTime;

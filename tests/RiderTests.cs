@@ -224,6 +224,12 @@ public class RiderTests : GameTest
         Assert.Equal(s.rule.userCarDriverAnimator.passagerTargetTransform, passager.transform.parent);
         Assert.Equal("MotorBikeStand", passager.passagerIkAnimator.animator.CurrentState());
         Assert.False(s.rule.inSkipState);
+        // A later get-on of the same passenger walks to its end.
+        Scenes.TapTip(1.5f);
+        passager.transform.position = bay.passagerTargetTransform.position;
+        passager.BeginGetOn(passager.getOnPath);
+        EngineHost.RunFor(7f);
+        Assert.True(passager.isGetOn);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -267,6 +273,10 @@ public class RiderTests : GameTest
         Assert.Null(s.rule.userCarDriverAnimator.currentPassager);
         Assert.Equal(1, Played("PassagerGetOff"));
         Assert.Empty(EngineHost.Errors);
+        // A later get-off of the same passenger walks to its end.
+        passager.BeginGetOff(passager.getOffPath, bay.passagerTargetTransform);
+        EngineHost.RunFor(7f);
+        Assert.True(passager.isGetOff);
     }
 
     [Fact]
