@@ -105,8 +105,8 @@ public class GameWindowInterface : MonoBehaviour
         // the Add below does not throw on the same key. A live duplicate still throws.
         if (Instance.ContainsKey(info.ToString()) && Instance[info.ToString()] == null)
         {
+            allWindow.Remove(Instance[info.ToString()]);
             Instance.Remove(info.ToString());
-            allWindow.Remove(wind);
         }
 
         Instance.Add(info.ToString(), wind);
@@ -198,8 +198,9 @@ public class GameWindowInterface : MonoBehaviour
          
         GameWindowInterface tempWindow = GetSingle(WindowInfo[wind]);
         // This is recorded before ChangeLastWindow, so closing this window can restore the one
-        // open before it.
-        tempWindow.lastWindow = LastWindow;
+        // open before it. A window that is already current keeps its record and never names itself.
+        if (LastWindow != wind)
+            tempWindow.lastWindow = LastWindow;
         // Both callbacks are replaced on every call. Passing null clears the earlier ones.
         tempWindow.OpenEvent = openEvent;
         tempWindow.CloseEvent = closeEvent;

@@ -125,11 +125,10 @@ public class StartTests : GameTest
         GameWindowInterface.CloseWindow(GameWindow.DailyBonus);
         Assert.Equal(GameWindow.Setting, GameWindowInterface.nowWindow);
 
-        // The repeated call recorded the shop as the window before the setting window.
+        // The shop was closed when the setting window opened, so no window is current after it.
         GameWindowInterface.CloseWindow(GameWindow.Setting);
         Assert.False(setting.isActivate || shop.isActivate);
-        Assert.Equal(GameWindow.Shop, GameWindowInterface.nowWindow);
-        Assert.True(GameWindowInterface.CloseLastWindow());
+        Assert.Equal(GameWindow.None, GameWindowInterface.nowWindow);
         Assert.False(GameWindowInterface.CloseLastWindow());
 
         int closed = 0;
@@ -137,6 +136,8 @@ public class StartTests : GameTest
         Assert.True(daily.isActivate);
         GameWindowInterface.OpenWindow(GameWindow.DailyBonus, true, () => closed++);
         Assert.False(daily.isActivate);
+        Assert.Equal(GameWindow.None, GameWindowInterface.nowWindow);
+        GameWindowInterface.OpenWindow(GameWindow.Setting);
         Assert.Equal(1, closed);
     }
 
