@@ -18,8 +18,8 @@ public class ChangeImage : MonoBehaviour
     public bool isImageChange;
     public UnityEvent ClickEvent;//点击时触发的事件不止一个
     /// <summary>
-    /// Static registry of instances by group name. It is shared across scenes, and nothing ever
-    /// removes an entry.
+    /// Static registry of instances by group name. It is shared across scenes; an instance leaves
+    /// its group when it is destroyed.
     /// </summary>
     static Dictionary<string, List<ChangeImage>> allChangeImage = new Dictionary<string, List<ChangeImage>>();
     public static void AddChangeImage(string typename, ChangeImage changeImage)
@@ -74,6 +74,13 @@ public class ChangeImage : MonoBehaviour
     }
     private void Start()
     {
+    }
+    private void OnDestroy()
+    {
+        if (allChangeImage.ContainsKey(TypeName))
+        {
+            allChangeImage[TypeName].Remove(this);
+        }
     }
     public void AddToGroupChangeImage()
     {

@@ -24,7 +24,7 @@ public class LevelUIControl : MonoBehaviour {
 		DOVirtual.DelayedCall (uitween.hideDelayTime + uitween.hideTime + 0.1f, delegate {
 
 			uitween.gameObject.SetActive(false);
-		});
+		}).SetId (this);
 
 
 		// Resetting to -1 means the next CheckIsMutipleShow after a hide never counts as a repeat.
@@ -58,6 +58,8 @@ public class LevelUIControl : MonoBehaviour {
 		if(debugLog)
 			Debug.LogError (this.gameObject.name + " -> showUI : " + Time.realtimeSinceStartup, this.gameObject);
 
+		// A hide still waiting to switch the panel off is cancelled, so the panel stays shown.
+		DOTween.Kill (this);
 		uitween.gameObject.SetActive(true);
 
 		uitween.Show ();

@@ -38,6 +38,7 @@ public class PagePoint1 : MonoBehaviour {
                 Destroy(points[i].gameObject);
             }
         }
+        points.Clear();
         // Each dot starts at zero size; FreashPoint later gives it the native size of its sprite.
         for (int i = 0; i < selector.maxPage; i++)
         {

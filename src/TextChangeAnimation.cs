@@ -50,8 +50,8 @@ public class TextChangeAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a count, or retargets one already running. While running, only the target and start
-    /// time change and startNum stays as it was.
+    /// Starts a count, or retargets one already running. While running, the target changes and the
+    /// count goes on from the number reached.
     /// </summary>
     public void ChangeNum(float num, Action eve = null, bool isspeed = false,float time=-1)
     {
@@ -64,8 +64,8 @@ public class TextChangeAnimation : MonoBehaviour
             currentNum = GetNume();
         }
 
-        // An equal target returns at once without calling eve.
-        if (currentNum == num)
+        // An equal target returns at once without calling eve, unless a count is running.
+        if (currentNum == num && !isStartChange)
         {
             return;
         }
@@ -89,12 +89,17 @@ public class TextChangeAnimation : MonoBehaviour
         startTime = GetTime();
         if (isStartChange)
         {
+            startNum = tempCurrentValue;
             targetNum = num;
             return;
         }
         if (time>0)
         {
             changeTime = time;
+        }
+        if (isspeed)
+        {
+            isSpeedIncrease = true;
         }
         // The step must be positive, because MoveTowards with a negative step moves away from the
         // target.
@@ -114,11 +119,13 @@ public class TextChangeAnimation : MonoBehaviour
         isStartChange = false;
 
         StopSoundEffect();
-        if (EndEvent != null)
-        {
-            EndEvent();
-        }
+        // Cleared before the call, so a count that the callback starts keeps its own callback.
+        Action end = EndEvent;
         EndEvent = null;
+        if (end != null)
+        {
+            end();
+        }
     }
 
     /// <summary>

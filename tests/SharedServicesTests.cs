@@ -57,6 +57,35 @@ public class SharedServicesTests : GameTest
         old.ChangeToNewVersion();
         UITween.SetTweenTarget("Old");
         Assert.Equal(Vector3.one * 2, old.transform.localScale);
+
+        // A move on a plain object: setting the end state or playing the other way stops the running move.
+        UITween_Old moved = Place<UITween_Old>();
+        moved.isTransfromPosition = true;
+        moved.showTargetPosition = Vector3.right;
+        moved.hidePosition = Vector3.right * 5;
+        moved.hideTime = 1f;
+        moved.Show();
+        EngineHost.RunFor(0.2f);
+        moved.SetHide();
+        EngineHost.RunFor(0.4f);
+        Assert.Equal(moved.hidePosition, moved.transform.localPosition);
+        moved.Hide();
+        EngineHost.RunFor(0.2f);
+        moved.SetTarget();
+        EngineHost.RunFor(1f);
+        Assert.Equal(moved.showTargetPosition, moved.transform.localPosition);
+        moved.Hide();
+        EngineHost.RunFor(0.2f);
+        moved.Show();
+        EngineHost.RunFor(1f);
+        Assert.Equal(moved.showTargetPosition, moved.transform.localPosition);
+        moved.showTime = 1f;
+        moved.hideTime = 0.5f;
+        moved.Show();
+        EngineHost.RunFor(0.2f);
+        moved.Hide();
+        EngineHost.RunFor(1f);
+        Assert.Equal(moved.hidePosition, moved.transform.localPosition);
     }
 
     [Fact]
@@ -246,6 +275,11 @@ public class SharedServicesTests : GameTest
         Assert.Equal("100", text.text);
         Assert.True(done);
         Assert.Single(EngineHost.Log, "MasterAudio: play sound \"Count\"");
+
+        TextChangeAnimation.ChangeNum(text, 120, () => TextChangeAnimation.ChangeNum(text, 130, () => done = false));
+        EngineHost.RunFor(2.2f);
+        Assert.Equal("130", text.text);
+        Assert.False(done);
     }
 
     [Fact]
@@ -266,6 +300,10 @@ public class SharedServicesTests : GameTest
         }
         ChangeImage.ChangeImageState("tabs", "tab1");
         Assert.Same(tabs[1].ActivateImage, tabs[1].GetComponent<Image>().sprite);
+        Assert.False(tabs[0].isActivate);
+        UnityEngine.Object.Destroy(tabs[0].gameObject);
+        EngineHost.Frame();
+        ChangeImage.ChangeImageState("tabs", "tab0");
         Assert.False(tabs[0].isActivate);
 
         ToggleMissionPanel panel = Place<ToggleMissionPanel>();
@@ -302,6 +340,9 @@ public class SharedServicesTests : GameTest
         Assert.Equal(3, dots.points.Count);
         Assert.Same(dots.choosePoint, dots.points[1].sprite);
         Assert.Equal(new Vector2(20, 0), dots.points[2].rectTransform.anchoredPosition);
+        dots.Creat();
+        EngineHost.Frame();
+        Assert.Equal(3, dots.points.Count);
     }
 
     [Fact]
@@ -320,6 +361,11 @@ public class SharedServicesTests : GameTest
         Assert.True(prompt.uitween.gameObject.activeSelf);
         EngineHost.RunFor(0.4f);
         Assert.False(prompt.uitween.gameObject.activeSelf);
+        prompt.showUI();
+        prompt.hideUI();
+        prompt.showUI();
+        EngineHost.RunFor(1.3f);
+        Assert.True(prompt.uitween.gameObject.activeSelf);
     }
 
     [Fact]

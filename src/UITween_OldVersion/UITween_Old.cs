@@ -169,6 +169,8 @@ namespace UITween_OldVersion
                 Debug.Log("Exception :" + transform.GetPath(true) + " --> Time " + Time.realtimeSinceStartup);
                 Debug.LogException(playID);
             }
+            // A show or hide still running stops here, so it neither drives the value nor calls TweenOver.
+            DOTween.Kill(this);
             Tweener scaleTween = null;
             switch (tweenType)
             {
@@ -233,6 +235,7 @@ namespace UITween_OldVersion
             // A curve takes precedence over the Ease value when useShowAnmation is set.
             if (scaleTween != null)
             {
+                scaleTween.SetId(this);
                 if (useShowAnmation)
                     scaleTween.SetEase(showAnimationCurve);
                 else
@@ -249,6 +252,7 @@ namespace UITween_OldVersion
             DOVirtual.DelayedCall(hideDelayTime, () => {
                 SendMessage("YILIUIHide", SendMessageOptions.DontRequireReceiver); }, ignoreTimeScale);
 
+            DOTween.Kill(this);
             Tweener scaleTween = null;
             switch (tweenType)
             {
@@ -309,6 +313,7 @@ namespace UITween_OldVersion
             }
             if (scaleTween != null)
             {
+                scaleTween.SetId(this);
                 // A curve takes precedence over the Ease value when useHideAnmation is set.
                 if (useHideAnmation)
                     scaleTween.SetEase(hideAnimationgCurve);
@@ -377,7 +382,7 @@ namespace UITween_OldVersion
             switch (tweenType)
             {
                 case UITweenType.uiPosition:
-                    rectTransform.DOKill(false);
+                    transform.DOKill(false);
                     if (!isTransfromPosition)
                         GetRectTrandform().anchoredPosition3D = showTargetPosition;
                     else
@@ -427,7 +432,7 @@ namespace UITween_OldVersion
             switch (tweenType)
             {
                 case UITweenType.uiPosition:
-                    rectTransform.DOKill(false);
+                    transform.DOKill(false);
                     if (!isTransfromPosition)
                         GetRectTrandform().anchoredPosition3D = hidePosition;
                     else
@@ -497,8 +502,8 @@ namespace UITween_OldVersion
 
             if (useTweenOverCall)
             {
-                // isShow and isHide are read when the tween finishes, so if Hide was called in the
-                // meantime the hide chain is followed instead.
+                // isShow and isHide are read when the tween finishes; a later Show or Hide kills
+                // this tween first, so only the last one's chain is followed.
                 if (isShow && ShowOverNextIDToPlayer != string.Empty)
                 {
                     // A delay of exactly 0 starts the next tween at once, inside this callback.
