@@ -301,7 +301,7 @@ public class SoundSetting : MonoBehaviour
         if (muteInTimeFreeze)
         {
             CheckTimeFreezeCheckerManager();
-            AddToList(ref additionSoundMuteInTimeFreezeList, audio, MixerMuted);
+            AddToList(ref additionSoundMuteInTimeFreezeList, audio, MixerMuted || TimeFreeze);
         }
         else
         {
@@ -314,7 +314,7 @@ public class SoundSetting : MonoBehaviour
         if (muteInTimeFreeze)
         {
             CheckTimeFreezeCheckerManager();
-            AddToList(ref additionSoundMuteInTimeFreezeList, audios, MixerMuted);
+            AddToList(ref additionSoundMuteInTimeFreezeList, audios, MixerMuted || TimeFreeze);
         }
         else
         {
