@@ -25,9 +25,9 @@ public class GameWindowInfo
     public string Name;
     public string LoadPath;
     public bool isDontDestory = true;
-    public GameWindowInfo(string name,string loadpath,bool bol=true)
+    public GameWindowInfo(string name,string loadpath,bool dontDestroy=true)
     {
-        isDontDestory = bol;
+        isDontDestory = dontDestroy;
         Name = name;
         LoadPath = loadpath;
     }
@@ -183,9 +183,9 @@ public class GameWindowInterface : MonoBehaviour
 
     /// <summary>
     /// Only one window is open at a time, so a different window closes the current one first. With
-    /// bol true, a window that is already active is closed instead, making the call a toggle.
+    /// toggle true, a window that is already active is closed instead, making the call a toggle.
     /// </summary>
-    public static GameWindowInterface OpenWindow(GameWindow wind, bool bol = false, Action closeEvent = null, Action openEvent = null)
+    public static GameWindowInterface OpenWindow(GameWindow wind, bool toggle = false, Action closeEvent = null, Action openEvent = null)
     {
         if (!isInit)
         {
@@ -209,7 +209,7 @@ public class GameWindowInterface : MonoBehaviour
        
         if (tempWindow.isActivate)
         {
-            if (bol)
+            if (toggle)
             {
                 CloseWindow(wind);
             }

@@ -45,7 +45,7 @@ public class TestWindow : MonoBehaviour {
 
     public void OpenDaily()
     {
-        // bol true makes a repeated call close the daily window. Mask is shown while that window
+        // toggle true makes a repeated call close the daily window. Mask is shown while that window
         // is open.
         GameWindowInterface.OpenWindow(GameWindow.DailyBonus, true, ()=> {
             Mask.SetActive(false);
