@@ -443,9 +443,9 @@ public class SDKManager : MonoBehaviour
 	public void FreashSDKComponents()
 	{
 		SDKComponent[] allComponents = FindObjectsOfType<SDKComponent>();
-        foreach (var c1 in allComponents)
+        foreach (var component in allComponents)
         {
-            c1.FreashData();
+            component.FreashData();
         }
 	}
 
@@ -516,34 +516,34 @@ public class SDKManager : MonoBehaviour
     {
         InterstitialAdsType targetAdType = sourceAdType;
 
-        var adState1 = IsInterstitialAdReady();
-        var adState2 = IsInterstitialHouseAdReady();
-        var adState3 = IsFullScreenInterstitialHouseAdReady();
-        adReadyFlag = adState1 || adState2 ||  adState3;
+        var interstitialAdReady = IsInterstitialAdReady();
+        var houseAdReady = IsInterstitialHouseAdReady();
+        var fullScreenHouseAdReady = IsFullScreenInterstitialHouseAdReady();
+        adReadyFlag = interstitialAdReady || houseAdReady ||  fullScreenHouseAdReady;
 
         // These are the fallback orders when the requested kind is not ready. InterstitialAd falls
         // back to house, then full screen. House falls back to full screen, then InterstitialAd.
         // Full screen falls back to house, then InterstitialAd. If nothing is ready the requested
         // type is returned unchanged and adReadyFlag is false.
-        if (sourceAdType == InterstitialAdsType.InterstitialAd && adState1 == false)
+        if (sourceAdType == InterstitialAdsType.InterstitialAd && interstitialAdReady == false)
         {
-            if (adState2 == true)
+            if (houseAdReady == true)
                 targetAdType = InterstitialAdsType.InterstitialHouseAd;
-            else if(adState3 == true)
+            else if(fullScreenHouseAdReady == true)
                 targetAdType = InterstitialAdsType.FullScreenInterstitialHouseAd;
         }
-        else if(sourceAdType == InterstitialAdsType.InterstitialHouseAd && adState2 == false)
+        else if(sourceAdType == InterstitialAdsType.InterstitialHouseAd && houseAdReady == false)
         {
-            if (adState3 == true)
+            if (fullScreenHouseAdReady == true)
                 targetAdType = InterstitialAdsType.FullScreenInterstitialHouseAd;
-            else if (adState1 == true)
+            else if (interstitialAdReady == true)
                 targetAdType = InterstitialAdsType.InterstitialAd;
         }
-        else if (sourceAdType == InterstitialAdsType.FullScreenInterstitialHouseAd && adState3 == false)
+        else if (sourceAdType == InterstitialAdsType.FullScreenInterstitialHouseAd && fullScreenHouseAdReady == false)
         {
-            if (adState2 == true)
+            if (houseAdReady == true)
                 targetAdType = InterstitialAdsType.InterstitialHouseAd;
-            else if (adState1 == true)
+            else if (interstitialAdReady == true)
                 targetAdType = InterstitialAdsType.InterstitialAd;
         }
 
@@ -555,21 +555,19 @@ public class SDKManager : MonoBehaviour
             int randomV = UnityEngine.Random.Range(0, 100);
             if (randomV <= 50)
             {
-                if ( targetAdType == InterstitialAdsType.FullScreenInterstitialHouseAd && adState2 == true)
+                if ( targetAdType == InterstitialAdsType.FullScreenInterstitialHouseAd && houseAdReady == true)
                     targetAdType = InterstitialAdsType.InterstitialHouseAd;
-                else if(targetAdType == InterstitialAdsType.InterstitialHouseAd && adState3 == true)
+                else if(targetAdType == InterstitialAdsType.InterstitialHouseAd && fullScreenHouseAdReady == true)
                     targetAdType = InterstitialAdsType.FullScreenInterstitialHouseAd;
             }
         }
-        Debug.Log($"DetectTargetAdType: Ad State {adState1}, {adState2}, {adState3}, SourceType{sourceAdType}, TargetType {targetAdType} -- -> Time : {Time.time}");
+        Debug.Log($"DetectTargetAdType: Ad State {interstitialAdReady}, {houseAdReady}, {fullScreenHouseAdReady}, SourceType{sourceAdType}, TargetType {targetAdType} -- -> Time : {Time.time}");
         return targetAdType;
     }
 
     public static bool GetPreLoadInterstitialAdsInfo(ref Sprite sprite, ref string link)
     {
-        bool resultFlag = false;  
-
-        return resultFlag;
+        return false;
     }
     #endregion
 
