@@ -34,13 +34,13 @@ public class AdsTestDemo : SDKComponent
     {
         manager.additionLogInfo -= Append;
     }
-    public void ToggleAutoFetch(bool flag)
+    public void ToggleAutoFetch(bool isOn)
     {
-        manager.autoRefetchWhileFetchFail = flag;
+        manager.autoRefetchWhileFetchFail = isOn;
     }
-    public void ToggleShowHouseAdsWhileNoInterstitialAd(bool flag)
+    public void ToggleShowHouseAdsWhileNoInterstitialAd(bool isOn)
     {
-        SDKManager.Instance().showHouseAdWhileNoInterstitialAds = flag;
+        SDKManager.Instance().showHouseAdWhileNoInterstitialAds = isOn;
     }
     void Update()
     {

@@ -23,7 +23,7 @@ public class CheckExitGame : MonoBehaviour {
 				if(showAdaBeforeDialog){
 					SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialAd, false);
 				}
-				exitGameInstance = Instantiate(exitGamePrefab) as GameObject;
+				exitGameInstance = Instantiate(exitGamePrefab);
 				exitGameInstance.name = "ExitGame";
 			}
 		}
