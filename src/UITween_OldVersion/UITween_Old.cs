@@ -163,15 +163,15 @@ namespace UITween_OldVersion
                 DOVirtual.DelayedCall(showDelayTime,()=> {
                     SendMessage("YILIUIShow", SendMessageOptions.DontRequireReceiver); }, ignoreTimeScale);
             }
-            catch (System.Exception playID)
+            catch (System.Exception ex)
             {
                 Debug.Log("name " + gameObject.name);
                 Debug.Log("Exception :" + transform.GetPath(true) + " --> Time " + Time.realtimeSinceStartup);
-                Debug.LogException(playID);
+                Debug.LogException(ex);
             }
             // A show or hide still running stops here, so it neither drives the value nor calls TweenOver.
             DOTween.Kill(this);
-            Tweener scaleTween = null;
+            Tweener tween = null;
             switch (tweenType)
             {
                 case UITweenType.uiPosition:
@@ -181,33 +181,33 @@ namespace UITween_OldVersion
                             GetRectTrandform().anchoredPosition3D = showStartPosition;
                         // With isRelated the start value is not applied and the target is added to
                         // the current value, so repeated Show calls keep stacking the offset.
-                        scaleTween = GetRectTrandform().DOAnchorPos3D(showTargetPosition, showTime).SetDelay(showDelayTime).SetLoops(showLoopTime, showLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetRectTrandform().DOAnchorPos3D(showTargetPosition, showTime).SetDelay(showDelayTime).SetLoops(showLoopTime, showLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     else
                     {
                         if (!isRelated)
                             transform.localPosition = showStartPosition;
-                        scaleTween = transform.DOLocalMove(showTargetPosition, showTime).SetDelay(showDelayTime).SetLoops(showLoopTime, showLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = transform.DOLocalMove(showTargetPosition, showTime).SetDelay(showDelayTime).SetLoops(showLoopTime, showLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     break;
                 case UITweenType.uiRotate:
                     if (!isRelated)
                         transform.localEulerAngles = showStartAngle;
-                    scaleTween =  transform.DOLocalRotate(showTargetAngle, showTime).SetLoops(showLoopTime, showLoopType).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                    tween =  transform.DOLocalRotate(showTargetAngle, showTime).SetLoops(showLoopTime, showLoopType).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                     isTweening = true;
                     break;
                 case UITweenType.uiScale:
                     if (!isRelated)
                         transform.localScale = showStartScale;
-                    scaleTween = transform.DOScale(showTargetScale, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
+                    tween = transform.DOScale(showTargetScale, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
                     isTweening = true;
                     break;
                 case UITweenType.uiRectTransfrom:
                     if (!isRelated)
                         GetRectTrandform().sizeDelta = showStartSize;
-                    scaleTween = GetRectTrandform().DOSizeDelta(showTargetSize, showTime).SetLoops(showLoopTime, showLoopType).SetDelay(showDelayTime).SetRelative(isRelated).SetUpdate(ignoreTimeScale).OnComplete(TweenOver);
+                    tween = GetRectTrandform().DOSizeDelta(showTargetSize, showTime).SetLoops(showLoopTime, showLoopType).SetDelay(showDelayTime).SetRelative(isRelated).SetUpdate(ignoreTimeScale).OnComplete(TweenOver);
                     isTweening = true;
                     break;
                 // isSprite picks a SpriteRenderer instead of a UI Graphic, and that component must
@@ -217,7 +217,7 @@ namespace UITween_OldVersion
                     {
                         if (!isRelated)
                             GetImage().color = showStartColor;
-                        scaleTween = GetImage().DOColor(showTargetColor, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetImage().DOColor(showTargetColor, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     else
@@ -225,7 +225,7 @@ namespace UITween_OldVersion
 
                         if (!isRelated)
                             GetSpriteRender().color = showStartColor;
-                        scaleTween = GetSpriteRender().DOColor(showTargetColor, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetSpriteRender().DOColor(showTargetColor, showTime).SetDelay(showDelayTime).SetUpdate(ignoreTimeScale).SetLoops(showLoopTime, showLoopType).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     break;
@@ -233,13 +233,13 @@ namespace UITween_OldVersion
                     break;
             }
             // A curve takes precedence over the Ease value when useShowAnmation is set.
-            if (scaleTween != null)
+            if (tween != null)
             {
-                scaleTween.SetId(this);
+                tween.SetId(this);
                 if (useShowAnmation)
-                    scaleTween.SetEase(showAnimationCurve);
+                    tween.SetEase(showAnimationCurve);
                 else
-                    scaleTween.SetEase(showEase);
+                    tween.SetEase(showEase);
             }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace UITween_OldVersion
                 SendMessage("YILIUIHide", SendMessageOptions.DontRequireReceiver); }, ignoreTimeScale);
 
             DOTween.Kill(this);
-            Tweener scaleTween = null;
+            Tweener tween = null;
             switch (tweenType)
             {
                 case UITweenType.uiPosition:
@@ -263,33 +263,33 @@ namespace UITween_OldVersion
                     {
                         if (!isRelated)
                             GetRectTrandform().anchoredPosition3D = showTargetPosition;
-                        scaleTween = GetRectTrandform().DOAnchorPos3D(hidePosition, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetRectTrandform().DOAnchorPos3D(hidePosition, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     else
                     {
                         if (!isRelated)
                             transform.localPosition = showTargetPosition;
-                        scaleTween = transform.DOLocalMove( hidePosition, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = transform.DOLocalMove( hidePosition, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     break;
                 case UITweenType.uiRotate:
                     if (!isRelated)
                         transform.localEulerAngles = showTargetAngle;
-                    scaleTween = transform.DOLocalRotate(hideAngle, hideTime).SetLoops(hideLoopTime, hideLoopType).SetDelay(hideDelayTime).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                    tween = transform.DOLocalRotate(hideAngle, hideTime).SetLoops(hideLoopTime, hideLoopType).SetDelay(hideDelayTime).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                     isTweening = true;
                     break;
                 case UITweenType.uiScale:
                     if (!isRelated)
                         transform.localScale = showTargetScale;
-                    scaleTween = transform.DOScale(hideScale, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                    tween = transform.DOScale(hideScale, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                     isTweening = true;
                     break;
                 case UITweenType.uiRectTransfrom:
                     if (!isRelated)
                         GetRectTrandform().sizeDelta = showTargetSize;
-                        scaleTween = GetRectTrandform().DOSizeDelta(hideSize, hideTime).SetLoops(hideLoopTime, hideLoopType).SetDelay(hideDelayTime).SetRelative(isRelated).SetUpdate(ignoreTimeScale).OnComplete(TweenOver);
+                        tween = GetRectTrandform().DOSizeDelta(hideSize, hideTime).SetLoops(hideLoopTime, hideLoopType).SetDelay(hideDelayTime).SetRelative(isRelated).SetUpdate(ignoreTimeScale).OnComplete(TweenOver);
                         isTweening = true;
                     break;
                 case UITweenType.uiColor:
@@ -297,28 +297,28 @@ namespace UITween_OldVersion
                     {
                         if (!isRelated)
                             GetImage().color = showTargetColor;
-                        scaleTween = GetImage().DOColor(hideColor, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetImage().DOColor(hideColor, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     else
                     {
                         if (!isRelated)
                             GetSpriteRender().color = showTargetColor;
-                        scaleTween = GetSpriteRender().DOColor(hideColor, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
+                        tween = GetSpriteRender().DOColor(hideColor, hideTime).SetDelay(hideDelayTime).SetLoops(hideLoopTime, hideLoopType).SetUpdate(ignoreTimeScale).SetRelative(isRelated).OnComplete(TweenOver);
                         isTweening = true;
                     }
                     break;
                 default:
                     break;
             }
-            if (scaleTween != null)
+            if (tween != null)
             {
-                scaleTween.SetId(this);
+                tween.SetId(this);
                 // A curve takes precedence over the Ease value when useHideAnmation is set.
                 if (useHideAnmation)
-                    scaleTween.SetEase(hideAnimationgCurve);
+                    tween.SetEase(hideAnimationgCurve);
                 else
-                    scaleTween.SetEase(hideEase);
+                    tween.SetEase(hideEase);
             }
         }
         /// <summary>
