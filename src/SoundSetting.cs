@@ -188,15 +188,15 @@ public class SoundSetting : MonoBehaviour
     /// Returns the playing variation's AudioSource, or null when the name is empty or nothing
     /// played.
     /// </summary>
-    public static AudioSource PlaySoundWithReturn(string sType, float pitch = 1)
+    public static AudioSource PlaySoundWithReturn(string sType, float volumePercentage = 1)
     {
         AudioSource result = null;
         if (!string.IsNullOrEmpty(sType))
         {
-            var r = MasterAudio.PlaySound(sType, pitch);
-            if (r != null && r.ActingVariation != null)
+            var playResult = MasterAudio.PlaySound(sType, volumePercentage);
+            if (playResult != null && playResult.ActingVariation != null)
             {
-                result = r.ActingVariation.GetComponent<AudioSource>();
+                result = playResult.ActingVariation.GetComponent<AudioSource>();
             }
             else
             {
