@@ -86,14 +86,14 @@ public class ChangeImage : MonoBehaviour
     {
         AddChangeImage(TypeName, this);
     }
-    public void SetImage(bool  bol)
+    public void SetImage(bool  activate)
     {
         // Returns early when the state is unchanged, so the tweens and sprite swaps do not repeat.
-        if (bol == isActivate)
+        if (activate == isActivate)
         {
             return;
         }
-        if (!bol)
+        if (!activate)
         {
             isActivate = false;
             if (_image && isImageChange)
@@ -114,6 +114,6 @@ public class ChangeImage : MonoBehaviour
 
             UITween.ShowTween(UiAimaName);
         }
-        isActivate = bol;
+        isActivate = activate;
     }
 }

@@ -15,9 +15,9 @@ public class ClickChangeSprite : MonoBehaviour
     /// <summary>
     /// Sets the flag and the sprite. SetNativeSize resizes the image to the sprite's pixel size.
     /// </summary>
-    public void ChangeState(bool bol)
+    public void ChangeState(bool activate)
     {
-        isActivate = bol;
+        isActivate = activate;
         if (isActivate)
         {
             _iamge.sprite = ActivateSprite;

@@ -16,22 +16,22 @@ public class LevelSelect : MonoBehaviour {
         pageSelect.SetAndClampNowPageIndex(maker.GetLevelPage(Main.Sington().GetUserData().nowlevel));
 
         // Icon i is filled from keyList[i], so icons follow the key order.
-        List<GameObject> l = maker.MakeList(keyList.Count);
-        for (int i = 0; i < l.Count; i++) 
+        List<GameObject> icons = maker.MakeList(keyList.Count);
+        for (int i = 0; i < icons.Count; i++) 
         {
             GameDataEditor.GDELevelDataData ld;
             GDEDataExtensions.TryGetCustom(keyList[i], out ld);
             // Drops the first five characters of the key and parses the rest as the level number;
             // int.Parse throws if what remains is not an integer.
-            l[i].GetComponent<LevelIcon>().level = int.Parse(ld.Key.Remove(0,5));
-            l[i].GetComponent<LevelIcon>().starCount = ld.nowStars;
+            icons[i].GetComponent<LevelIcon>().level = int.Parse(ld.Key.Remove(0,5));
+            icons[i].GetComponent<LevelIcon>().starCount = ld.nowStars;
             if (!ld.isunlock)
             {
-                l[i].GetComponent<LevelIcon>().SetLock();
+                icons[i].GetComponent<LevelIcon>().SetLock();
             }
             else 
             { 
-                l[i].GetComponent<LevelIcon>().SetUnLock();
+                icons[i].GetComponent<LevelIcon>().SetUnLock();
             }           
         }
 	}

@@ -35,17 +35,17 @@ public class ModeUISetter : MonoBehaviour
     public void SetModeUI(bool normalModeFlag, bool freeModeFlag, bool levelModeFlag)
     {
 
-        List<GameObject> gs = new List<GameObject>();  //显示的对象集合
+        List<GameObject> showGs = new List<GameObject>();  //显示的对象集合
         List<GameObject> hideGs = new List<GameObject>(); //隐藏的对象集合
-        AddItem(ref gs, ref hideGs, normalModeFlag, nomalModeUI);
-        AddItem(ref gs, ref hideGs, freeModeFlag, freeModeUI);
-        AddItem(ref gs, ref hideGs, levelModeFlag, levelModeUI);
+        AddItem(ref showGs, ref hideGs, normalModeFlag, nomalModeUI);
+        AddItem(ref showGs, ref hideGs, freeModeFlag, freeModeUI);
+        AddItem(ref showGs, ref hideGs, levelModeFlag, levelModeUI);
         //遍历集合
         for (int i = 0; i < hideGs.Count; i++)
         {
             //如果为空或者已被选中
 
-            if (hideGs[i] == null || gs.Contains(hideGs[i]))
+            if (hideGs[i] == null || showGs.Contains(hideGs[i]))
             {
                 //移除元素
                 hideGs.RemoveAt(i);
@@ -54,7 +54,7 @@ public class ModeUISetter : MonoBehaviour
         }
         // Hide goes first so the show pass wins for any object left in both lists.
         UnlockTypePanel.ToggleOjectActive(hideGs, false);//关闭对象
-        UnlockTypePanel.ToggleOjectActive(gs, true); //开启对象
+        UnlockTypePanel.ToggleOjectActive(showGs, true); //开启对象
     }
 
     private void AddItem(ref List<GameObject> showItems, ref List<GameObject> hideItems, bool flag, params GameObject[] items)

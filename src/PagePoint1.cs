@@ -42,12 +42,12 @@ public class PagePoint1 : MonoBehaviour {
         // Each dot starts at zero size; FreashPoint later gives it the native size of its sprite.
         for (int i = 0; i < selector.maxPage; i++)
         {
-            GameObject g = new GameObject();
-            g.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
-            g.name = "point" + i;
-            g.transform.SetParent(transform);
-            g.transform.localScale = Vector3.one;
-            points.Add(g.GetComponent<Image>());
+            GameObject point = new GameObject();
+            point.AddComponent<Image>().rectTransform.sizeDelta = Vector2.zero;
+            point.name = "point" + i;
+            point.transform.SetParent(transform);
+            point.transform.localScale = Vector3.one;
+            points.Add(point.GetComponent<Image>());
         }
         FreashPosition();
     }

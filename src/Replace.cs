@@ -10,8 +10,8 @@ public class Replace : MonoBehaviour
     void Awake()
     {
         Debug.Log("xdcfds");
-        GameObject game = Instantiate(replaceObj, transform.position, transform.rotation) as GameObject;
-        game.transform.parent = transform.parent;
+        GameObject replacement = Instantiate(replaceObj, transform.position, transform.rotation);
+        replacement.transform.parent = transform.parent;
         Destroy(this.gameObject);
     }
 }

@@ -134,27 +134,27 @@ public class TextChangeAnimation : MonoBehaviour
     /// </summary>
     public float GetNume()
     {
-        string a = this.text.text;
+        string numText = this.text.text;
         if (!string.IsNullOrEmpty(headStr))
         {
-            if (a.StartsWith(headStr))
+            if (numText.StartsWith(headStr))
             {
-                a = a.Substring(headStr.Length);
+                numText = numText.Substring(headStr.Length);
             }
         }
         if (!string.IsNullOrEmpty(trailStr))
         {
-            if (a.EndsWith(trailStr))
+            if (numText.EndsWith(trailStr))
             {
-                a = a.Substring(0, a.Length - trailStr.Length);
+                numText = numText.Substring(0, numText.Length - trailStr.Length);
             }
         }
         float num = 0f;
-        if (float.TryParse(a, out num))
+        if (float.TryParse(numText, out num))
         {
             return num;
         }
-        Debug.LogError("float trypase Error :" + a + " -> format :" + this.valueStringFormat, base.gameObject);
+        Debug.LogError("float trypase Error :" + numText + " -> format :" + this.valueStringFormat, base.gameObject);
         return 0f;
     }
     // Use this for initialization
