@@ -28,18 +28,18 @@ public class CameraTouchCtrl : MonoBehaviour
         oldAngle = angle;
         nowAngle = angle;
         NotificationCenter.DefaultCenter.AddObserver(this, "ResetCamera");
-        // Defaults to 1280 when there is no scale-with-screen-size scaler. In that case mm stays
+        // Defaults to 1280 when there is no scale-with-screen-size scaler. In that case match stays
         // 0, so screen width is used.
-        float num = 1280;
-        float mm = 0f;
+        float referenceSize = 1280;
+        float match = 0f;
         if (touchAreaRootCanvasScaler != null && touchAreaRootCanvasScaler.uiScaleMode == CanvasScaler.ScaleMode.ScaleWithScreenSize)
         {
-            mm = touchAreaRootCanvasScaler.matchWidthOrHeight;
-            num = Mathf.Lerp(touchAreaRootCanvasScaler.referenceResolution.x, (float)touchAreaRootCanvasScaler.referenceResolution.y, mm);
+            match = touchAreaRootCanvasScaler.matchWidthOrHeight;
+            referenceSize = Mathf.Lerp(touchAreaRootCanvasScaler.referenceResolution.x, touchAreaRootCanvasScaler.referenceResolution.y, match);
         }
         
-        float den = Mathf.Lerp(Screen.width, Screen.height, mm);
-        speed = num / den * speed;
+        float screenSize = Mathf.Lerp(Screen.width, Screen.height, match);
+        speed = referenceSize / screenSize * speed;
     }
 
 
