@@ -81,7 +81,7 @@ public class CarShakeSpark : MonoBehaviour
         {
             for (int i = 0; i < maximumContactSparkle; i++)
             {
-                GameObject created = (GameObject)Instantiate(contactSparkle, transform.position, Quaternion.identity);
+                GameObject created = Instantiate(contactSparkle, transform.position, Quaternion.identity);
                 created.transform.SetParent(allContactParticles.transform);
                 contactSparkeList.Add(created.GetComponent<ParticleSystem>());
                 created.GetComponent<ParticleSystem>().enableEmission = false;

@@ -39,7 +39,7 @@ public class PartyBusWheelChanger : MonoBehaviour
         if (wheelPrefab != null)
         {
             DestroyOldWheel();
-            currentWheel = GameObject.Instantiate(wheelPrefab, transform.position, transform.rotation) as GameObject;
+            currentWheel = GameObject.Instantiate(wheelPrefab, transform.position, transform.rotation);
             currentWheel.transform.parent = transform;
             currentWheel.transform.localScale = wheelPrefab.transform.localScale;
             
