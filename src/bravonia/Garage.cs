@@ -69,11 +69,11 @@ namespace bravonia
             garage = this;
             // If a key has no GDECarData entry, curCarData stays null and the isAvailable check
             // throws.
-            List<string> temp = GDEDataExtensions.GetKeysList<GDECarData>();
-            for (int i = 0; i < temp.Count; i++)
+            List<string> carKeys = GDEDataExtensions.GetKeysList<GDECarData>();
+            for (int i = 0; i < carKeys.Count; i++)
             {
                 GDECarData curCarData;
-                GDEDataManager.DataDictionary.TryGetCustom(temp[i], out curCarData);
+                GDEDataManager.DataDictionary.TryGetCustom(carKeys[i], out curCarData);
                 if (curCarData.isAvailable)
                     cars.Add(curCarData);
             }
@@ -291,32 +291,32 @@ namespace bravonia
         }
         void ChangeColor(NotificationCenter.Notification note)//接受消息 切换车身颜色
         {
-            CarItemsView _type = (CarItemsView)note.sender;
+            CarItemsView itemView = (CarItemsView)note.sender;
             MasterAudio.PlaySound("Paint");
-            if (GetNowCar().nowpaint != _type._data)
+            if (GetNowCar().nowpaint != itemView._data)
             {
                 // Only unlocked items are remembered in temppaint as the fallback that
                 // CheckCarSurface restores.
-                if (_type._data.isunlock)//免费的就是选择，付费的就是试验
+                if (itemView._data.isunlock)//免费的就是选择，付费的就是试验
                 {
-                    GetNowCar().temppaint = _type._data;
+                    GetNowCar().temppaint = itemView._data;
                 }
-                GetNowCar().nowpaint = _type._data;
+                GetNowCar().nowpaint = itemView._data;
                 NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
             }
         }
         void ChangeWheel(NotificationCenter.Notification note)//接受消息 切换轮子
         {
-            CarItemsView _type = (CarItemsView)note.sender;
+            CarItemsView itemView = (CarItemsView)note.sender;
             MasterAudio.PlaySound("WheelUpdate");
-            if (GetNowCar().nowwheel != _type._data)
+            if (GetNowCar().nowwheel != itemView._data)
             {
                 // Same rule as paint: only unlocked wheels become the tempwheel fallback.
-                if (_type._data.isunlock)
+                if (itemView._data.isunlock)
                 {
-                    GetNowCar().tempwheel = _type._data;
+                    GetNowCar().tempwheel = itemView._data;
                 }
-                GetNowCar().nowwheel = _type._data;
+                GetNowCar().nowwheel = itemView._data;
                 NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
             }
         }
