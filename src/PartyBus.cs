@@ -111,21 +111,21 @@ public class PartyBus : MonoBehaviour
     }
 
 
-    public void SetFirstState(bool bol)
+    public void SetFirstState(bool firstView)
     {
         if (target.currentPassager)
         {
-            target.currentPassager.ToggleRenderer(!bol);
+            target.currentPassager.ToggleRenderer(!firstView);
         }
 
         if (FirstViewHideRendererList != null)
         {
-            FirstViewHideRendererList.ToggleRenderer(!bol);
+            FirstViewHideRendererList.ToggleRenderer(!firstView);
         }
 
-        if (FirstViewShowOBJ.activeSelf != bol)
+        if (FirstViewShowOBJ.activeSelf != firstView)
         {
-            FirstViewShowOBJ.SetActive(bol);
+            FirstViewShowOBJ.SetActive(firstView);
         }
     }
 
@@ -146,31 +146,31 @@ public class PartyBus : MonoBehaviour
         DestroyImmediate(this.GetComponent<CarShakeSpark>());
         DestroyImmediate(this.GetComponent<CarMachineCtrl>());
 
-        Transform t;
+        Transform chassis;
         DestroyImmediate(transform.FindChild("ParkCube").gameObject);
         DestroyImmediate(transform.FindChild("COM").gameObject);
         DestroyImmediate(transform.FindChild("CameraTarget").gameObject);
         DestroyImmediate(transform.FindChild("MotorWheelDust").gameObject);
         DestroyImmediate(transform.FindChild("AirColliders").gameObject);
 
-        t = transform.FindChild("Chassis");
+        chassis = transform.FindChild("Chassis");
         // Moving a child out of Chassis shifts later children down one index, so the same index is
         // read again.
-        for (int i = 0; i < t.childCount; i++)
+        for (int i = 0; i < chassis.childCount; i++)
         {
-            if (ContainKeyWord(t.GetChild(i).name))
+            if (ContainKeyWord(chassis.GetChild(i).name))
             {
-                t.GetChild(i).parent = t.parent;
+                chassis.GetChild(i).parent = chassis.parent;
                 i--;
             }
         }
-        DestroyImmediate(t.gameObject);
+        DestroyImmediate(chassis.gameObject);
         transform.position = copyAttribute.position;
         transform.rotation = copyAttribute.rotation;
-        var s = transform.gameObject.AddComponent<ShowCarCameraInfo>();
-        var s2 = copyAttribute.GetComponent<ShowCarCameraInfo>();
-        s.targetPosition = s2.targetPosition;
-        s.targetRotation = s2.targetRotation;
+        var cameraInfo = transform.gameObject.AddComponent<ShowCarCameraInfo>();
+        var copiedCameraInfo = copyAttribute.GetComponent<ShowCarCameraInfo>();
+        cameraInfo.targetPosition = copiedCameraInfo.targetPosition;
+        cameraInfo.targetRotation = copiedCameraInfo.targetRotation;
     }
 
     private bool ContainKeyWord(string name)
@@ -316,15 +316,15 @@ public class PartyBus : MonoBehaviour
         {
             // The board count comes from unlocked entries in borad_list. boradHolders must be at
             // least as long as borads.
-            int _dec = 0;
+            int unlockedBoardCount = 0;
             for (int i = 0; i < cardata.borad_list.Count; i++)
             {
                 if (cardata.borad_list[i].isunlock)
-                    _dec++;
+                    unlockedBoardCount++;
             }
             for (int i = 0; i < borads.Length; i++)
             {
-                if (i < _dec)
+                if (i < unlockedBoardCount)
                 {
                     borads[i].SetActive(true);
                 }
@@ -336,16 +336,16 @@ public class PartyBus : MonoBehaviour
             }
 
             // Only the holder for the last shown board is active.
-            if (_dec > 0)
+            if (unlockedBoardCount > 0)
             {
-                boradHolders[_dec - 1].SetActive(true);
+                boradHolders[unlockedBoardCount - 1].SetActive(true);
             }
 
             if (lan != null)
             {
                 // For example, 5 boards keep the lan's height and 2 boards scale it by 0.4.
                 lan.localScale = new Vector3(lan.localScale.x,
-                    lanHeight * ((float)_dec / 5), lan.localScale.z);
+                    lanHeight * ((float)unlockedBoardCount / 5), lan.localScale.z);
             }
         }
     }
