@@ -6,21 +6,21 @@ using UnityEngine;
 public class ChangePrefab : MonoBehaviour
 {
 	public GameObject prefab;
-	private GuideNodeReward[] lists;
+	private GuideNodeReward[] rewards;
 
 	[ContextMenu("changePrefab")]
 	public void changePrefab ()
 	{
         // Editor tool: places one prefab copy under this object for each GuideNodeReward, copying
         // its local position and rotation.
-        lists =  GameObject.FindObjectsOfType<GuideNodeReward>();
+        rewards =  GameObject.FindObjectsOfType<GuideNodeReward>();
 
-        for(int i = 0;i<lists.Length;i++)
+        for(int i = 0;i<rewards.Length;i++)
         {
-        	GameObject o = Instantiate(prefab) as GameObject;
-        	o.transform.parent = transform;
-        	o.transform.localPosition = lists[i].transform.localPosition;
-        	o.transform.localRotation = lists[i].transform.localRotation;
+        	GameObject copy = Instantiate(prefab);
+        	copy.transform.parent = transform;
+        	copy.transform.localPosition = rewards[i].transform.localPosition;
+        	copy.transform.localRotation = rewards[i].transform.localRotation;
         }
 	}
 }
