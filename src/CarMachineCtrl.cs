@@ -181,38 +181,38 @@ public class CarMachineCtrl : MonoBehaviour
 
 
 
-    void OpenNearLight(bool bol)
+    void OpenNearLight(bool isOn)
     {
         // Skip when the light already shows the asked state.
-        if (bol == nearLight.activeSelf)
+        if (isOn == nearLight.activeSelf)
         {
             return;
         }
 
-        nearLight.SetActive(bol);
+        nearLight.SetActive(isOn);
 
 
     }
 
-    void OpenFarLight(bool bol)
+    void OpenFarLight(bool isOn)
     {
 
-        if (bol == farLight.activeSelf)
+        if (isOn == farLight.activeSelf)
         {
             return;
         }
 
-        farLight.SetActive(bol);
+        farLight.SetActive(isOn);
     }
 
-    void SetRightBreakLight(bool bol)
+    void SetRightBreakLight(bool isOn)
     {
-        if (bol == rightBackLight.activeSelf)
+        if (isOn == rightBackLight.activeSelf)
         {
             return;
         }
 
-        rightBackLight.SetActive(bol);
+        rightBackLight.SetActive(isOn);
 
         // The state only tracks which light changed last: turning either light off still sets
         // rightopen, leftopen or twoopen, never none.
@@ -226,14 +226,14 @@ public class CarMachineCtrl : MonoBehaviour
         }
     }
 
-    void SetLeftBreakLight(bool bol)
+    void SetLeftBreakLight(bool isOn)
     {
-        if (bol == leftBackLight.activeSelf)
+        if (isOn == leftBackLight.activeSelf)
         {
             return;
         }
 
-        leftBackLight.SetActive(bol);
+        leftBackLight.SetActive(isOn);
 
         if (nowLightState != BreakLightState.rightopen)
         {
