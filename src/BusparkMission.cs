@@ -11,13 +11,13 @@ public class BusParkMission : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so 3 or 4 passengers are removed; the
         // list needs at least that many entries.
-        int tmpnum = Random.Range(3, 5);
+        int removeCount = Random.Range(3, 5);
         
-        for (int i = 0; i < tmpnum; i++)
+        for (int i = 0; i < removeCount; i++)
         {
-            int tmpindex = Random.Range(0, list.Count);
-            Destroy(list[tmpindex].gameObject);
-            list.RemoveAt(tmpindex);
+            int removeIndex = Random.Range(0, list.Count);
+            Destroy(list[removeIndex].gameObject);
+            list.RemoveAt(removeIndex);
         }
     }
 
@@ -25,11 +25,11 @@ public class BusParkMission : MonoBehaviour
     /// Starts boarding: the first passenger walks now, then each following one 2 seconds after the
     /// previous.
     /// </summary>
-    private void ParkOK(GameObject obj)
+    private void ParkOK(GameObject parkArea)
     {
 
         detect = true;
-        info = obj.GetComponent<BusRoadInfo>();
+        info = parkArea.GetComponent<BusRoadInfo>();
         list[nowindex].WalkToTarget(info.list);
         eeGames.Widget.UITween.ShowTween("OpenBusDoor", true);
         Invoke("NextPeople", 2);

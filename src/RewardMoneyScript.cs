@@ -12,15 +12,15 @@ public class RewardMoneyScript : MonoBehaviour
         public TextChangeAnimation Totaltext;
     
         /// <summary>
-        /// Credits the money first. Then, if a text is set, it shows "+num" and replays every
+        /// Credits the money first. Then, if a text is set, it shows "+money" and replays every
         /// UITween on that text.
         /// </summary>
-        public void RewardMoney(int num)
+        public void RewardMoney(int money)
         {
-            Main.EarnMoney(num, true);
+            Main.EarnMoney(money, true);
             if(showMoney)
             {
-                showMoney.text = "+" + num;
+                showMoney.text = "+" + money;
                 showMoney.gameObject.SetActive(true);
                 UITween[] uits = showMoney.GetComponents<UITween>();
                 for(int i=0;i<uits.Length;i++)
