@@ -305,8 +305,7 @@ public class CarParkGameRule : MonoBehaviour {
     public void OnFreeModeCheckPointEnter() {
         UITween.ShowTween("freeModeReward", true);
         if (freeModeReward == null) {
-            GameObject go1 = GameObject.Find("FreeModeReward");
-            freeModeReward = go1.GetComponent<FreeModeReward>();
+            freeModeReward = GameObject.Find("FreeModeReward").GetComponent<FreeModeReward>();
         }
         freeModeCoins += freeModeReward.money;
         freeModeReward.playAnimation();
@@ -759,23 +758,23 @@ public class CarParkGameRule : MonoBehaviour {
         UITween.SetTweenHide("Star3");
 
         // A star is earned for each threshold that the remaining time is strictly above. For
-        // example, with g1st=10, g2st=30, g3st=60 and 45 s left, the result is 2 stars, and time1
-        // = 1.6 s delays the "winOver" tween.
+        // example, with g1st=10, g2st=30, g3st=60 and 45 s left, the result is 2 stars, and
+        // winOverDelay = 1.6 s delays the "winOver" tween.
         int stars = 0;
-        float time1 = 1;
+        float winOverDelay = 1;
         if (time > startime1) {
-            time1 += 0.3f;
+            winOverDelay += 0.3f;
             UITween.ShowTween("Star1", true);
             stars++;
         }
         if (time > startime2) {
             UITween.ShowTween("Star2", true);
-            time1 += 0.3f;
+            winOverDelay += 0.3f;
             stars++;
         }
         if (time > startime3) {
             UITween.ShowTween("Star3", true);
-            time1 += 0.3f;
+            winOverDelay += 0.3f;
             stars++;
         }
 
@@ -802,12 +801,12 @@ public class CarParkGameRule : MonoBehaviour {
         // The coin total is credited once, as the star money plus the time bonus.
         Main.EarnMoney(moneyGeted + TimeSeconds * extarMoneyOne, false);
 
-        DOVirtual.DelayedCall(time1, () => {
+        DOVirtual.DelayedCall(winOverDelay, () => {
             UITween.ShowTween("winOver", true);
         });
         FreshTip();
 
-        DOVirtual.DelayedCall(time1 + 1, () => {
+        DOVirtual.DelayedCall(winOverDelay + 1, () => {
             RatemeLevelHandler.GetInstance().CompleteLevel(level.ToString(), () => {
                 UITween.ShowTween("winOverButton", true);
             });
