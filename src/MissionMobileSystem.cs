@@ -81,16 +81,16 @@ public class MissionMobileSystem : MonoBehaviour
 	/// A button is auto-selected if it is the current or selected one, or, when neither exists, if
 	/// it is first in the list.
 	/// </summary>
-	public bool CheckAutoSelectMissionButton(MobileMissionButton evt)
+	public bool CheckAutoSelectMissionButton(MobileMissionButton missionButton)
 	{
-		if(evt == null){
+		if(missionButton == null){
 			return false;
 		}
-		if(currentMissionBtn == evt || selectMissionBtn == evt){
+		if(currentMissionBtn == missionButton || selectMissionBtn == missionButton){
 			return true;
 		}
 
-		if(currentMissionBtn == null && selectMissionBtn == null && evt.transform.GetSiblingIndex() == 0){
+		if(currentMissionBtn == null && selectMissionBtn == null && missionButton.transform.GetSiblingIndex() == 0){
 			return true;
 		}
 		return false;
@@ -126,9 +126,9 @@ public class MissionMobileSystem : MonoBehaviour
                 break;
         }
 
-		// Only parcel and passenger jobs get a sender name; garage, oil and type 0 jobs keep
+		// Only parcel and passenger jobs get a sender name; garage, oil and movie jobs keep
 		// theirs.
-		if (missionNode.type != typeId.garage && missionNode.type!=typeId.oil && missionNode.type!=0) {
+		if (missionNode.type != typeId.garage && missionNode.type!=typeId.oil && missionNode.type!=typeId.movie) {
 			missionNode.mobileName = getRandomName ();
 
 		}
