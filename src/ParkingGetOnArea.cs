@@ -31,7 +31,7 @@ public class ParkingGetOnArea : MonoBehaviour {
         }
 
         if (passagerLoader == null) {
-            _passagerLoaderGameObject = (GameObject)GameObject.Instantiate(passagerLoaderPrefab);
+            _passagerLoaderGameObject = GameObject.Instantiate(passagerLoaderPrefab);
             passagerLoader = _passagerLoaderGameObject.GetComponent<PassagerLoader>();
         } else {
             _passagerLoaderGameObject = passagerLoader.gameObject;
@@ -42,7 +42,7 @@ public class ParkingGetOnArea : MonoBehaviour {
         // A new random passenger is drawn on every call, but one is spawned only if this area has
         // none.
         if (currentPasssager == null) {
-            currentPasssager = ((GameObject)Instantiate(targetPassager.gameObject, passagerTargetTransform.position, passagerTargetTransform.rotation)).GetComponent<MotorPassagerAnimator>();
+            currentPasssager = Instantiate(targetPassager.gameObject, passagerTargetTransform.position, passagerTargetTransform.rotation).GetComponent<MotorPassagerAnimator>();
         }
 
         // Becomes a sibling of the area, so it does not move or vanish with the area itself.
