@@ -608,20 +608,20 @@ public class MissionControlCenter : MonoBehaviour
         }
     }
 
-    public static void ToggleItem(GameObject item, bool flag)
+    public static void ToggleItem(GameObject item, bool active)
     {
         // Only calls SetActive when the state changes; null is ignored.
-        if (item != null && item.activeSelf != flag)
+        if (item != null && item.activeSelf != active)
         {
-            item.SetActive(flag);
+            item.SetActive(active);
         }
     }
 
-    public static void ToggleItem<T>(T item, bool flag) where T : Component
+    public static void ToggleItem<T>(T item, bool active) where T : Component
     {
-        if (item != null && item.gameObject.activeSelf != flag)
+        if (item != null && item.gameObject.activeSelf != active)
         {
-            item.gameObject.SetActive(flag);
+            item.gameObject.SetActive(active);
         }
     }
 }

@@ -22,10 +22,10 @@ public class MissionRewardPanel : MonoBehaviour
             ToggleActive(false);
     }
 
-    public void ToggleActive(bool flag)
+    public void ToggleActive(bool active)
     {
         inited = true;
-        gameObject.SetActive(flag);
+        gameObject.SetActive(active);
     }
     public void initRewardPanel(int reward, string missionInfo, Action action)
     {
