@@ -72,8 +72,7 @@ public class EasyPrefaPoint : MonoBehaviour {
                 continue;
             }
             if (!list[i].parent) {
-                EasyPrefabPointData data = new EasyPrefabPointData( transform,list[i].transform);
-                dataList.Add(data);
+                dataList.Add(new EasyPrefabPointData( transform,list[i].transform));
             }
         }
     }

@@ -140,7 +140,7 @@ public class EasyPrefabNode : MonoBehaviour
             EasyPrefabNode.assetTargetPivot.transform.localEulerAngles = nodeList[i].angle;
             EasyPrefabNode.assetTargetPivot.transform.localScale = nodeList[i].scale;
 
-            instance = (GameObject)GameObject.Instantiate(nodeList[i].prefab, EasyPrefabNode.assetTargetPivot.position, EasyPrefabNode.assetTargetPivot.rotation);
+            instance = GameObject.Instantiate(nodeList[i].prefab, EasyPrefabNode.assetTargetPivot.position, EasyPrefabNode.assetTargetPivot.rotation);
             // Reparenting after instancing keeps the world pose, and the local scale is then set
             // from the pivot.
             instance.transform.parent = _transforms[nowdepth];
@@ -185,20 +185,20 @@ public class EasyPrefabNode : MonoBehaviour
         for (int i = 0; i < nodeList.Count; i++) {
             nowdepth = nodeList[i].depth;
             // Unlike the coroutine, a null prefab is not checked here and throws.
-            GameObject obj = GameObject.Instantiate(nodeList[i].prefab);
-            nodeList[i].instance = obj;
-            obj.transform.SetParent(_transforms[nowdepth]);
-            obj.transform.localPosition = nodeList[i].position;
-            obj.transform.localEulerAngles = nodeList[i].angle;
-            obj.transform.localScale = nodeList[i].scale;
-            if(obj.GetComponent<EasyPrefabExData>()!=null) {
-                obj.GetComponent<EasyPrefabExData>().SetExData(nodeList[i].exData);
+            GameObject instance = GameObject.Instantiate(nodeList[i].prefab);
+            nodeList[i].instance = instance;
+            instance.transform.SetParent(_transforms[nowdepth]);
+            instance.transform.localPosition = nodeList[i].position;
+            instance.transform.localEulerAngles = nodeList[i].angle;
+            instance.transform.localScale = nodeList[i].scale;
+            if(instance.GetComponent<EasyPrefabExData>()!=null) {
+                instance.GetComponent<EasyPrefabExData>().SetExData(nodeList[i].exData);
             }
             if (_transforms.Count <= nowdepth + 1) {
-                _transforms.Add(obj.transform);
+                _transforms.Add(instance.transform);
             }
             else {
-                _transforms[nowdepth + 1] = obj.transform;
+                _transforms[nowdepth + 1] = instance.transform;
             }
         }
         SetEasyPrefabPointData();
