@@ -156,7 +156,7 @@ public class GuideSystem : MonoBehaviour
         usedGuideId = guideId;
         guideBtns[usedGuideId].InvokeStartEvent();
 
-        guidePanel = Instantiate(guideBtns[guideId].panelPrefab) as GameObject;
+        guidePanel = Instantiate(guideBtns[guideId].panelPrefab);
         guidePanel.transform.SetParent(mainCanvas.transform);
         guidePanel.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
         // A zero sizeDelta then explicit offsets make the panel stretch to the canvas with these
