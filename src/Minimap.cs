@@ -88,15 +88,15 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
     protected Vector2 oldPos;
     protected Vector2 oldSize;
     protected bool isOpen = false;
-    public void ToggleMiniMapPointMapViewItem(MiniMapPoint mapPointView, bool flag)
+    public void ToggleMiniMapPointMapViewItem(MiniMapPoint mapPointView, bool active)
     {
-        if (mapPointView != null && mapPointView.inMiniMapUI != null&&mapPointView.inMiniMapUI.gameObject.activeSelf != flag)
-            mapPointView.inMiniMapUI.gameObject.SetActive(flag);
+        if (mapPointView != null && mapPointView.inMiniMapUI != null&&mapPointView.inMiniMapUI.gameObject.activeSelf != active)
+            mapPointView.inMiniMapUI.gameObject.SetActive(active);
     }
-    public void ToggleMiniMapPointMapViewItem(MapPoint mapPointView, bool flag)
+    public void ToggleMiniMapPointMapViewItem(MapPoint mapPointView, bool active)
     {
-        if (mapPointView != null && mapPointView.gameObject.activeSelf != flag)
-            mapPointView.gameObject.SetActive(flag);
+        if (mapPointView != null && mapPointView.gameObject.activeSelf != active)
+            mapPointView.gameObject.SetActive(active);
     }
     /// <summary>
     /// 位置保存
@@ -344,34 +344,34 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
         ToggleCloseFlag(openStateFalg);
         ToggleOpenFlag(!openStateFalg);
     }
-    protected void ToggleOpenFlag(bool flag)
+    protected void ToggleOpenFlag(bool active)
     {
         if (openButton != null)
         {
-            ToggleButton(openButton.gameObject, flag);
+            ToggleButton(openButton.gameObject, active);
         }
         for (int i = 0; i < openFlags.Length; i++)
         {
-            ToggleButton(openFlags[i], flag);
+            ToggleButton(openFlags[i], active);
         }
     }
-    protected void ToggleCloseFlag(bool flag)
+    protected void ToggleCloseFlag(bool active)
     {
         if (closeButton != null)
         {
-            ToggleButton(closeButton.gameObject, flag);
+            ToggleButton(closeButton.gameObject, active);
         }
         for (int i = 0; i < closeFlags.Length; i++)
         {
-            ToggleButton(closeFlags[i], flag);
+            ToggleButton(closeFlags[i], active);
         }
     }
 
-    public void ToggleButton(GameObject target, bool flag)
+    public void ToggleButton(GameObject target, bool active)
     {
-        if (target != null && target.activeSelf != flag)
+        if (target != null && target.activeSelf != active)
         {
-            target.SetActive(flag);
+            target.SetActive(active);
         }
     }
 
@@ -390,15 +390,15 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
         {
             // The 0.01 margin absorbs float drift from repeated step additions, so the limit still
             // disables its button. For example, five 0.2 steps from 0.2 can land just under 1.2.
-            bool interactableP = scale >= scaleZoomRange.y - 0.01f;
+            bool atMaxScale = scale >= scaleZoomRange.y - 0.01f;
             for (int i = 0; i < zoomInButtons.Count; i++)
             {
-                zoomInButtons[i].interactable = !interactableP;
+                zoomInButtons[i].interactable = !atMaxScale;
             }
-            bool interactableN = scale <= scaleZoomRange.x + 0.01f;
+            bool atMinScale = scale <= scaleZoomRange.x + 0.01f;
             for (int i = 0; i < zoomOutButtons.Count; i++)
             {
-                zoomOutButtons[i].interactable = !interactableN;
+                zoomOutButtons[i].interactable = !atMinScale;
             }
         }
     }
@@ -493,8 +493,8 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
     }
     public Vector3 WorldToMapPosition(Vector3 position, float scale)
     {
-        Vector2 temp = Vector2.zero;
-        return WorldToMapPosition(ref temp, position, scale);
+        Vector2 mapPosition = Vector2.zero;
+        return WorldToMapPosition(ref mapPosition, position, scale);
     }
 
     public Vector2 WorldToMapPosition(ref Vector2 mapPosition, Vector3 position)
@@ -591,8 +591,8 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
                 vec3Save = points[i].inMiniMapUI.transform.position;
                 // Non-pinned points hide beyond twice the range, so they can stay visible a little
                 // past the circle where pinned points stop.
-                bool flag = Vector3.Distance(vec3Save, center.position) > range * 2;
-                ToggleMiniMapPointMapViewItem(points[i], !flag);
+                bool isHide = Vector3.Distance(vec3Save, center.position) > range * 2;
+                ToggleMiniMapPointMapViewItem(points[i], !isHide);
 
             }
             else
@@ -621,8 +621,8 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
             #endregion
         }
     }
-    float tempSizeScale = -1;
-    bool tempDragerState = false;
+    float lastSizeScale = -1;
+    bool lastDragerState = false;
     public void FreshMapPanelSize()
     {
         FreshMapPanelSize(scale);
@@ -630,8 +630,8 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
     public void FreshMapPanelSize(float targetScale)
     {
         // Cached on both scale and drag state, so the map only relayouts when one of them changes.
-        // Setting tempSizeScale to -1 forces the first call.
-        if (tempSizeScale == targetScale && tempDragerState == drager.enabled) return;
+        // Setting lastSizeScale to -1 forces the first call.
+        if (lastSizeScale == targetScale && lastDragerState == drager.enabled) return;
         // When dragging is on, the map gets one viewport size of extra room, so its edges can
         // still be scrolled to the centre.
         Vector2 draggerRectSize = drager.enabled ? dragerRectTransform.rect.size : Vector2.zero;
@@ -639,8 +639,8 @@ public class MiniMap : MonoBehaviour, IPointerDownHandler
         map.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, mapImageRoot.rect.size.x * targetScale + draggerRectSize.x);
         map.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, mapImageRoot.rect.size.y * targetScale + draggerRectSize.y);
 
-        tempSizeScale = targetScale;
-        tempDragerState = drager.enabled;
+        lastSizeScale = targetScale;
+        lastDragerState = drager.enabled;
     }
     /// <summary>
     /// 去除一个点
