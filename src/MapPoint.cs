@@ -31,14 +31,14 @@ public class MapPoint : MonoBehaviour {
 
     }
 
-    public void ToggleMapPointTween(bool flag)
+    public void ToggleMapPointTween(bool play)
     {
         Transform tf = pointImg.transform;
         // The running tween is completed and the position is reset, so a stopped bob never leaves
         // the icon offset.
         tf.DOKill(true);
         tf.localPosition = Vector3.zero;
-        if (flag)
+        if (play)
         {
             // Bobs 10 units up and down forever. It runs unscaled, so it keeps moving while
             // paused. Making it the last sibling draws it above the other points.

@@ -388,8 +388,7 @@ public class MissionMiniMap : MiniMap
     /// </summary>
     private static Vector2 GetSpritePivotPercent(Sprite sprite)
     {
-        Vector2 result = new Vector2(sprite.pivot.x / sprite.rect.size.x, sprite.pivot.y / sprite.rect.size.y);
-        return result;
+        return new Vector2(sprite.pivot.x / sprite.rect.size.x, sprite.pivot.y / sprite.rect.size.y);
     }
 
 
