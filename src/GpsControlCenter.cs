@@ -160,9 +160,7 @@ public class GpsControlCenter : MonoBehaviour
 
     public float getPathDistance(TrafficNavigationPath path)
     {
-        float trackLenght = path.crossPath.GetWorldPathLength(false);
-
-        return trackLenght;
+        return path.crossPath.GetWorldPathLength(false);
     }
 
     /// <summary>

@@ -40,15 +40,13 @@ public class GpsStateCheck : MonoBehaviour
             return;
         }
 
-        bool flag = gpsControlCenter.gpsSystem.isReleaseGps;
-
-        ToggleState(flag);
+        ToggleState(gpsControlCenter.gpsSystem.isReleaseGps);
     }
 
-    public void ToggleState(bool flag)
+    public void ToggleState(bool gpsOn)
     {
 
-        UnlockTypePanel.ToggleOjectActive(gpsOnFlags, flag);
-        UnlockTypePanel.ToggleOjectActive(gpsOffFlags, !flag);
+        UnlockTypePanel.ToggleOjectActive(gpsOnFlags, gpsOn);
+        UnlockTypePanel.ToggleOjectActive(gpsOffFlags, !gpsOn);
     }
 }

@@ -356,19 +356,19 @@ public class GpsSystem : SDKComponent
     /// <summary>
     /// SetActive is called only when the state actually changes.
     /// </summary>
-    public void ToggleItem(GameObject item, bool flag)
+    public void ToggleItem(GameObject item, bool active)
     {
-        if (item != null && item.activeSelf != flag)
+        if (item != null && item.activeSelf != active)
         {
-            item.SetActive(flag);
+            item.SetActive(active);
         }
     }
 
-    public void ToggleItem<T>(T item, bool flag) where T : Component
+    public void ToggleItem<T>(T item, bool active) where T : Component
     {
-        if (item != null && item.gameObject.activeSelf != flag)
+        if (item != null && item.gameObject.activeSelf != active)
         {
-            item.gameObject.SetActive(flag);
+            item.gameObject.SetActive(active);
         }
     }
 }
