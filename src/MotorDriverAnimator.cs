@@ -556,8 +556,8 @@ public class MotorDriverAnimator : MonoBehaviour {
 
 
 
-    public void SetPassagerIkControlWeight(float targetHeigh) {
-        passagerAnimatorIKControl.SetIkControlWeight(targetHeigh);
+    public void SetPassagerIkControlWeight(float targetWeight) {
+        passagerAnimatorIKControl.SetIkControlWeight(targetWeight);
     }
 
     public float SmoothCtrl(Animator currentAnimator, float target, float maxDelta, float maxOffset) {
@@ -603,7 +603,7 @@ public class MotorDriverAnimator : MonoBehaviour {
         wheelSkids.AddRange(this.gameObject.GetComponentsInChildren<RMCWheelSkidmarks>());
     }
 
-    public void ToggleWheelSkidAnyway(bool flag) {
-        targetMotorcycle.skidAnyWay = flag;
+    public void ToggleWheelSkidAnyway(bool skidAnyway) {
+        targetMotorcycle.skidAnyWay = skidAnyway;
     }
 }

@@ -66,9 +66,9 @@ public class MotorPassagerAnimator : MonoBehaviour {
 
     public RendererList rendererList;
 
-    public void ToggleRenderer(bool flag) {
+    public void ToggleRenderer(bool visible) {
         if (rendererList != null) {
-            rendererList.ToggleRenderer(flag);
+            rendererList.ToggleRenderer(visible);
         }
     }
 
