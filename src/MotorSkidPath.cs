@@ -39,8 +39,8 @@ public class MotorSkidPath : MonoBehaviour
     public void initMotorPosition()
     {
         // Sends the last path point, the first one the skid visits, with "MotorSkid".
-        point point = paths[paths.Count-1].GetComponent<point>();
-        NotificationCenter.DefaultCenter.PostNotification(point, "MotorSkid");
+        point lastPoint = paths[paths.Count-1].GetComponent<point>();
+        NotificationCenter.DefaultCenter.PostNotification(lastPoint, "MotorSkid");
     }
 
 /// <summary>
@@ -80,9 +80,9 @@ public void doAi()
 
     public void goOnMotor() {
 
-        ParkingGetOnArea point = CarParkGameRule.instanse.currentMisiion.transform.GetComponentInChildren<ParkingGetOnArea>();
+        ParkingGetOnArea getOnArea = CarParkGameRule.instanse.currentMisiion.transform.GetComponentInChildren<ParkingGetOnArea>();
 
-        NotificationCenter.DefaultCenter.PostNotification(point, "MotorBikeGetInAreaPark");
+        NotificationCenter.DefaultCenter.PostNotification(getOnArea, "MotorBikeGetInAreaPark");
     }
 
     //换个机车的摄像区域;
